@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class MAUChannelFX : MAUChannel
+{
+
+	override public void Awake( )
+	{
+		base.Awake();
+		this.soundType = MAUSoundType.FX;
+	}
+
+}

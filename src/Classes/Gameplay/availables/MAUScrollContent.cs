@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class MAUScrollContent : MonoBehaviour, IPointerExitHandler
+{
+	public void OnPointerExit(PointerEventData eventData)
+	{
+	}
+}

@@ -1,0 +1,3 @@
+public class MAUAchievementsManager_Android : MAUAchievementsManager
+{
+}

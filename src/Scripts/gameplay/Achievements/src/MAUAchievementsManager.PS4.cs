@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class MAUAchievementsManager_PS4 : MAUAchievementsManager
+{
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class MAUChannelVoice : MAUChannel
+{
+	public override void Awake()
+	{
+		base.Awake();
+		soundType = MAUSoundType.Voice;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[RequireComponent(typeof(MeshRenderer))]
+public class CALVETIAVideoPlayer_Mobile : CALVETIAVideoPlayer
+{
+
+}
