@@ -14,17 +14,17 @@ public class K02_Mayhem: MonoBehaviour
 		MAUSL.UnlockInputAndShowCursor (); // make sure input and cursor was on
 		if (enterToGivePainting == true) {
 			// clear queue
-			CALVETIADialogManager.Instance.FlushQueue ();
+			MAUDialogManager.Instance.FlushQueue ();
 			// automatically select the right option
 			MAUSL.PlayRowsBut ("Conv", "K02_Mayhem", "Lv1", "Ch2", new int[1]{1});
 		} else if (enterToGiveInfoTeeth3Teeth == true) {
 			// clear queue
-			CALVETIADialogManager.Instance.FlushQueue ();
+			MAUDialogManager.Instance.FlushQueue ();
 			// automatically select the right option
 			MAUSL.PlayRowsBut ("Conv", "K02_Mayhem", "Lv1", "Ch6", new int[1]{1});
 		} else if (enterToGiveTablet == true) {
 			// clear queue
-			CALVETIADialogManager.Instance.FlushQueue ();
+			MAUDialogManager.Instance.FlushQueue ();
 			// automatically select the right option
 			MAUSL.PlayRowsBut ("Conv", "K02_Mayhem", "Lv1", "Ch7", new int[1]{1});
 		}
@@ -193,11 +193,11 @@ public class K02_Mayhem: MonoBehaviour
 	{
 		if(enterToGivePainting == true)
 		{
-			CALVETIADialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(-2);
 		}
 		else
 		{
-			CALVETIADialogManager.Instance.SetNextConversationLevel(3);
+			MAUDialogManager.Instance.SetNextConversationLevel(3);
 		}
 
 		if(MAUSL.CheckIncidentState("K00_3Teeth" , "Lost") == true)
@@ -363,20 +363,20 @@ public class K02_Mayhem: MonoBehaviour
 
 	public void Conv_K02_Mayhem_Lv1_Ch4_23 ()
 	{
-		CALVETIADialogManager.Instance.Paused = true;			// pause conversation
+		MAUDialogManager.Instance.Paused = true;			// pause conversation
 		// hide dialog
 		MAUSL.BallonDialogHide();
 		// Lock input during interval & cursor
 		MAUSL.LockInputAndHideCursor();
 		
-		CALVETIAMessaging.AddListener(GameEvent.InventoryClosed, new CALVETIAMessaging.Callback(OnInfoGoldTaken), true);
+		MAUMessaging.AddListener(GameEvent.InventoryClosed, new MAUMessaging.Callback(OnInfoGoldTaken), true);
 		MAUSL.SetIncident("K00_InfoGold" , "Available" , false);
 	}
 
 	//Then event ends
 	private bool OnInfoGoldTaken(GameEvent gameEvent, params object[] param)
 	{
-		CALVETIADialogManager.Instance.Paused = false;		// resume conversation
+		MAUDialogManager.Instance.Paused = false;		// resume conversation
 		MAUSL.UnlockInputAndShowCursor();
 		
 		MAUSL.SetProgressIncident( "KP_GetInfoGold" );
@@ -478,11 +478,11 @@ public class K02_Mayhem: MonoBehaviour
 	{
 		if(enterToGiveInfoTeeth3Teeth == true)
 		{
-			CALVETIADialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(-2);
 		}
 		else
 		{
-			CALVETIADialogManager.Instance.SetNextConversationLevel(1);
+			MAUDialogManager.Instance.SetNextConversationLevel(1);
 		}
 		//	K00_InfoTeeth == AVAILABLE
 		if(MAUSL.CheckIncidentState("K00_InfoTeeth" , "Available") == true)
@@ -608,11 +608,11 @@ public class K02_Mayhem: MonoBehaviour
 		//	SET NEXT LEVEL -2 IF enterGiveTablet == TRUE ELSE SET NEXT LEVEL 1
 		if(enterToGiveTablet == true)
 		{
-			CALVETIADialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(-2);
 		}
 		else
 		{
-			CALVETIADialogManager.Instance.SetNextConversationLevel(1);
+			MAUDialogManager.Instance.SetNextConversationLevel(1);
 		}
 		//	TABLET TAKEN EMPTY
 		if(MAUSL.CheckIncidentState("K00_Tablet" , "TakenEmpty") == true){
@@ -622,7 +622,7 @@ public class K02_Mayhem: MonoBehaviour
 		else if(MAUSL.CheckIncidentState("K00_Tablet" , "TakenFull") == true)
 		{
 			//	clear flush queue
-			CALVETIADialogManager.Instance.FlushQueue();
+			MAUDialogManager.Instance.FlushQueue();
 			//	insert rows: Ch7 8,10 ; beforeParentRow 6
 			MAUSL.InsertRows("Conv", "K02_Mayhem", "Lv1", "Ch7", new int[2]{8,10} );
 			//	insert rows: Ch6 14,16 ; beforeParentRow 12
@@ -767,9 +767,9 @@ public class K02_Mayhem: MonoBehaviour
 			
 			MAUSL.BallonDialogHide();		// hide dialog
 			MAUSL.LockInputAndHideCursor();	// Lock input during interval & cursor
-			CALVETIADialogManager.Instance.Paused = true;			// pause conversation
+			MAUDialogManager.Instance.Paused = true;			// pause conversation
 			
-			CALVETIAMessaging.AddListener(GameEvent.InventoryClosed, new CALVETIAMessaging.Callback(OnInfoPlaneTaken), true);
+			MAUMessaging.AddListener(GameEvent.InventoryClosed, new MAUMessaging.Callback(OnInfoPlaneTaken), true);
 			// SET K00_InfoPlane AVAILABLE
 			MAUSL.SetIncident("K00_InfoPlane", "Available", false);
 		}
@@ -777,7 +777,7 @@ public class K02_Mayhem: MonoBehaviour
 
 	private bool OnInfoPlaneTaken(GameEvent gameEvent, params object[] param)
 	{
-		CALVETIADialogManager.Instance.Paused = false;			// resume conversation
+		MAUDialogManager.Instance.Paused = false;			// resume conversation
 		MAUSL.UnlockInputAndShowCursor();
 		
 		MAUSL.SetProgressIncident( "KP_GetInfoPlane" );
@@ -1026,7 +1026,7 @@ public class K02_Mayhem: MonoBehaviour
 	public void Conv_K02_Mayhem_Lv5_Ch2_2 ()
 	{
 		// CLEAR AUDIO QUEUE
-		CALVETIADialogManager.Instance.FlushQueue();
+		MAUDialogManager.Instance.FlushQueue();
 		// INSERT ROWS 4,6,8			beforeParentRow: 2
 		MAUSL.InsertRows("Conv", "K02_Mayhem", "Lv5", "Ch1", new int[3]{4,6,8} );
 		//	IF F01_LovestoryPaulineMood == ANGRY INSERT ROWS 4	 beforeParentRow: 2

@@ -8,63 +8,63 @@ public class D03 : MonoBehaviour
 
 	public AnimationClip m_JohnIntro_Clip;
 	public GameObject m_EnvelopeHotspotGO;
-	public CALVETIAViewport3D vpSamurai;
-	public CALVETIAViewport3D vpFlowerpot;
-	public CALVETIAViewport3D vpPiano;
-	public CALVETIAViewport3D vpEnvelope;
-	public CALVETIAViewportVideo videoKatana;
-	public CALVETIAViewportVideo videoJohnPiano;
-	public CALVETIAViewportVideo VD_D02Intro;
+	public MAUViewport3D vpSamurai;
+	public MAUViewport3D vpFlowerpot;
+	public MAUViewport3D vpPiano;
+	public MAUViewport3D vpEnvelope;
+	public MAUViewportVideo videoKatana;
+	public MAUViewportVideo videoJohnPiano;
+	public MAUViewportVideo VD_D02Intro;
 	public Animator doorAnimator;
 	public AudioReverbZone reverbZone;
 
-	CALVETIAViewportVideo videoVDEnd;
+	MAUViewportVideo videoVDEnd;
  	bool SKIP_INTRO = false;
-	CALVETIAChannel vd_johnPiano_music;
+	MAUChannel vd_johnPiano_music;
 
 	void OnDestroy ()
 	{
-		CALVETIAMessaging.RemoveListener (GameEvent.ConversationViewportsClosed, OnBaxterFirstConversationEnds);
-		CALVETIAMessaging.RemoveListener (GameEvent.ConversationViewportsClosed, OnConversationAfterScriptoriumEnds);
+		MAUMessaging.RemoveListener (GameEvent.ConversationViewportsClosed, OnBaxterFirstConversationEnds);
+		MAUMessaging.RemoveListener (GameEvent.ConversationViewportsClosed, OnConversationAfterScriptoriumEnds);
 	}
 
 	IEnumerator D03_Intro ()
 	{
-		MAUSL.FadeSound (CALVETIASoundType.Ambience, "Ambiente_library", 1, 2);
+		MAUSL.FadeSound (MAUSoundType.Ambience, "Ambiente_library", 1, 2);
 
 		MAUSL.DisableGameObject ("John_Antiquarian__Jacket", false);
 		MAUSL.EnableGameObject ("John_Antiquarian__Jacket_Intro");
 
 		MAUSL.EnableGameObject ("Baxter");
 
-		CALVETIADialogManager.Instance.FlushQueue ();
-		CALVETIADialogManager.Instance.StopDialog ();
+		MAUDialogManager.Instance.FlushQueue ();
+		MAUDialogManager.Instance.StopDialog ();
 
 		MAUSL.InsertRowsTextOnly ("Conv", "D03_Baxter", "Lv1", "Enable", new int[] { 1, 2 });
 		MAUSL.InsertRowsTextOnly ("D03", "OnOpen", "OnOpen", "Enable", new int[] { 2 });/*D03_OnOpen_OnOpen_Enable_2;*/
 
-		CALVETIADialogManager.Instance.SetDialogFixedPositionAndWidth (new Vector2 (920, 150), 0.0f, BallonPeakPosition.BottomLeft);
-		CALVETIAWorld.Instance.Veil.FadeIn (1.5f);
+		MAUDialogManager.Instance.SetDialogFixedPositionAndWidth (new Vector2 (920, 150), 0.0f, BallonPeakPosition.BottomLeft);
+		MAUWorld.Instance.Veil.FadeIn (1.5f);
 		yield return new WaitForSeconds (1.5f);
 		MAUSL.SetAnimParameter ("Door_Closed", "open", "B", "false");
 		yield return new WaitForSeconds (3.2f);
 
 		MAUSL.GoToNextDialogRow ();
 
-		CALVETIADialogManager.Instance.SetDialogFixedPositionAndWidth (new Vector2 (850, 150), 0.0f, BallonPeakPosition.BottomRight);
+		MAUDialogManager.Instance.SetDialogFixedPositionAndWidth (new Vector2 (850, 150), 0.0f, BallonPeakPosition.BottomRight);
 		yield return new WaitForSeconds (1.5f);
 
 		MAUSL.GoToNextDialogRow ();
 		yield return new WaitForSeconds (2.5f);
 		MAUSL.BallonDialogHide ();
-		CALVETIAMessaging.AddListener (GameEvent.ConversationViewportsClosed, OnBaxterFirstConversationEnds);
+		MAUMessaging.AddListener (GameEvent.ConversationViewportsClosed, OnBaxterFirstConversationEnds);
 		MAUSL.Conv_Load ("Conv_D03_Baxter");
-		CALVETIAWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = false;
+		MAUWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = false;
 	}
 
 	bool OnBaxterFirstConversationEnds (GameEvent gameEvent, object[] param)
 	{
-		CALVETIAWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = true;
+		MAUWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = true;
 		return false;
 	}
 
@@ -76,7 +76,7 @@ public class D03 : MonoBehaviour
 		if (scene.name == "D03_Inside") {
 
 			if (SKIP_INTRO) {
-				CALVETIAWorld.Instance.Veil.FadeIn (0.3f);
+				MAUWorld.Instance.Veil.FadeIn (0.3f);
 				MAUSL.UnlockInputAndShowCursor ();
 				MAUSL.SetIncident ("D00_BaxterCard", "Taken");
 				MAUSL.SetIncident ("D03_Screen", "Entered1st");
@@ -88,17 +88,17 @@ public class D03 : MonoBehaviour
 				if (MAUSL.CheckIncidentState ("D03_Screen", "NotEntered")) {
 					MAUSL.SetProgressIncident ("DP_EntersInD03");
 					MAUSL.LockInputAndHideCursor ();
-					MAUSL.PlaySound (CALVETIASoundType.Music, "D03_GinesBaxter", true, 4);
-					VD_D02Intro = (CALVETIAViewportVideo)MAUSL.ShowVideoFullScreen ("VD_D02Intro", onVD_D02Intro, "", "", "");
+					MAUSL.PlaySound (MAUSoundType.Music, "D03_GinesBaxter", true, 4);
+					VD_D02Intro = (MAUViewportVideo)MAUSL.ShowVideoFullScreen ("VD_D02Intro", onVD_D02Intro, "", "", "");
 					MAUSL.SetIncident ("D03_Screen", "Entered1st");
 				} else {
-					CALVETIAWorld.Instance.Veil.FadeIn (0.3f);
+					MAUWorld.Instance.Veil.FadeIn (0.3f);
 					StartCoroutine (CloseDoorInstantly ());
 					MAUSL.UnlockInputAndShowCursor ();
 				}
 			}
 		} else if (SceneManager.GetActiveScene ().name == "D03_InsideEnd") {
-			MAUSL.FadeSound (CALVETIASoundType.Ambience, "Ambiente_library", 1, 2);
+			MAUSL.FadeSound (MAUSoundType.Ambience, "Ambiente_library", 1, 2);
 			MAUSL.SetProgressIncident ("DP_ReturnFromScriptorium");
 			StartCoroutine (ShowConversationAfterScriptorium ());
 		}
@@ -113,16 +113,16 @@ public class D03 : MonoBehaviour
 		MAUSL.SetAnimTrigger ("John_Antiquarian", "SitDown");
 		MAUSL.SetAnimTrigger ("Baxter", "SitDown");
 		yield return null;
-		CALVETIAWorld.Instance.Veil.FadeIn (0.0f);
+		MAUWorld.Instance.Veil.FadeIn (0.0f);
 		yield return new WaitForSeconds (2);
-		CALVETIAMessaging.AddListener (GameEvent.ConversationViewportsClosed, OnConversationAfterScriptoriumEnds);
+		MAUMessaging.AddListener (GameEvent.ConversationViewportsClosed, OnConversationAfterScriptoriumEnds);
 		MAUSL.Conv_Load ("Conv_D03_Baxter");
-		CALVETIAWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = false;
+		MAUWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = false;
 	}
 
 	bool OnConversationAfterScriptoriumEnds (GameEvent gameEvent, object[] param)
 	{
-		CALVETIAWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = true;
+		MAUWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = true;
 		StartCoroutine (OutroAfterScriptoriumAndConversation ());
 		return false;
 	}
@@ -132,10 +132,10 @@ public class D03 : MonoBehaviour
 		MAUSL.LockInputAndHideCursor ();
 		yield return new WaitForSeconds (1.0f);
 
-		CALVETIAWorld.Instance.Veil.FadeOut (3.0f);
+		MAUWorld.Instance.Veil.FadeOut (3.0f);
 
-		Transform dummyJohnChair = CALVETIAWorld.Instance.GetGameObject ("DummyJohnChairPosition").transform;
-		GameObject johnGO = CALVETIAWorld.Instance.GetGameObject ("John_Antiquarian");
+		Transform dummyJohnChair = MAUWorld.Instance.GetGameObject ("DummyJohnChairPosition").transform;
+		GameObject johnGO = MAUWorld.Instance.GetGameObject ("John_Antiquarian");
 
 		// pos
 		johnGO.transform.position = dummyJohnChair.position;
@@ -145,16 +145,16 @@ public class D03 : MonoBehaviour
 
 		yield return new WaitForSeconds (3.0f);
 
-		MAUSL.FadeSound (CALVETIASoundType.Ambience, "Ambiente_library", 0, 2);
+		MAUSL.FadeSound (MAUSoundType.Ambience, "Ambiente_library", 0, 2);
 
 		yield return StartCoroutine (MAUSL.ShowVideoFullScreen_Coroutine (
 			"VD_D02Outro", true, "", "", ""));
 
-		CALVETIAWorld.Instance.Veil.FadeOut (1);
+		MAUWorld.Instance.Veil.FadeOut (1);
 		yield return new WaitForSeconds (1);
 		MAUSL.OpenScene ("F01_Goodbye|0", true);
 
-		CALVETIAAchievementsManager.IncrementIncident ("BLOCK_E_FINISHED", 1);
+		MAUAchievementsManager.IncrementIncident ("BLOCK_E_FINISHED", 1);
 	}
 
 	IEnumerator CloseDoorInstantly ()
@@ -170,9 +170,9 @@ public class D03 : MonoBehaviour
 	private void ShowConv ()
 	{
 		videoVDEnd.Pause ();
-		CALVETIAWorld.Instance.UIController.Cursor.Lock (false);
+		MAUWorld.Instance.UIController.Cursor.Lock (false);
 		MAUSL.Conv_Load ("Conv_D03_Baxter");
-		CALVETIAWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = false;
+		MAUWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = false;
 	}
 
 	private void onVD_D02Intro ()
@@ -190,7 +190,7 @@ public class D03 : MonoBehaviour
 
 	public void D03_OnOpen_OnOpen_Enable_2 ()
 	{
-		CALVETIADialogManager.Instance.FlushQueue ();
+		MAUDialogManager.Instance.FlushQueue ();
 	}
 
 	public void D03_OnOpen_OnOpen_Enable_40 ()
@@ -288,29 +288,29 @@ public class D03 : MonoBehaviour
 
 		MAUSL.GetItem ("Samurai_Katana");
 		StartCoroutine (ShowVideoKatana ());
-		CALVETIADialogManager.Instance.Paused = true;
+		MAUDialogManager.Instance.Paused = true;
 	}
 
 	IEnumerator ShowVideoKatana ()
 	{
-		CALVETIAWorld.Instance.LockInput = true;
-		CALVETIAWorld.Instance.UIController.Cursor.HideAndLock (false);
-		CALVETIAWorld.Instance.UIController.godDialogCanvas.Hide ();
+		MAUWorld.Instance.LockInput = true;
+		MAUWorld.Instance.UIController.Cursor.HideAndLock (false);
+		MAUWorld.Instance.UIController.godDialogCanvas.Hide ();
 
-		CALVETIAViewportManager.Instance.AvoidCloseViewportWithClick = true;
+		MAUViewportManager.Instance.AvoidCloseViewportWithClick = true;
 		yield return new WaitForSeconds (1.5f);
 		MAUSL.OpenViewport (
 			"VD_GetKatana", true, OnVideoGetKatanaEnds);
 		yield return new WaitForSeconds (1f);
-		CALVETIADialogManager.Instance.Paused = false;
+		MAUDialogManager.Instance.Paused = false;
 	}
 
 	void OnVideoGetKatanaEnds ()
 	{
 		MAUSL.GoToNextDialogRow ();
-		CALVETIAWorld.Instance.LockInput = false;
-		CALVETIAWorld.Instance.UIController.Cursor.UnlockAndShow ();
-		CALVETIAViewportManager.Instance.AvoidCloseViewportWithClick = false;
+		MAUWorld.Instance.LockInput = false;
+		MAUWorld.Instance.UIController.Cursor.UnlockAndShow ();
+		MAUViewportManager.Instance.AvoidCloseViewportWithClick = false;
 		MAUSL.SetProgressIncident ("DP_GetItemKatana");
 	}
 
@@ -360,7 +360,7 @@ public class D03 : MonoBehaviour
 	{
 		if (MAUSL.Item_GetUsedTimesWith ("BaxterCard", "Flowerpot_Resin", false) == 0) {
 			MAUSL.LockInputAndHideCursor ();
-			CALVETIAWorld.Instance.UIController.ViewportUI.HotspotsController.Hide ();
+			MAUWorld.Instance.UIController.ViewportUI.HotspotsController.Hide ();
 			/*D03_Flowerpot_Resin_BaxterCard_2;*/
 			MAUSL.OverlapVideoInViewport ("VD_GetResin", true, OnVD_GetResinEnds);
 			MAUSL.SkipDialogPhrase (new int[]{ 2 });
@@ -374,8 +374,8 @@ public class D03 : MonoBehaviour
 
 	void OnVD_GetResinEnds ()
 	{
-		CALVETIAInventoryManager.Instance.UseWindowController.CloseAllItemToUseWithWindows ();
-		CALVETIAWorld.Instance.UIController.ViewportUI.HotspotsController.Show (vpFlowerpot);
+		MAUInventoryManager.Instance.UseWindowController.CloseAllItemToUseWithWindows ();
+		MAUWorld.Instance.UIController.ViewportUI.HotspotsController.Show (vpFlowerpot);
 
 		MAUSL.UnlockInputAndShowCursor ();
 		MAUSL.SetIncident ("D00_BaxterCard", "WithResin");
@@ -403,7 +403,7 @@ public class D03 : MonoBehaviour
 	public void D03_Flowerpot_Atomizer_Enable_2 ()
 	{
 		MAUSL.LockInputAndHideCursor ();
-		CALVETIAMessaging.AddListener (GameEvent.InventoryClosed, MAUSL.UnlockInputAndShowCursorOnEvent);
+		MAUMessaging.AddListener (GameEvent.InventoryClosed, MAUSL.UnlockInputAndShowCursorOnEvent);
 		MAUSL.GetItem ("Flowerpot_Atomizer");
 		MAUSL.SetProgressIncident ("DP_GetItemAtomizer");
 	}
@@ -418,9 +418,9 @@ public class D03 : MonoBehaviour
 		} 
 
 		if (bFill) {
-			m_EnvelopeHotspotGO.GetComponent<CALVETIANeedsItems> ().SetItemsName (new string[]{ "Katana", "BaxterCard" });/*BaxterCard*/
+			m_EnvelopeHotspotGO.GetComponent<MAUNeedsItems> ().SetItemsName (new string[]{ "Katana", "BaxterCard" });/*BaxterCard*/
 		} else {
-			m_EnvelopeHotspotGO.GetComponent<CALVETIANeedsItems> ().SetItemsName (new string[]{ });
+			m_EnvelopeHotspotGO.GetComponent<MAUNeedsItems> ().SetItemsName (new string[]{ });
 		}
 	}
 
@@ -508,9 +508,9 @@ public class D03 : MonoBehaviour
 	public void D03_Envelope_Envelope_Atomizer_3 ()
 	{
 		MAUSL.GodDialogHide ();
-		CALVETIADialogManager.Instance.Paused = true;
+		MAUDialogManager.Instance.Paused = true;
 		MAUSL.LockInputAndHideCursor ();
-		CALVETIAInventoryManager.Instance.Show (false, 0, -1);
+		MAUInventoryManager.Instance.Show (false, 0, -1);
 
 		MAUSL.OverlapVideoInViewport ("VD_AtomizerEnvelope", vpEnvelope, true,
 		                              OnVD_AtomizerEnvelopeEnds);
@@ -519,14 +519,14 @@ public class D03 : MonoBehaviour
 	void OnVD_AtomizerEnvelopeEnds ()
 	{
 		MAUSL.UnlockInputAndShowCursor ();
-		CALVETIAMessaging.AddListener (GameEvent.InventoryClosed, OnInfoEnvelopeTaken);
+		MAUMessaging.AddListener (GameEvent.InventoryClosed, OnInfoEnvelopeTaken);
 		MAUSL.SetIncident ("D00_InfoEnvelope", "Available");
 	}
 
 	bool OnInfoEnvelopeTaken (GameEvent gameEvent, object[] param)
 	{
-		CALVETIADialogManager.Instance.Paused = false;
-		CALVETIAInventoryManager.Instance.UseWindowController.CloseAllItemToUseWithWindows ();
+		MAUDialogManager.Instance.Paused = false;
+		MAUInventoryManager.Instance.UseWindowController.CloseAllItemToUseWithWindows ();
 		MAUSL.UnlockInputAndShowCursor ();
 
 		MAUSL.SetProgressIncident ("DP_MultipleAtomizerEnvelope");
@@ -544,7 +544,7 @@ public class D03 : MonoBehaviour
 
 	public void D03_Envelope_Envelope_Atomizer_90 ()
 	{
-		CALVETIAInventoryManager.Instance.Show (true, 0, -1);
+		MAUInventoryManager.Instance.Show (true, 0, -1);
 	}
 
 	public void D03_Envelope_Envelope_Katana_2 ()
@@ -619,15 +619,15 @@ public class D03 : MonoBehaviour
 		MAUSL.LockInputAndHideCursor ();
 		MAUSL.CloseAllViewports ();
 		yield return new WaitForSeconds (0.5f);
-		CALVETIAWorld.Instance.Veil.FadeOut (2.0f);
+		MAUWorld.Instance.Veil.FadeOut (2.0f);
 		yield return new WaitForSeconds (2.0f);
-		MAUSL.FadeSound (CALVETIASoundType.Ambience, "Ambiente_library", 0, 2);
+		MAUSL.FadeSound (MAUSoundType.Ambience, "Ambiente_library", 0, 2);
 		MAUSL.SuspendMusic ("D03_GinesBaxter");
-		CALVETIAWorld.Instance.SoundController.reverbZone = reverbZone;
+		MAUWorld.Instance.SoundController.reverbZone = reverbZone;
 		yield return StartCoroutine (MAUSL.ShowVideoFullScreen_Coroutine ("VE_Intro", true, "", "", ""));
 		MAUSL.OpenScene ("E02_Toribio|4", true);
 
-		CALVETIAAchievementsManager.IncrementIncident ("BLOCK_D_FINISHED", 1);
+		MAUAchievementsManager.IncrementIncident ("BLOCK_D_FINISHED", 1);
 	}
 
 #endregion
@@ -674,8 +674,8 @@ public class D03 : MonoBehaviour
 		MAUSL.SkipDialogPhrase (new int[]{ 2 });
 		MAUSL.LockInputAndHideCursor ();
 		MAUSL.SuspendAmbienceMusicDuring (30.0f);
-		vd_johnPiano_music = MAUSL.PlaySoundOnce (CALVETIASoundType.Music, "VD_JohnPiano");
-		videoJohnPiano = (CALVETIAViewportVideo)MAUSL.ShowVideoFullScreen ("VD_JohnPiano", OnVD_JohnPianoEnds);
+		vd_johnPiano_music = MAUSL.PlaySoundOnce (MAUSoundType.Music, "VD_JohnPiano");
+		videoJohnPiano = (MAUViewportVideo)MAUSL.ShowVideoFullScreen ("VD_JohnPiano", OnVD_JohnPianoEnds);
 	}
 
 	public void D03_Piano_Keyboard_Enable_2 ()

@@ -24,9 +24,9 @@ public class C01_BorisPauline : MonoBehaviour
 
         if(enterForHammer)
         {
-            CALVETIADialogManager.Instance.FlushQueue();            
+            MAUDialogManager.Instance.FlushQueue();            
 
-            CALVETIADialogManager.Instance.SetNextConversationLevel( -2 ); // Bypass the display option choice. Force to run monologue
+            MAUDialogManager.Instance.SetNextConversationLevel( -2 ); // Bypass the display option choice. Force to run monologue
             MAUSL.PlayRows( "Conv", "C01_BorisPauline", "Lv1", "Ch4", new int[]{ 4, 6, 8, 10, 12, 14, 15, 16, 17} );
         }
         else
@@ -274,23 +274,23 @@ public class C01_BorisPauline : MonoBehaviour
     {
         MAUSL.LockInputAndHideCursor();
 
-        CALVETIAWorld.Instance.HideVeil( 0.2f, true );
-        CALVETIADialogManager.Instance.Paused = true;
-        CALVETIAWorld.Instance.UIController.defaultDialogCanvas.Hide();
-        CALVETIAWorld.Instance.UIController.godDialogCanvas.Hide();	
-        CALVETIAViewportManager.Instance.HideConversationViewports();
+        MAUWorld.Instance.HideVeil( 0.2f, true );
+        MAUDialogManager.Instance.Paused = true;
+        MAUWorld.Instance.UIController.defaultDialogCanvas.Hide();
+        MAUWorld.Instance.UIController.godDialogCanvas.Hide();	
+        MAUViewportManager.Instance.HideConversationViewports();
         
         MAUSL.SetFullScreenCinematicMode("True");
 
         MAUSL.SetAnimParameter( "Boris", "BorisEntersVan", "B", "true" );
         MAUSL.SetAnimParameter( "Van", "BorisEntersVan", "B", "true" );
 
-        yield return new WaitForSeconds( CALVETIAUtils.GetAnimationClipLengthInSeconds(m_AnimationClipBoris) - 0.1f );
+        yield return new WaitForSeconds( MAUUtils.GetAnimationClipLengthInSeconds(m_AnimationClipBoris) - 0.1f );
 
-        CALVETIAWorld.Instance.UIController.UIButtonsLocked = false;
+        MAUWorld.Instance.UIController.UIButtonsLocked = false;
         MAUSL.SetFullScreenCinematicMode("False");
 
-        CALVETIAWorld.Instance.ShowVeil( 0.2f );
+        MAUWorld.Instance.ShowVeil( 0.2f );
         
         // Flags
         MAUSL.SetIncident("C00_HammerNylon", "Taken", false);

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class C01 : MonoBehaviour
 {
-    public CALVETIAHotspot                       m_ExitC03Pauline;
+    public MAUHotspot                       m_ExitC03Pauline;
 
     public void C01_OnOpen()
     {
@@ -13,20 +13,20 @@ public class C01 : MonoBehaviour
         }
         else
         {
-            CALVETIAWorld.Instance.Veil.FadeIn(0.3f);
+            MAUWorld.Instance.Veil.FadeIn(0.3f);
 
             // Control exit to back room
             if(MAUSL.CheckIncidentState("C03_Screen", "NotEntered"))
             {
-                m_ExitC03Pauline.GetComponent<CALVETIAActionOpenScene>().m_OpenScene = "C03_BackRoom|7|4";
+                m_ExitC03Pauline.GetComponent<MAUActionOpenScene>().m_OpenScene = "C03_BackRoom|7|4";
             }
             else
             {
-                m_ExitC03Pauline.GetComponent<CALVETIAActionOpenScene>().m_OpenScene = "C03_BackRoom|7|6";
+                m_ExitC03Pauline.GetComponent<MAUActionOpenScene>().m_OpenScene = "C03_BackRoom|7|6";
             }
 
             // Control special avatar object positions
-            if(CALVETIAWorld.Instance.CurrentPlayerControl == CALVETIAWorld.PlayerControl.John)
+            if(MAUWorld.Instance.CurrentPlayerControl == MAUWorld.PlayerControl.John)
             {
                 // Move John away
                 MAUSL.DisableGameObject( "John_Antiquarian_Shirt_Prefab_Principal", false );
@@ -45,11 +45,11 @@ public class C01 : MonoBehaviour
 	{
         if(MAUSL.CheckIncidentState("C00_EndOfChapter", "True"))
         {
-            CALVETIADialogManager.Instance.FlushQueue();
+            MAUDialogManager.Instance.FlushQueue();
         }
         else
         {
-            CALVETIASavedGamesManager.Instance.AutoSaveSceneChanged();            
+            MAUSavedGamesManager.Instance.AutoSaveSceneChanged();            
         }
 	}
 
@@ -191,9 +191,9 @@ public class C01 : MonoBehaviour
 
         yield return new WaitForSeconds(1.5f);
 
-        CALVETIAInventoryManager.Instance.UseWindowController.CloseAllItemToUseWithWindows();
+        MAUInventoryManager.Instance.UseWindowController.CloseAllItemToUseWithWindows();
 
-        yield return StartCoroutine(CALVETIAWorld.Instance.LoadConversation("Conv_C01_BorisJohn"));        
+        yield return StartCoroutine(MAUWorld.Instance.LoadConversation("Conv_C01_BorisJohn"));        
     }
 
 	public void C01_BorisJohn_Kerchief()
@@ -411,9 +411,9 @@ public class C01 : MonoBehaviour
 
         yield return new WaitForSeconds(1.5f);
 
-        CALVETIAInventoryManager.Instance.UseWindowController.CloseAllItemToUseWithWindows();
+        MAUInventoryManager.Instance.UseWindowController.CloseAllItemToUseWithWindows();
 
-        yield return StartCoroutine(CALVETIAWorld.Instance.LoadConversation("Conv_C01_BorisPauline"));
+        yield return StartCoroutine(MAUWorld.Instance.LoadConversation("Conv_C01_BorisPauline"));
     }
 
 	public void C01_BorisPauline_Kerchief()

@@ -27,7 +27,7 @@ public class K01: MonoBehaviour
     public void K01_OnOpen()
     {
         //Play sounds on open
-        MAUSL.PlaySound(CALVETIASoundType.Ambience, "Night",false, 0);
+        MAUSL.PlaySound(MAUSoundType.Ambience, "Night",false, 0);
         
         // If inside the boat, hide start level triggers and vice versa
         if (MAUSL.CheckIncidentState("K00_ChapterStatus", "A"))
@@ -39,7 +39,7 @@ public class K01: MonoBehaviour
             MAUSL.DisableHotspot("ExitK04B");
 
             //Exit to K04A2
-            if (CALVETIAWorld.Instance.PreviousLoadedScene == "K04_BoatDeck")
+            if (MAUWorld.Instance.PreviousLoadedScene == "K04_BoatDeck")
             {
 
                 MAUSL.DisableHotspot("ExitK04A1");
@@ -75,7 +75,7 @@ public class K01: MonoBehaviour
                 else
                 {
                     
-                    CALVETIAWorld.Instance.Veil.FadeIn(0.3f);
+                    MAUWorld.Instance.Veil.FadeIn(0.3f);
 
                     MAUSL.UnlockInputAndShowCursor();
 
@@ -103,10 +103,10 @@ public class K01: MonoBehaviour
             // Pauline go to end state
             PaulineMotoToEndState();
 
-            CALVETIAWorld.Instance.Veil.FadeIn(0.3f);
+            MAUWorld.Instance.Veil.FadeIn(0.3f);
             MAUSL.UnlockInputAndShowCursor();
             // Autosave
-            CALVETIASavedGamesManager.Instance.AutoSaveSceneChanged();
+            MAUSavedGamesManager.Instance.AutoSaveSceneChanged();
         }
 
         //Skip some dialogs
@@ -119,7 +119,7 @@ public class K01: MonoBehaviour
         //Start the music
         else{
             
-                MAUSL.PlaySound(CALVETIASoundType.Music, "Amsterdam", false, 0);
+                MAUSL.PlaySound(MAUSoundType.Music, "Amsterdam", false, 0);
         }
         
         
@@ -175,10 +175,10 @@ public class K01: MonoBehaviour
         MAUSL.DisableGameObject("Pauline_Amsterdan_Cerrada", false);
 
 
-        CALVETIAWorld.Instance.Veil.FadeIn(3f);
+        MAUWorld.Instance.Veil.FadeIn(3f);
         yield return new WaitForSeconds(0.5f);
 
-        MAUSL.PlaySoundOnce(CALVETIASoundType.FX, "K_ANIMACION_MOTO_PUENTE", true, 0, 0.5f,false);
+        MAUSL.PlaySoundOnce(MAUSoundType.FX, "K_ANIMACION_MOTO_PUENTE", true, 0, 0.5f,false);
 
         yield return new WaitForSeconds(1f);
 
@@ -216,7 +216,7 @@ public class K01: MonoBehaviour
         yield return StartCoroutine(MAUSL.Character_Goto_Coroutine("PLAYER", StartPoint.transform));
 
         // Rotate Pauline towards the start point
-        yield return StartCoroutine(MAUSL.Character_RotateTowards_Coroutine(CALVETIAWorld.Instance.CurrentPlayer, StartPoint.transform));
+        yield return StartCoroutine(MAUSL.Character_RotateTowards_Coroutine(MAUWorld.Instance.CurrentPlayer, StartPoint.transform));
 
         MAUSL.SetProgressIncident("KP_AfterIntro");
 
@@ -231,11 +231,11 @@ public class K01: MonoBehaviour
 
         yield return null;
 
-        CALVETIAPlayer player = CALVETIAWorld.Instance.CurrentPlayer;
+        MAUPlayer player = MAUWorld.Instance.CurrentPlayer;
         // lock player movement
         player.LockMovement(true);
 
-        // disable NavMesh Agent's CALVETIAPlayer component
+        // disable NavMesh Agent's MAUPlayer component
         player.GetComponent<NavMeshAgent>().enabled = false;
 
         // position pauline on the roof entry point
@@ -243,7 +243,7 @@ public class K01: MonoBehaviour
         // rotate player to the roof entry point rotation
         player.transform.rotation = entryPointRoof.transform.rotation;
         // rescale pauline
-        player.GetComponent<CALVETIARescaler>().Start();
+        player.GetComponent<MAURescaler>().Start();
 
         // trigger scripted animation event (pauline moves with boat)
         player.GetComponent<Animator>().SetBool("OnRoof", true);
@@ -251,7 +251,7 @@ public class K01: MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         // fade in and hold in fade scene
-        CALVETIAWorld.Instance.Veil.FadeIn(0.3f);
+        MAUWorld.Instance.Veil.FadeIn(0.3f);
 
         yield return new WaitForSeconds(1.3f);
 
@@ -259,7 +259,7 @@ public class K01: MonoBehaviour
         player.GetComponent<NavMeshAgent>().enabled = true;
 
         // rescale player
-        player.GetComponent<CALVETIARescaler>().Start();
+        player.GetComponent<MAURescaler>().Start();
 
         player.MovementSpeed = 0.75f;
 
@@ -269,10 +269,10 @@ public class K01: MonoBehaviour
         MAUSL.UnlockInputAndShowCursor();
 
         // unlock player rotation control
-        CALVETIAWorld.Instance.CurrentPlayer.GetComponent<CALVETIARotation>().enabled = true;
+        MAUWorld.Instance.CurrentPlayer.GetComponent<MAURotation>().enabled = true;
 
         //Save
-        CALVETIASavedGamesManager.Instance.AutoSaveSceneChanged();
+        MAUSavedGamesManager.Instance.AutoSaveSceneChanged();
 
     }
 
@@ -386,7 +386,7 @@ public class K01: MonoBehaviour
 
             MAUSL.ExecuteOnCurrentRowEnds(VKTabletWestertorenVideo);
 
-            CALVETIAInventoryManager.Instance.CurrentInventory.ShowInventoryOnDialogEnds = false;
+            MAUInventoryManager.Instance.CurrentInventory.ShowInventoryOnDialogEnds = false;
         }
 
     }
@@ -449,7 +449,7 @@ public class K01: MonoBehaviour
         MAUSL.LockInputAndHideCursor();
 
         // Add a custom listener to let player interact again when inventory is closed
-        CALVETIAMessaging.AddListener(GameEvent.InventoryClosed, new CALVETIAMessaging.Callback(MAUSL.UnlockInputAndShowCursorOnEvent), true);
+        MAUMessaging.AddListener(GameEvent.InventoryClosed, new MAUMessaging.Callback(MAUSL.UnlockInputAndShowCursorOnEvent), true);
 
         // Set incident so it will be added on the next inventory show
         MAUSL.SetIncident("K00_InfoSurprise", "Available", false);
@@ -547,22 +547,22 @@ public class K01: MonoBehaviour
 
         // trigger scripted animation event (pauline walk down)
 
-        CALVETIAPlayer player = CALVETIAWorld.Instance.CurrentPlayer;
-        player.GetComponent<CALVETIARotation>().enabled = false;
+        MAUPlayer player = MAUWorld.Instance.CurrentPlayer;
+        player.GetComponent<MAURotation>().enabled = false;
         // lock player movement
         player.LockMovement(true);
 
-        // disable NavMesh Agent's CALVETIAPlayer component
+        // disable NavMesh Agent's MAUPlayer component
         player.GetComponent<NavMeshAgent>().enabled = false;
 
         player.GetComponent<Animator>().SetBool("GoingToK04", true);
 
-        MAUSL.PlaySoundOnce(CALVETIASoundType.FX, "K_ANIMACION_PAULINE_BAJA_PUENTE", false, 0);
+        MAUSL.PlaySoundOnce(MAUSoundType.FX, "K_ANIMACION_PAULINE_BAJA_PUENTE", false, 0);
 
         yield return new WaitForSeconds(8.1f);
 
         // fade out
-        CALVETIAWorld.Instance.Veil.FadeOut(0.3f, 0);
+        MAUWorld.Instance.Veil.FadeOut(0.3f, 0);
 
         // wait for the fade
         yield return new WaitForSeconds(0.3f);
@@ -593,11 +593,11 @@ public class K01: MonoBehaviour
         // Lock input and hide cursor
         MAUSL.LockInputAndHideCursor();
 
-        CALVETIAPlayer player = CALVETIAWorld.Instance.CurrentPlayer;
+        MAUPlayer player = MAUWorld.Instance.CurrentPlayer;
         // lock player movement
         player.LockMovement(true);
 
-        // disable NavMesh Agent's CALVETIAPlayer component
+        // disable NavMesh Agent's MAUPlayer component
         player.GetComponent<NavMeshAgent>().enabled = false;
 
         // trigger scripted animation event (pauline leaves with boat)
@@ -607,7 +607,7 @@ public class K01: MonoBehaviour
         yield return new WaitForSeconds(1.8f);
 
         // fade out
-        CALVETIAWorld.Instance.Veil.FadeOut(0.3f, 0);
+        MAUWorld.Instance.Veil.FadeOut(0.3f, 0);
 
         // wait for the fade
         yield return new WaitForSeconds(0.3f);
@@ -641,8 +641,8 @@ public class K01: MonoBehaviour
         // Lock input and hide cursor
         MAUSL.LockInputAndHideCursor();
 
-        CALVETIAViewport3D vp = (CALVETIAViewport3D)CALVETIAViewportManager.Instance.CurrentViewport;
-        CALVETIAViewport3D.MoveContentDelegate temp = vp.MoveContent;  
+        MAUViewport3D vp = (MAUViewport3D)MAUViewportManager.Instance.CurrentViewport;
+        MAUViewport3D.MoveContentDelegate temp = vp.MoveContent;  
         vp.MoveContent = null;
 
         // TWEEN -------------------------------------
@@ -661,7 +661,7 @@ public class K01: MonoBehaviour
         
         GameObject m_TabletScreenPic = tabletGO.transform.FindChild("ScreenPic").gameObject;
 
-        MAUSL.PlaySoundOnce(CALVETIASoundType.FX, "K_SACAR_FOTO_TABLET", false, 0);
+        MAUSL.PlaySoundOnce(MAUSoundType.FX, "K_SACAR_FOTO_TABLET", false, 0);
 
         TweenAlpha.Begin(m_TabletScreenPic, 0.1f, 1);
 
@@ -687,7 +687,7 @@ public class K01: MonoBehaviour
         MAUSL.SetIncident("K00_Tablet", "TakenFull", false);
 
         // Add tablet to inventory animated
-        CALVETIAInventoryManager.Instance.Show(true);
+        MAUInventoryManager.Instance.Show(true);
         
         MAUSL.UnlockInputAndShowCursor();
 

@@ -26,13 +26,13 @@ public class K02: MonoBehaviour
     
     void OnDestroy()
     {
-        CALVETIAMessaging.RemoveListener(GameEvent.ViewportCloseAnimationEnds, OnViewportClosed);
-        CALVETIAMessaging.RemoveListener(GameEvent.ViewportOpenAnimationEnds, OnViewportOpened);
+        MAUMessaging.RemoveListener(GameEvent.ViewportCloseAnimationEnds, OnViewportClosed);
+        MAUMessaging.RemoveListener(GameEvent.ViewportOpenAnimationEnds, OnViewportOpened);
     }
 
     public void K02_OnOpen()
     {   
-        MAUSL.PlaySound(CALVETIASoundType.Ambience, "Bodega", false, 0);
+        MAUSL.PlaySound(MAUSoundType.Ambience, "Bodega", false, 0);
     }
     //-----------------------
     
@@ -55,12 +55,12 @@ public class K02: MonoBehaviour
         if (MAUSL.GetActivatedTimes("OnOpen") == 1)
         {
             
-            CALVETIAWorld.Instance.Veil.FadeIn(1);
+            MAUWorld.Instance.Veil.FadeIn(1);
 
         }else
         {
             
-            CALVETIAWorld.Instance.Veil.FadeIn(0.3f);
+            MAUWorld.Instance.Veil.FadeIn(0.3f);
 
         }
 
@@ -71,10 +71,10 @@ public class K02: MonoBehaviour
         TweenColor.Begin(paulineGraphics, 1f, new Color(178/255f, 240/255f, 181/255f, 1.0f));
         
         // Walk Pauline to the conversation start point
-        yield return StartCoroutine(MAUSL.Character_Goto_Coroutine(CALVETIAWorld.Instance.CurrentPlayer, dummyConversationPoint));
+        yield return StartCoroutine(MAUSL.Character_Goto_Coroutine(MAUWorld.Instance.CurrentPlayer, dummyConversationPoint));
 
         // Rotate Pauline towards Mayhem
-        yield return StartCoroutine(MAUSL.Character_RotateTowards_Coroutine(CALVETIAWorld.Instance.CurrentPlayer, dummyConversationPoint));
+        yield return StartCoroutine(MAUSL.Character_RotateTowards_Coroutine(MAUWorld.Instance.CurrentPlayer, dummyConversationPoint));
 
         yield return new WaitForSeconds(0.5f);
 
@@ -87,11 +87,11 @@ public class K02: MonoBehaviour
         }
         
         // Enable exit conversation with a click
-        CALVETIAWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = true;
+        MAUWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = true;
 
         //Add listener to close and open viewport animation
-        CALVETIAMessaging.AddListener(GameEvent.ViewportCloseAnimationEnds, OnViewportClosed, false);
-        CALVETIAMessaging.AddListener(GameEvent.ViewportOpenAnimationEnds, OnViewportOpened, false);
+        MAUMessaging.AddListener(GameEvent.ViewportCloseAnimationEnds, OnViewportClosed, false);
+        MAUMessaging.AddListener(GameEvent.ViewportOpenAnimationEnds, OnViewportOpened, false);
 
         // If it is not the end of the level
         if (!GetComponent<K00>().IsEndOfLevel())
@@ -117,11 +117,11 @@ public class K02: MonoBehaviour
 
     IEnumerator K02Outro()
     {
-        CALVETIAMessaging.RemoveListener(GameEvent.ViewportCloseAnimationEnds, OnViewportClosed);
-        CALVETIAMessaging.RemoveListener(GameEvent.ViewportOpenAnimationEnds, OnViewportOpened);
+        MAUMessaging.RemoveListener(GameEvent.ViewportCloseAnimationEnds, OnViewportClosed);
+        MAUMessaging.RemoveListener(GameEvent.ViewportOpenAnimationEnds, OnViewportOpened);
         
         // Disable exit conversation with a click
-        CALVETIAWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = false;
+        MAUWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = false;
 
         MAUSL.Conv_Load("Conv_K02_Mayhem");
 
@@ -129,14 +129,14 @@ public class K02: MonoBehaviour
 
         yield return new WaitForSeconds(2f);
 
-        while (CALVETIADialogManager.Instance.IsShowingConversation)
+        while (MAUDialogManager.Instance.IsShowingConversation)
         {
 
             yield return null;
 
         }
         
-        CALVETIAWorld.Instance.Veil.FadeOut(2f, 0);
+        MAUWorld.Instance.Veil.FadeOut(2f, 0);
 
 
         yield return new WaitForSeconds(2.1f);
@@ -164,7 +164,7 @@ public class K02: MonoBehaviour
         //If its not the last level
         if (!GetComponent<K00>().IsEndOfLevel())
         {
-            CALVETIAViewport3D viewport = (param[0] as CALVETIAViewport3D);
+            MAUViewport3D viewport = (param[0] as MAUViewport3D);
 
             // When viewport is mayhem conversation
             if (viewport != null && viewport.name == "Character_MayhemViewport")
@@ -175,7 +175,7 @@ public class K02: MonoBehaviour
 
             }
             //When closing an item
-            else if (!CALVETIADialogManager.Instance.IsShowingConversation)
+            else if (!MAUDialogManager.Instance.IsShowingConversation)
             {
 
                 MAUSL.OpenHotspot("Mayhem", true);
@@ -195,14 +195,14 @@ public class K02: MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
 
-        if (CALVETIAViewportManager.Instance.CurrentViewport == null && !CALVETIAWorld.Instance.IsLoadingConversation)
+        if (MAUViewportManager.Instance.CurrentViewport == null && !MAUWorld.Instance.IsLoadingConversation)
         {
             //Mayhem return to right scene
             mayhemAnimator.SetTrigger("ReturnToWork");
             
             // Stop all listeners
-            CALVETIAMessaging.RemoveListener(GameEvent.ViewportCloseAnimationEnds, OnViewportClosed);
-            CALVETIAMessaging.RemoveListener(GameEvent.ViewportOpenAnimationEnds, OnViewportOpened);
+            MAUMessaging.RemoveListener(GameEvent.ViewportCloseAnimationEnds, OnViewportClosed);
+            MAUMessaging.RemoveListener(GameEvent.ViewportOpenAnimationEnds, OnViewportOpened);
 
             StartCoroutine(PaulineExit());
 
@@ -220,28 +220,28 @@ public class K02: MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         // Walk Pauline to the elevator
-        yield return StartCoroutine(MAUSL.Character_Goto_Coroutine(CALVETIAWorld.Instance.CurrentPlayer, dummyElevatorDown));
+        yield return StartCoroutine(MAUSL.Character_Goto_Coroutine(MAUWorld.Instance.CurrentPlayer, dummyElevatorDown));
 
         // Rotate Pauline towards the elevator top
-        yield return StartCoroutine(MAUSL.Character_RotateTowards_Coroutine(CALVETIAWorld.Instance.CurrentPlayer, dummyElevatorUp));
+        yield return StartCoroutine(MAUSL.Character_RotateTowards_Coroutine(MAUWorld.Instance.CurrentPlayer, dummyElevatorUp));
 
         yield return new WaitForSeconds(0.5f);
 
         yield return StartCoroutine(PaulineElevatorUp(2, 1));
 
-        CALVETIAWorld.Instance.Veil.FadeOut(0.3f, 0);
+        MAUWorld.Instance.Veil.FadeOut(0.3f, 0);
 
         yield return new WaitForSeconds(0.3f);
 
         MAUSL.OpenScene("K03_Inside|1", false);
-        MAUSL.FadeSound(CALVETIASoundType.Ambience, "Bodega", 0, 1);
+        MAUSL.FadeSound(MAUSoundType.Ambience, "Bodega", 0, 1);
 
     }
 
     IEnumerator PaulineElevatorUp(float elevatorTime, float waitTime)
     {
 
-        CALVETIAPlayer player = CALVETIAWorld.Instance.CurrentPlayer;
+        MAUPlayer player = MAUWorld.Instance.CurrentPlayer;
         player.LockMovement(true);
 
         player.GetComponent<NavMeshAgent>().enabled = false;
@@ -249,20 +249,20 @@ public class K02: MonoBehaviour
         TweenPosition tween = player.GetComponent<TweenPosition>();
         tween.animationCurve = elevatorUpCurve;
         tween = TweenPosition.Begin(player.gameObject, elevatorTime, dummyElevatorUp.position);
-        MAUSL.PlaySoundOnce(CALVETIASoundType.FX, "K_PLATAFORMA_MOVIMIENTO_INICIO", false,0);
-        MAUSL.PlaySoundOnce(CALVETIASoundType.FX, "K_PLATAFORMA_MOVIMIENTO", false, 0);
-        CALVETIAGamePad.Instance.Vibrate(CALVETIAGamePad.VibrationMotor.Small, 0.5f, 5f);
+        MAUSL.PlaySoundOnce(MAUSoundType.FX, "K_PLATAFORMA_MOVIMIENTO_INICIO", false,0);
+        MAUSL.PlaySoundOnce(MAUSoundType.FX, "K_PLATAFORMA_MOVIMIENTO", false, 0);
+        MAUGamePad.Instance.Vibrate(MAUGamePad.VibrationMotor.Small, 0.5f, 5f);
 
         yield return new WaitForSeconds(waitTime);
     }
 
     IEnumerator PaulineElevatorDown(float elevatorTime)
     {
-        CALVETIAGamePad.Instance.Vibrate(CALVETIAGamePad.VibrationMotor.Small, 0.5f, 5f);
+        MAUGamePad.Instance.Vibrate(MAUGamePad.VibrationMotor.Small, 0.5f, 5f);
 
         TweenColor.Begin(paulineGraphics, 0f, new Color(darkness, darkness, darkness, 1.0f));
 
-        CALVETIAPlayer player = CALVETIAWorld.Instance.CurrentPlayer;
+        MAUPlayer player = MAUWorld.Instance.CurrentPlayer;
         player.LockMovement(true);
 
         // Disable navmesh agent to teleport player
@@ -274,7 +274,7 @@ public class K02: MonoBehaviour
         tween.animationCurve = elevatorDownCurve;
         tween = TweenPosition.Begin(player.gameObject, elevatorTime, dummyElevatorDown.position);
         
-        MAUSL.PlaySound(CALVETIASoundType.FX, "K_PLATAFORMA_MOVIMIENTO", false, 0);
+        MAUSL.PlaySound(MAUSoundType.FX, "K_PLATAFORMA_MOVIMIENTO", false, 0);
 
 
         while (tween.enabled)
@@ -282,11 +282,11 @@ public class K02: MonoBehaviour
             yield return null;
         }
 
-        MAUSL.FadeSound(CALVETIASoundType.FX, "K_PLATAFORMA_MOVIMIENTO", 0, 0.1f);
+        MAUSL.FadeSound(MAUSoundType.FX, "K_PLATAFORMA_MOVIMIENTO", 0, 0.1f);
 
-        MAUSL.PlaySoundOnce(CALVETIASoundType.FX, "K_PLATAFORMA_MOVIMIENTO_FINAL", false, 0);
+        MAUSL.PlaySoundOnce(MAUSoundType.FX, "K_PLATAFORMA_MOVIMIENTO_FINAL", false, 0);
 
-        CALVETIAGamePad.Instance.Vibrate(CALVETIAGamePad.VibrationMotor.Larger, 0.5f, 0.2f);
+        MAUGamePad.Instance.Vibrate(MAUGamePad.VibrationMotor.Larger, 0.5f, 0.2f);
 
         player.GetComponent<NavMeshAgent>().enabled = true;
         player.LockMovement(false);
@@ -308,7 +308,7 @@ public class K02: MonoBehaviour
 
     IEnumerator EnterToConversationToGiveItem()
     {
-        CALVETIAInventoryManager.Instance.CurrentInventory.Show(false);
+        MAUInventoryManager.Instance.CurrentInventory.Show(false);
 
         yield return new WaitForSeconds(1.5f);
 
@@ -323,7 +323,7 @@ public class K02: MonoBehaviour
         MAUSL.LockInputAndHideCursor();
 
         // Stop current dialog
-        CALVETIADialogManager.Instance.FlushQueue();
+        MAUDialogManager.Instance.FlushQueue();
 
         // Set bool for conversation to give painting
         GetComponent<K02_Mayhem>().enterToGivePainting = true;
@@ -338,7 +338,7 @@ public class K02: MonoBehaviour
         MAUSL.LockInputAndHideCursor();
 
         // Stop current dialog
-        CALVETIADialogManager.Instance.FlushQueue();
+        MAUDialogManager.Instance.FlushQueue();
 
         // Set bool for conversation to give teeth info
         GetComponent<K02_Mayhem>().enterToGiveInfoTeeth3Teeth = true;
@@ -354,7 +354,7 @@ public class K02: MonoBehaviour
         MAUSL.LockInputAndHideCursor();
 
         // Stop current dialog
-        CALVETIADialogManager.Instance.FlushQueue();
+        MAUDialogManager.Instance.FlushQueue();
 
         // Set bool for conversation to give tablet
         GetComponent<K02_Mayhem>().enterToGiveTablet = true;
@@ -514,7 +514,7 @@ public class K02: MonoBehaviour
     
     public void K02_Outro1_OnOpen_Enable_90()
     {
-        CALVETIADialogManager.Instance.FlushQueue();
+        MAUDialogManager.Instance.FlushQueue();
         // Lock input and hide cursor
         MAUSL.LockInputAndHideCursor();
 

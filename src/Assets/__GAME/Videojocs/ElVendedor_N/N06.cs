@@ -4,40 +4,40 @@ using System.Collections.Generic;
 
 public class N06 : MonoBehaviour
 {
-    private CALVETIAIncidentInteger incidentUsedItemWithBorisTimes;
+    private MAUIncidentInteger incidentUsedItemWithBorisTimes;
 
     public Transform dummyLennyShow;
     public Transform dummyLennyHide;
     public Transform dummyGinesHide1;
     public Transform dummyGinesHide2;
-    public CALVETIANonPlayer lenny;
-    public CALVETIANonPlayer gines;
-    public CALVETIANonPlayer johnStanding;
+    public MAUNonPlayer lenny;
+    public MAUNonPlayer gines;
+    public MAUNonPlayer johnStanding;
     public Sprite johnSprite;
     public Animation[] wineBoxAnimation;
     private bool SKIP_INTRO = false;
 
     void OnDestroy()
     {
-        CALVETIAWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = true;
-        CALVETIAMessaging.RemoveListener(
-            GameEvent.ConversationViewportsClosed, new CALVETIAMessaging.Callback(OnConversationEnds));
+        MAUWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = true;
+        MAUMessaging.RemoveListener(
+            GameEvent.ConversationViewportsClosed, new MAUMessaging.Callback(OnConversationEnds));
     }
 
     #region N06, escena principal
 
     public void N06_OnOpen()
     {
-        MAUSL.PlaySound(CALVETIASoundType.Music, "N06_Gines", false, 0);
-        MAUSL.PlaySound(CALVETIASoundType.Ambience, "Sotano", false);
-        MAUSL.PlaySound(CALVETIASoundType.Ambience, "Ronquidos", false);
+        MAUSL.PlaySound(MAUSoundType.Music, "N06_Gines", false, 0);
+        MAUSL.PlaySound(MAUSoundType.Ambience, "Sotano", false);
+        MAUSL.PlaySound(MAUSoundType.Ambience, "Ronquidos", false);
 
         incidentUsedItemWithBorisTimes =
-            CALVETIAWorld.Instance.GetIncident("N06_UsedItemWithBorisTimes") as CALVETIAIncidentInteger;
+            MAUWorld.Instance.GetIncident("N06_UsedItemWithBorisTimes") as MAUIncidentInteger;
 
-        CALVETIAInventoryManager.Instance.SetButtonsMode(PlayerButtonsMode.Single);
-        CALVETIAWorld.Instance.ChangePlayerControl(2);
-        CALVETIAInventoryManager.Instance.SetPlayerButtonSprite(2, johnSprite);
+        MAUInventoryManager.Instance.SetButtonsMode(PlayerButtonsMode.Single);
+        MAUWorld.Instance.ChangePlayerControl(2);
+        MAUInventoryManager.Instance.SetPlayerButtonSprite(2, johnSprite);
 
         if (MAUSL.GetActivatedTimes("OnOpen") == 1 && !SKIP_INTRO)
         {
@@ -46,7 +46,7 @@ public class N06 : MonoBehaviour
         }
         else
         {
-            CALVETIAWorld.Instance.Veil.FadeIn(1.0f);
+            MAUWorld.Instance.Veil.FadeIn(1.0f);
             MAUSL.UnlockInputAndShowCursor();
             if (MAUSL.GetActivatedTimes("BoxWine_Lock") > 0) {
                 SetWineBoxStatus(true, false);
@@ -62,7 +62,7 @@ public class N06 : MonoBehaviour
     {
         MAUSL.LockInputAndHideCursor();
         yield return StartCoroutine(MAUSL.ShowVideoFullScreen_Coroutine("VN_Intro"));
-        CALVETIAWorld.Instance.Veil.FadeIn(0.3f);
+        MAUWorld.Instance.Veil.FadeIn(0.3f);
         yield return new WaitForSeconds(1.0f);
         MAUSL.UnlockInputAndShowCursor();
         MAUSL.SetProgressIncident("NP_AfterIntro");
@@ -78,7 +78,7 @@ public class N06 : MonoBehaviour
             if (animated) {
                 wineBoxAnimation[0].Play();
                 wineBoxAnimation[1].Play();
-                MAUSL.PlaySoundOnce(CALVETIASoundType.FX, "N_ABRIR_CAJA_VINO", false);
+                MAUSL.PlaySoundOnce(MAUSoundType.FX, "N_ABRIR_CAJA_VINO", false);
             } else {
                 wineBoxAnimation[0]["Box_Open"].normalizedTime = 1.0f; // Show animation lastframe
                 wineBoxAnimation[1]["Box_Open"].normalizedTime = 1.0f;
@@ -181,14 +181,14 @@ public class N06 : MonoBehaviour
         MAUSL.DisableGameObject("John_N_Idle_Amordazado");
         MAUSL.EnableGameObject("John_N");
         MAUSL.LockInputAndHideCursor();
-        CALVETIAInventoryManager.Instance.CurrentInventory.Show(false);
+        MAUInventoryManager.Instance.CurrentInventory.Show(false);
 		yield return new WaitForSeconds(1.5f);
-        CALVETIAInventoryManager.Instance.Lock = true;
-        CALVETIAWorld.Instance.Veil.FadeOut(0.3f);
+        MAUInventoryManager.Instance.Lock = true;
+        MAUWorld.Instance.Veil.FadeOut(0.3f);
         yield return StartCoroutine(MAUSL.CloseAllViewports_Coroutine());
         yield return StartCoroutine(MAUSL.ShowVideoFullScreen_Coroutine("VN_JohnUnties"));
-        CALVETIAInventoryManager.Instance.Lock = false;
-        CALVETIAWorld.Instance.Veil.FadeIn(0.3f);
+        MAUInventoryManager.Instance.Lock = false;
+        MAUWorld.Instance.Veil.FadeIn(0.3f);
         yield return new WaitForSeconds(0.3f);
         GoToGinesConversation();
     }
@@ -303,7 +303,7 @@ public class N06 : MonoBehaviour
     private void GetWineItem( string itemName )
     {
         ReturnCurrentWineItem();
-        CALVETIAInventoryManager.Instance.DontCloseInventoryNextTime = true;
+        MAUInventoryManager.Instance.DontCloseInventoryNextTime = true;
         // Play the take procedure.
         StartCoroutine(TakeWineObject(
             "N00_" + itemName, 
@@ -354,7 +354,7 @@ public class N06 : MonoBehaviour
     private IEnumerator TakeWineObject(string incidentName, string incidentState, string nameGO, string progressIncident = null, float aniTime = 0.2f)
     {
         MAUSL.LockInputAndHideCursor();
-        GameObject go = CALVETIAWorld.Instance.GetGameObject(nameGO);
+        GameObject go = MAUWorld.Instance.GetGameObject(nameGO);
         Tweener tween = null;
         if (go != null) {
             // De-scale the sprite and enable it.
@@ -384,7 +384,7 @@ public class N06 : MonoBehaviour
     private IEnumerator LeaveWineObject(string incidentName, string incidentState, string nameGO, float aniTime = 0.2f)
     {
         MAUSL.LockInputAndHideCursor();
-        GameObject go = CALVETIAWorld.Instance.GetGameObject(nameGO);
+        GameObject go = MAUWorld.Instance.GetGameObject(nameGO);
         Tweener tween = null;
         if (go != null) {
             // De-scale the sprite and enable it.
@@ -459,15 +459,15 @@ public class N06 : MonoBehaviour
     private void GoToGinesConversation()
     {
         MAUSL.LockInputAndHideCursor();
-        CALVETIAMessaging.AddListener(GameEvent.ConversationViewportsClosed, new CALVETIAMessaging.Callback(OnConversationEnds), true);
+        MAUMessaging.AddListener(GameEvent.ConversationViewportsClosed, new MAUMessaging.Callback(OnConversationEnds), true);
         MAUSL.Conv_Load("Conv_N06_GinesCell");
 
-        CALVETIAWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = false;
+        MAUWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = false;
     }
 
     private bool OnConversationEnds(GameEvent gameEvent, object[] param)
     {
-        CALVETIAWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = true;
+        MAUWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = true;
         StartCoroutine(N06Outro_0());
         return false;// remove listener
     }
@@ -480,7 +480,7 @@ public class N06 : MonoBehaviour
         MAUSL.LockInputAndHideCursor();
         yield return StartCoroutine(MAUSL.ShowVideoFullScreen_Coroutine("VN_KillMe"));
         yield return StartCoroutine(lenny.MoveTo_Coroutine(dummyLennyShow.position));
-        CALVETIARotateGO rotateLenny = lenny.gameObject.AddComponent<CALVETIARotateGO>();
+        MAURotateGO rotateLenny = lenny.gameObject.AddComponent<MAURotateGO>();
         rotateLenny.m_sourceGO = lenny.gameObject;
         rotateLenny.m_targetGO = dummyLennyShow.gameObject;
         // Wait until finish.
@@ -496,11 +496,11 @@ public class N06 : MonoBehaviour
         yield return StartCoroutine(gines.MoveTo_Coroutine(dummyGinesHide1.position));
         gines.MoveTo(dummyGinesHide2.position);
         lenny.MoveTo(dummyLennyHide.position);
-        MAUSL.FadeSound(CALVETIASoundType.Ambience, "Ronquidos", 0, 3);
-        CALVETIAWorld.Instance.Veil.FadeOut(3);
+        MAUSL.FadeSound(MAUSoundType.Ambience, "Ronquidos", 0, 3);
+        MAUWorld.Instance.Veil.FadeOut(3);
         yield return new WaitForSeconds(5);
         gines.Agent.Stop(); // Important stop him
-        CALVETIADialogManager.Instance.Paused = false;
+        MAUDialogManager.Instance.Paused = false;
         yield return new WaitForSeconds(3); 
         MAUSL.GoToNextDialogRow();
         yield return new WaitForSeconds(2); 
@@ -522,37 +522,37 @@ public class N06 : MonoBehaviour
     public void N06_GinesLeavesCell_OnOpen_Enable_10() 
     { 
         MAUSL.SetDialogPosition(100, 100);
-        CALVETIADialogManager.Instance.FixedWidth = 600;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
+        MAUDialogManager.Instance.FixedWidth = 600;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
     }
 
     public void N06_GinesLeavesCell_OnOpen_Enable_12()  
     {
         MAUSL.SetDialogPosition(100, 100);
-        CALVETIADialogManager.Instance.FixedWidth = 600;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
+        MAUDialogManager.Instance.FixedWidth = 600;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
     }
     public void N06_GinesLeavesCell_OnOpen_Enable_20() 
     {
         MAUSL.SetDialogPosition(100, 100);
-        CALVETIADialogManager.Instance.FixedWidth = 600;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
+        MAUDialogManager.Instance.FixedWidth = 600;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
     }
     public void N06_GinesLeavesCell_OnOpen_Enable_22() 
     {
         MAUSL.SetDialogPosition(100, 100);
-        CALVETIADialogManager.Instance.FixedWidth = 600;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
+        MAUDialogManager.Instance.FixedWidth = 600;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
     }
     public void N06_GinesLeavesCell_OnOpen_Enable_24() 
     {
         MAUSL.SetDialogPosition(150, 200);
-        CALVETIADialogManager.Instance.FixedWidth = 600;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
+        MAUDialogManager.Instance.FixedWidth = 600;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
     }
     public void N06_GinesLeavesCell_OnOpen_Enable_25() 
     {
-        CALVETIADialogManager.Instance.Paused = true;
+        MAUDialogManager.Instance.Paused = true;
         MAUSL.BallonDialogHide();
         StartCoroutine(N06Outro_1());
     }

@@ -4,7 +4,7 @@ public class N06_GinesCell : MonoBehaviour
 {
     void OnDestroy()
     {
-        CALVETIAMessaging.RemoveListener(GameEvent.DialogEnds, new CALVETIAMessaging.Callback(CloseConversationOnDialogEnds));
+        MAUMessaging.RemoveListener(GameEvent.DialogEnds, new MAUMessaging.Callback(CloseConversationOnDialogEnds));
     }
 
     public void Conv_N06_GinesCell()
@@ -108,7 +108,7 @@ public class N06_GinesCell : MonoBehaviour
     }
     public void Conv_N06_GinesCell_Lv3_Ch1_2()
     {
-        CALVETIAMessaging.AddListener(GameEvent.DialogEnds, new CALVETIAMessaging.Callback(CloseConversationOnDialogEnds), true);
+        MAUMessaging.AddListener(GameEvent.DialogEnds, new MAUMessaging.Callback(CloseConversationOnDialogEnds), true);
         MAUSL.SetIncident("N03_JohnForgivesGines", "No", false);
 
     }
@@ -151,7 +151,7 @@ public class N06_GinesCell : MonoBehaviour
     }
     public void Conv_N06_GinesCell_Lv3_Ch2_2()
     {
-        CALVETIAMessaging.AddListener(GameEvent.DialogEnds, new CALVETIAMessaging.Callback(CloseConversationOnDialogEnds), true);
+        MAUMessaging.AddListener(GameEvent.DialogEnds, new MAUMessaging.Callback(CloseConversationOnDialogEnds), true);
         MAUSL.SetIncident("N03_JohnForgivesGines", "Yes", false);
     }
     public void Conv_N06_GinesCell_Lv3_Ch2_4()

@@ -28,7 +28,7 @@ public class N04 : MonoBehaviour
 
     public float timeBetweenPatrols = 30f;
 
-    public CALVETIANonPlayer lenny;
+    public MAUNonPlayer lenny;
 
     public GameObject gines;
     public GameObject ginesDoor;
@@ -36,7 +36,7 @@ public class N04 : MonoBehaviour
 
     public PathDummies pathDummies;
 
-    public CALVETIAFollowerNonPlayer lennyFollower;
+    public MAUFollowerNonPlayer lennyFollower;
 
     public Animator animatorGines;
     public Animator animatorPauline;
@@ -57,10 +57,10 @@ public class N04 : MonoBehaviour
 
     #region Incidents
 
-    private CALVETIAIncidentInteger incidentGinesSlopeTimes;
-    private CALVETIAIncidentInteger incidentDangerZoneTimes;
-    private CALVETIAIncidentInteger incidentAtriumOpenedTimes;
-    private CALVETIAIncidentInteger incidentPassingByPhrase;
+    private MAUIncidentInteger incidentGinesSlopeTimes;
+    private MAUIncidentInteger incidentDangerZoneTimes;
+    private MAUIncidentInteger incidentAtriumOpenedTimes;
+    private MAUIncidentInteger incidentPassingByPhrase;
 
     #endregion
 
@@ -101,7 +101,7 @@ public class N04 : MonoBehaviour
 
         yield return null;
 
-        while (CALVETIAWorld.Instance.CurrentLoadedScene == "N04_AtriumAlley" && !coroutinesStopped)
+        while (MAUWorld.Instance.CurrentLoadedScene == "N04_AtriumAlley" && !coroutinesStopped)
         {
             //Direccion
             string sSide = MAUSL.GetCurrentIncidentState("N04_PatrolSide");
@@ -226,13 +226,13 @@ public class N04 : MonoBehaviour
         yield return null;
 
         while (!animatorGines.GetCurrentAnimatorStateInfo(0).IsName("Gines_Actual_Idle")
-            && CALVETIAWorld.Instance.CurrentLoadedScene == "N04_AtriumAlley"
+            && MAUWorld.Instance.CurrentLoadedScene == "N04_AtriumAlley"
             && !coroutinesStopped)
         {
-            if (CALVETIAViewportManager.Instance.CurrentViewport != null
-                || CALVETIAInventoryManager.Instance.IsShowing
-                || CALVETIAWorld.Instance.UIController.IsStoryBoardOpened
-                || CALVETIAWorld.Instance.UIController.MenuWindowManager.IsShowing
+            if (MAUViewportManager.Instance.CurrentViewport != null
+                || MAUInventoryManager.Instance.IsShowing
+                || MAUWorld.Instance.UIController.IsStoryBoardOpened
+                || MAUWorld.Instance.UIController.MenuWindowManager.IsShowing
                 || paulineInHotspot)
             {
                 currState = MovementState.PAUSED;
@@ -278,15 +278,15 @@ public class N04 : MonoBehaviour
     {
         m_reverb.SetActive(true);
 
-        MAUSL.PlaySound(CALVETIASoundType.Ambience, "Barrio", true);
+        MAUSL.PlaySound(MAUSoundType.Ambience, "Barrio", true);
 
         if (animated)
         {
-            CALVETIAWorld.Instance.Veil.FadeIn(1f);
+            MAUWorld.Instance.Veil.FadeIn(1f);
 
             animatorPauline.SetTrigger("ExitFromSewer");
 
-            while (ginesDoor.activeInHierarchy || lennyDoor.activeInHierarchy || CALVETIADialogManager.Instance.IsShowingDialog || CALVETIADialogManager.Instance.Paused)
+            while (ginesDoor.activeInHierarchy || lennyDoor.activeInHierarchy || MAUDialogManager.Instance.IsShowingDialog || MAUDialogManager.Instance.Paused)
             {
                 yield return null;
             }
@@ -295,7 +295,7 @@ public class N04 : MonoBehaviour
         }
         else
         {
-            CALVETIAWorld.Instance.Veil.FadeIn(1f);
+            MAUWorld.Instance.Veil.FadeIn(1f);
         }
 
         yield return new WaitForSeconds(1f);
@@ -315,7 +315,7 @@ public class N04 : MonoBehaviour
 
     public void ResumeDialog()
     {
-        CALVETIADialogManager.Instance.Paused = false;
+        MAUDialogManager.Instance.Paused = false;
     }
 
     public void CloseSewer()
@@ -335,9 +335,9 @@ public class N04 : MonoBehaviour
 
     public void PlayGinesSlabRow()
     {
-        if (!CALVETIADialogManager.Instance.IsShowingDialog)
+        if (!MAUDialogManager.Instance.IsShowingDialog)
         {
-            CALVETIADialogManager.Instance.ForceSkipAll();
+            MAUDialogManager.Instance.ForceSkipAll();
 
             switch (incidentGinesSlopeTimes.Value % 6)
             {
@@ -365,9 +365,9 @@ public class N04 : MonoBehaviour
 
     public void PlayGinesBigSlabRow()
     {
-        if (!CALVETIADialogManager.Instance.IsShowingDialog)
+        if (!MAUDialogManager.Instance.IsShowingDialog)
         {
-            CALVETIADialogManager.Instance.ForceSkipAll();
+            MAUDialogManager.Instance.ForceSkipAll();
 
             MAUSL.PlayRows("N04", "Slab", "OnOpen", "Wedge", 4, 6);
 
@@ -452,8 +452,8 @@ public class N04 : MonoBehaviour
     {
         paulineInHotspot = true;
 
-        CALVETIAInventoryManager.Instance.Lock = true;
-        CALVETIADialogManager.Instance.Paused = true;
+        MAUInventoryManager.Instance.Lock = true;
+        MAUDialogManager.Instance.Paused = true;
 
         if (lockInput)
         {
@@ -466,7 +466,7 @@ public class N04 : MonoBehaviour
 
         yield return new WaitForSeconds(animatorPauline.GetCurrentAnimatorClipInfo(0)[0].clip.length - 0.1f);
 
-        CALVETIAInventoryManager.Instance.Lock = false;
+        MAUInventoryManager.Instance.Lock = false;
 
         yield return StartCoroutine(MAUSL.OpenViewport_Coroutine(sViewport, false, false, true, false));
 
@@ -477,12 +477,12 @@ public class N04 : MonoBehaviour
 
         if (showInventory)
         {
-            CALVETIAInventoryManager.Instance.CurrentInventory.Show(true, 0);
+            MAUInventoryManager.Instance.CurrentInventory.Show(true, 0);
         }
 
         paulineInHotspot = false;
 
-        CALVETIADialogManager.Instance.Paused = false;
+        MAUDialogManager.Instance.Paused = false;
         MAUSL.PlayDialog();
 
         if (lockInput)
@@ -491,7 +491,7 @@ public class N04 : MonoBehaviour
         }
 
         this.returnStateName = returnStateName;
-        CALVETIAMessaging.AddListener(GameEvent.ViewportCloseAnimationEnds, OnEndViewportClosing); 
+        MAUMessaging.AddListener(GameEvent.ViewportCloseAnimationEnds, OnEndViewportClosing); 
         MAUSL.SetAnimParameter("Pauline_Amsterdan_Abierta", sGoAnimParam, "B", "false");
     }
 
@@ -511,13 +511,13 @@ public class N04 : MonoBehaviour
 
     public void N04_OnOpen()
     {
-        CALVETIAInventoryManager.Instance.SetButtonsMode(PlayerButtonsMode.Single);
-        CALVETIAWorld.Instance.ChangePlayerControl(1);
+        MAUInventoryManager.Instance.SetButtonsMode(PlayerButtonsMode.Single);
+        MAUWorld.Instance.ChangePlayerControl(1);
 
-        incidentGinesSlopeTimes = CALVETIAWorld.Instance.GetIncident("N04_GinesSlopeTimes") as CALVETIAIncidentInteger;
-        incidentDangerZoneTimes = CALVETIAWorld.Instance.GetIncident("N04_DangerZoneTimes") as CALVETIAIncidentInteger;
-        incidentAtriumOpenedTimes = CALVETIAWorld.Instance.GetIncident("N04_AtriumOpenedTimes") as CALVETIAIncidentInteger;
-        incidentPassingByPhrase = CALVETIAWorld.Instance.GetIncident("N04_PassingByPhrase") as CALVETIAIncidentInteger;
+        incidentGinesSlopeTimes = MAUWorld.Instance.GetIncident("N04_GinesSlopeTimes") as MAUIncidentInteger;
+        incidentDangerZoneTimes = MAUWorld.Instance.GetIncident("N04_DangerZoneTimes") as MAUIncidentInteger;
+        incidentAtriumOpenedTimes = MAUWorld.Instance.GetIncident("N04_AtriumOpenedTimes") as MAUIncidentInteger;
+        incidentPassingByPhrase = MAUWorld.Instance.GetIncident("N04_PassingByPhrase") as MAUIncidentInteger;
 
         SetVoices(true);
 
@@ -529,21 +529,21 @@ public class N04 : MonoBehaviour
 
     public void SetVoices(bool anim = true, bool reset = false)
     {
-        if (CALVETIAWorld.Instance.SoundController != null)
+        if (MAUWorld.Instance.SoundController != null)
         {
-            CALVETIAVoice voiceGines = CALVETIAWorld.Instance.SoundController.GetVoice("GINES");
-            CALVETIAVoice voiceLenny = CALVETIAWorld.Instance.SoundController.GetVoice("LENNY");
+            MAUVoice voiceGines = MAUWorld.Instance.SoundController.GetVoice("GINES");
+            MAUVoice voiceLenny = MAUWorld.Instance.SoundController.GetVoice("LENNY");
             
-            CALVETIAWorld.Instance.SoundController.RegisterVoice(voiceGines);
-            CALVETIAWorld.Instance.SoundController.RegisterVoice(voiceLenny);
+            MAUWorld.Instance.SoundController.RegisterVoice(voiceGines);
+            MAUWorld.Instance.SoundController.RegisterVoice(voiceLenny);
 
             voiceGines.channelVoice.AudioSource.spatialBlend = 1f;
             voiceGines.channelVoice.AudioSource.rolloffMode = AudioRolloffMode.Linear;
-            voiceGines.channelVoice.AudioSource.maxDistance = CALVETIAWorld.Instance.CurrentLoadedScene == "N02_Atrium" ? 150 : 15;
+            voiceGines.channelVoice.AudioSource.maxDistance = MAUWorld.Instance.CurrentLoadedScene == "N02_Atrium" ? 150 : 15;
             
             voiceLenny.channelVoice.AudioSource.spatialBlend = 1f;
             voiceLenny.channelVoice.AudioSource.rolloffMode = AudioRolloffMode.Linear;
-            voiceLenny.channelVoice.AudioSource.maxDistance = CALVETIAWorld.Instance.CurrentLoadedScene == "N02_Atrium" ? 150 : 15;
+            voiceLenny.channelVoice.AudioSource.maxDistance = MAUWorld.Instance.CurrentLoadedScene == "N02_Atrium" ? 150 : 15;
         }
     }
 
@@ -575,20 +575,20 @@ public class N04 : MonoBehaviour
         if (MAUSL.GetActivatedTimes("OnOpen") == 1 && !SKIP_INTRO)
         {
             DisableDangerZone();
-            CALVETIADialogManager.Instance.Paused = true;
+            MAUDialogManager.Instance.Paused = true;
             MAUSL.SetAnimState("Pauline_Amsterdan_Abierta", "Pauline_N_Alcantarilla_Idle");
 
-            CALVETIAWorld.Instance.Veil.FadeIn(2f);
+            MAUWorld.Instance.Veil.FadeIn(2f);
 
             MAUSL.ShowVideoFullScreen("VN_IntroN04", OnIntroN04Ends);
         }
         else
         {
-            CALVETIAWorld.Instance.Veil.FadeIn(1f);
+            MAUWorld.Instance.Veil.FadeIn(1f);
 
             if (MAUSL.CheckIncidentState("N04_PuzzleCompeted", "False"))
             {
-                if (CALVETIAWorld.Instance.PreviousLoadedScene == "N02_Atrium")
+                if (MAUWorld.Instance.PreviousLoadedScene == "N02_Atrium")
                 {
                     phraseAfterAtrium = true;
 
@@ -613,7 +613,7 @@ public class N04 : MonoBehaviour
                         }
                     }
                 }
-                else if (CALVETIAWorld.Instance.PreviousLoadedScene == string.Empty)
+                else if (MAUWorld.Instance.PreviousLoadedScene == string.Empty)
                 {
                     //forzar el estado idle
                     MAUSL.SetAnimState("Pauline_Amsterdan_Abierta", "Idle");
@@ -652,35 +652,35 @@ public class N04 : MonoBehaviour
 
     void OnIntroN04Ends()
     {
-        CALVETIADialogManager.Instance.Paused = false;
+        MAUDialogManager.Instance.Paused = false;
     }
 
     public void N04_OnOpen_OnOpen_Enable_2()
     {
         MAUSL.SetDialogPosition(1200f, 100f);
-        CALVETIADialogManager.Instance.FixedWidth = 600f;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.NoPeak;
+        MAUDialogManager.Instance.FixedWidth = 600f;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.NoPeak;
     }
 
     public void N04_OnOpen_OnOpen_Enable_4()
     {
         MAUSL.SetDialogPosition(1200f, 100f);
-        CALVETIADialogManager.Instance.FixedWidth = 600f;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.NoPeak;
+        MAUDialogManager.Instance.FixedWidth = 600f;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.NoPeak;
     }
 
     public void N04_OnOpen_OnOpen_Enable_6()
     {
         MAUSL.SetDialogPosition(1200f, 100f);
-        CALVETIADialogManager.Instance.FixedWidth = 600f;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.NoPeak;
+        MAUDialogManager.Instance.FixedWidth = 600f;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.NoPeak;
     }
 
     public void N04_OnOpen_OnOpen_Enable_7()
     {
         MAUSL.BallonDialogHide();
 
-        CALVETIADialogManager.Instance.Paused = true;
+        MAUDialogManager.Instance.Paused = true;
 
         StartCoroutine(IntroN04(true));
     }
@@ -688,43 +688,43 @@ public class N04 : MonoBehaviour
     public void N04_OnOpen_OnOpen_Enable_10()
     {
         MAUSL.SetDialogPosition(700f, 100f);
-        CALVETIADialogManager.Instance.FixedWidth = 600f;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
+        MAUDialogManager.Instance.FixedWidth = 600f;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
     }
 
     public void N04_OnOpen_OnOpen_Enable_12()
     {
         MAUSL.SetDialogPosition(1000f, 200f);
-        CALVETIADialogManager.Instance.FixedWidth = 600f;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
+        MAUDialogManager.Instance.FixedWidth = 600f;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
     }
 
     public void N04_OnOpen_OnOpen_Enable_14()
     {
         MAUSL.SetDialogPosition(550f, 100f);
-        CALVETIADialogManager.Instance.FixedWidth = 600f;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomRight;
+        MAUDialogManager.Instance.FixedWidth = 600f;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomRight;
     }
 
     public void N04_OnOpen_OnOpen_Enable_16()
     {
         MAUSL.SetDialogPosition(900f, 100f);
-        CALVETIADialogManager.Instance.FixedWidth = 600f;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomRight;
+        MAUDialogManager.Instance.FixedWidth = 600f;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomRight;
     }
 
     public void N04_OnOpen_OnOpen_Enable_18()
     {
         MAUSL.SetDialogPosition(1100f, 100f);
-        CALVETIADialogManager.Instance.FixedWidth = 600f;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.NoPeak;
+        MAUDialogManager.Instance.FixedWidth = 600f;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.NoPeak;
     }
 
     public void N04_OnOpen_OnOpen_Enable_20()
     {
         MAUSL.SetDialogPosition(1100f, 100f);
-        CALVETIADialogManager.Instance.FixedWidth = 600f;
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.NoPeak;
+        MAUDialogManager.Instance.FixedWidth = 600f;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.NoPeak;
     }
 
     public void N04_GinesSlab()
@@ -756,16 +756,16 @@ public class N04 : MonoBehaviour
         {
             case PatrolDirection.LEFT:
                 MAUSL.SetDialogPosition(1200f, 200f);
-                CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
+                MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomLeft;
                 break;
 
             case PatrolDirection.RIGHT:
                 MAUSL.SetDialogPosition(1300f, 200f);
-                CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomRight;
+                MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomRight;
                 break;
         }
         
-        CALVETIADialogManager.Instance.FixedWidth = 600f;
+        MAUDialogManager.Instance.FixedWidth = 600f;
     }
 
     public void N04_PaulineSprite()
@@ -806,7 +806,7 @@ public class N04 : MonoBehaviour
 
     public void N04_PaulineSprite_Jeans_Enable_2()
     {
-        if (CALVETIAWorld.Instance.CurrentLoadedBlock == 'K')
+        if (MAUWorld.Instance.CurrentLoadedBlock == 'K')
         { 
             MAUSL.KeepPhrase(2);
         }
@@ -886,7 +886,7 @@ public class N04 : MonoBehaviour
 
         yield return new WaitForSeconds(0.7f);
 
-        CALVETIAWorld.Instance.Veil.FadeOut(0.3f);
+        MAUWorld.Instance.Veil.FadeOut(0.3f);
 
         yield return new WaitForSeconds(0.3f);
 
@@ -1044,7 +1044,7 @@ public class N04 : MonoBehaviour
         {
             phraseAfterAtrium = false;
 
-            CALVETIADialogManager.Instance.ForceSkipAll();
+            MAUDialogManager.Instance.ForceSkipAll();
             MAUSL.PlayRows("N04", "Atrium", "OnOpen", N02.GetOptionLetter(incidentAtriumOpenedTimes.Value - 1), 8);
             MAUSL.PlayDialog();
         }
@@ -1209,9 +1209,9 @@ public class N04 : MonoBehaviour
         {
             MAUSL.LockInputAndHideCursor();
             MAUSL.GodDialogHide();
-            CALVETIADialogManager.Instance.Paused = true;
+            MAUDialogManager.Instance.Paused = true;
 
-            CALVETIAMessaging.AddListener(GameEvent.InventoryClosed, OnInfoKeyNTaken);
+            MAUMessaging.AddListener(GameEvent.InventoryClosed, OnInfoKeyNTaken);
 
             MAUSL.SetIncident("N00_InfoKeyN", "Available");
         }
@@ -1220,7 +1220,7 @@ public class N04 : MonoBehaviour
     bool OnInfoKeyNTaken(GameEvent gameEvent, object[] param)
     {
         MAUSL.UnlockInputAndShowCursor();
-        CALVETIADialogManager.Instance.Paused = false;
+        MAUDialogManager.Instance.Paused = false;
 
         MAUSL.SetProgressIncident("NP_GetInfoKey");
 
@@ -1245,7 +1245,7 @@ public class N04 : MonoBehaviour
     public void N04_Wedge_OnOpen_Enable_2()
     {
         MAUSL.LockInputAndHideCursor();
-        CALVETIAMessaging.AddListener(GameEvent.InventoryClosed, OnWedgeTaken);
+        MAUMessaging.AddListener(GameEvent.InventoryClosed, OnWedgeTaken);
         StartCoroutine(GetItemDelayed("Wedge_OnOpen", 1f));
     }
 
@@ -1280,7 +1280,7 @@ public class N04 : MonoBehaviour
     {
         if (MAUSL.CheckIncidentState("N00_Wedge", "Lost"))
         {
-            Transform tiles = CALVETIAViewportManager.Instance.CurrentViewport.UnityGameObject.transform.GetChild(1).GetChild(0);
+            Transform tiles = MAUViewportManager.Instance.CurrentViewport.UnityGameObject.transform.GetChild(1).GetChild(0);
 
             tiles.GetChild(1).gameObject.SetActive(false);
             Transform wedge = tiles.GetChild(2);
@@ -1331,7 +1331,7 @@ public class N04 : MonoBehaviour
 
     IEnumerator PutWedgeInSlab()
     {
-        CALVETIAInventoryManager.Instance.CurrentInventory.Show(false, 0);
+        MAUInventoryManager.Instance.CurrentInventory.Show(false, 0);
 
         MAUSL.LockInputAndHideCursor();
 
@@ -1341,7 +1341,7 @@ public class N04 : MonoBehaviour
 
         MAUSL.CloseAllItemToUseWithWindows();
 
-        Transform tiles = CALVETIAViewportManager.Instance.CurrentViewport.UnityGameObject.transform.GetChild(1).GetChild(0);
+        Transform tiles = MAUViewportManager.Instance.CurrentViewport.UnityGameObject.transform.GetChild(1).GetChild(0);
         tiles.GetChild(1).gameObject.SetActive(false);
         tiles.GetChild(2).gameObject.SetActive(true);
         
@@ -1350,7 +1350,7 @@ public class N04 : MonoBehaviour
         MAUSL.SetIncident("N00_Wedge", "Lost");
         MAUSL.SetIncident("N04_SlopePuzzle", "Risen");
 
-        CALVETIAWorld.Instance.Veil.FadeOut(1f);
+        MAUWorld.Instance.Veil.FadeOut(1f);
 
         yield return new WaitForSeconds(1f);
 
@@ -1358,7 +1358,7 @@ public class N04 : MonoBehaviour
 
         yield return new WaitForSeconds(2f);
 
-        CALVETIAWorld.Instance.Veil.FadeIn(1f);
+        MAUWorld.Instance.Veil.FadeIn(1f);
 
         yield return new WaitForSeconds(1f);
 
@@ -1378,13 +1378,13 @@ public class N04 : MonoBehaviour
     public void N04_Slab_OnOpen_Wedge_4()
     {
         MAUSL.SetDialogPosition(1100f, 200f);
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomRight;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomRight;
     }
 
     public void N04_Slab_OnOpen_Wedge_6()
     {
         MAUSL.SetDialogPosition(1200f, 200f);
-        CALVETIADialogManager.Instance.FixedPeak = BallonPeakPosition.BottomRight;
+        MAUDialogManager.Instance.FixedPeak = BallonPeakPosition.BottomRight;
         MAUSL.ExecuteOnCurrentRowEnds(N04_Slab_OnOpen_Wedge_6_Ends);
     }
 
@@ -1455,7 +1455,7 @@ public class N04 : MonoBehaviour
         if (MAUSL.CheckIncidentState("N04_BoxesSmallNumber", "2Box"))
         {
             MAUSL.SkipDialogPhrase(2);
-            CALVETIAInventoryManager.Instance.DontCloseInventoryNextTime = true;
+            MAUInventoryManager.Instance.DontCloseInventoryNextTime = true;
 
             MAUSL.SetIncident("N04_BoxesSmallNumber", "1Box");
 
@@ -1467,7 +1467,7 @@ public class N04 : MonoBehaviour
     {
         MAUSL.LockInputAndHideCursor();
 
-        GameObject go = CALVETIAWorld.Instance.GetGameObject(nameGO);
+        GameObject go = MAUWorld.Instance.GetGameObject(nameGO);
         Tweener tween = null;
 
         if (go != null)
@@ -1507,7 +1507,7 @@ public class N04 : MonoBehaviour
     {
         MAUSL.LockInputAndHideCursor();
 
-        GameObject go = CALVETIAWorld.Instance.GetGameObject(nameGO);
+        GameObject go = MAUWorld.Instance.GetGameObject(nameGO);
         Tweener tween = null;
 
         if (go != null)
@@ -1562,7 +1562,7 @@ public class N04 : MonoBehaviour
         //cojer caja mediana
         if (MAUSL.CheckIncidentState("N04_BoxesMediumNumber", "2Box"))
         {
-            CALVETIAInventoryManager.Instance.DontCloseInventoryNextTime = true;
+            MAUInventoryManager.Instance.DontCloseInventoryNextTime = true;
             StartCoroutine(TakeBox("N00_MediumBox", "Taken", "Boxes_VP_MediumBox", "NP_GetItemMediumBox"));
 
             MAUSL.SetIncident("N04_BoxesMediumNumber", "1Box");
@@ -1601,7 +1601,7 @@ public class N04 : MonoBehaviour
         //cojer caja grande
         if (MAUSL.CheckIncidentState("N04_BoxesBigNumber", "2Box"))
         {
-            CALVETIAInventoryManager.Instance.DontCloseInventoryNextTime = true;
+            MAUInventoryManager.Instance.DontCloseInventoryNextTime = true;
             StartCoroutine(TakeBox("N00_BigBox", "Taken", "Boxes_VP_BigBox", "NP_GetItemBigBox"));
 
             MAUSL.SetIncident("N04_BoxesBigNumber", "1Box");
@@ -1660,7 +1660,7 @@ public class N04 : MonoBehaviour
 
         yield return new WaitForSeconds(1f);
 
-        CALVETIAWorld.Instance.Veil.FadeOut(0.3f);
+        MAUWorld.Instance.Veil.FadeOut(0.3f);
 
         yield return new WaitForSeconds(0.3f);
 
@@ -1712,8 +1712,8 @@ public class N04 : MonoBehaviour
         if (MAUSL.CheckIncidentState("N00_InfoHole", "NotAvailable"))
         {
             MAUSL.LockInputAndHideCursor();
-            CALVETIAInventoryManager.Instance.DontCloseInventoryNextTime = true;
-            CALVETIAMessaging.AddListener(GameEvent.InventoryItemsAnimationEnds, MAUSL.UnlockInputAndShowCursorOnEvent);
+            MAUInventoryManager.Instance.DontCloseInventoryNextTime = true;
+            MAUMessaging.AddListener(GameEvent.InventoryItemsAnimationEnds, MAUSL.UnlockInputAndShowCursorOnEvent);
             MAUSL.SetIncident("N00_InfoHole", "Available");
 
             MAUSL.SetProgressIncident("NP_GetInfoHole");
@@ -1847,7 +1847,7 @@ public class N04 : MonoBehaviour
 
     void InsertLastUsedObjectPhrase()
     {
-        MAUSL.InsertRows("N04", "AssembledBoxBig", "OnOpen", CALVETIAInventoryManager.Instance.UseWindowController.CurrentItemToUseWith.name.Replace("ItemToUseWith_", string.Empty));
+        MAUSL.InsertRows("N04", "AssembledBoxBig", "OnOpen", MAUInventoryManager.Instance.UseWindowController.CurrentItemToUseWith.name.Replace("ItemToUseWith_", string.Empty));
     }
 
     public void N04_AssembledBoxBig_OnOpen_InfoHoleInfoHide_2()
@@ -1891,10 +1891,10 @@ public class N04 : MonoBehaviour
     {
         MAUSL.LockInputAndHideCursor();
 
-        CALVETIAInventoryManager.Instance.CurrentInventory.Show(false, 0);
-        CALVETIAInventoryManager.Instance.Lock = true;
+        MAUInventoryManager.Instance.CurrentInventory.Show(false, 0);
+        MAUInventoryManager.Instance.Lock = true;
 
-        CALVETIAWorld.Instance.Veil.FadeOut(1f);
+        MAUWorld.Instance.Veil.FadeOut(1f);
 
         MAUSL.CloseAllItemToUseWithWindows();
 
@@ -1904,7 +1904,7 @@ public class N04 : MonoBehaviour
 
         yield return new WaitForSeconds(1.1f);
 
-        CALVETIAInventoryManager.Instance.Lock = false;
+        MAUInventoryManager.Instance.Lock = false;
 
         MAUSL.SetIncident("N04_PuzzleCompeted", "True");
         MAUSL.OpenScene("N02_Atrium|0");
@@ -1920,11 +1920,11 @@ public class N04 : MonoBehaviour
         MAUSL.SetAnimState("Pauline_Amsterdan_Abierta", "Pauline_N04_Exit_Door");
 
         animatorDoor.SetTrigger("ExitDoor");
-        MAUSL.FadeSound(CALVETIASoundType.Ambience, "Barrio", 0);
+        MAUSL.FadeSound(MAUSoundType.Ambience, "Barrio", 0);
 
         yield return new WaitForSeconds(3f);
 
-        CALVETIAWorld.Instance.Veil.FadeOut(2f);
+        MAUWorld.Instance.Veil.FadeOut(2f);
 
         yield return new WaitForSeconds(2.1f);
 
@@ -1945,8 +1945,8 @@ public class N04 : MonoBehaviour
         if (MAUSL.CheckIncidentState("N00_InfoHide", "NotAvailable"))
         {
             MAUSL.LockInputAndHideCursor();
-            CALVETIAInventoryManager.Instance.DontCloseInventoryNextTime = true;
-            CALVETIAMessaging.AddListener(GameEvent.InventoryItemsAnimationEnds, MAUSL.UnlockInputAndShowCursorOnEvent);
+            MAUInventoryManager.Instance.DontCloseInventoryNextTime = true;
+            MAUMessaging.AddListener(GameEvent.InventoryItemsAnimationEnds, MAUSL.UnlockInputAndShowCursorOnEvent);
             MAUSL.SetIncident("N00_InfoHide", "Available");
 
             MAUSL.SetProgressIncident("NP_GetInfoHide");
@@ -2008,7 +2008,7 @@ public class N04 : MonoBehaviour
             else
             {
                 MAUSL.SkipDialogPhrase(new int[] { 2, 3, 4 });
-                CALVETIAInventoryManager.Instance.CurrentInventory.Show(true, 0);
+                MAUInventoryManager.Instance.CurrentInventory.Show(true, 0);
             }
         }
     }
@@ -2023,13 +2023,13 @@ public class N04 : MonoBehaviour
         MAUSL.LockInputAndHideCursor();
 
         MAUSL.GodDialogHide();
-        CALVETIADialogManager.Instance.Paused = true;
+        MAUDialogManager.Instance.Paused = true;
 
         yield return StartCoroutine(MAUSL.OverlapVideoInViewport_Coroutine("VN_PaulineWindow", true, null));
 
         MAUSL.UnlockInputAndShowCursor();
 
-        CALVETIADialogManager.Instance.Paused = false;
+        MAUDialogManager.Instance.Paused = false;
     }
 
     public void N04_Window_OnOpen_Enable_4()
@@ -2039,7 +2039,7 @@ public class N04 : MonoBehaviour
 
     public void N04_Window_OnOpen_Enable_4_Ends()
     {
-        CALVETIAInventoryManager.Instance.CurrentInventory.Show(true, 0);
+        MAUInventoryManager.Instance.CurrentInventory.Show(true, 0);
     }
 
     public void N04_Window_OnOpen_Wedge_2()

@@ -1,9 +1,0 @@
-using UnityEngine;
-
-public class CALVETIAAnimatorDisableGameObjectFSM : StateMachineBehaviour {
-
-	public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-	{
-		animator.gameObject.SetActive(false);
-	}
-}

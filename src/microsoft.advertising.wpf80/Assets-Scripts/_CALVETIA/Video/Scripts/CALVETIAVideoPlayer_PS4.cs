@@ -1,7 +1,0 @@
-using UnityEngine;
-
-[RequireComponent(typeof(MeshRenderer))]
-public class CALVETIAVideoPlayer_PS4 : CALVETIAVideoPlayer
-{
-
-}

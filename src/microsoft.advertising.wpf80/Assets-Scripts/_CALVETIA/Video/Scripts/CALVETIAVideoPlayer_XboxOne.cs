@@ -1,8 +1,0 @@
-using UnityEngine;
-
-[RequireComponent(typeof(MeshRenderer))]
-[RequireComponent(typeof(AudioSource))]
-public class CALVETIAVideoPlayer_XboxOne : CALVETIAVideoPlayer
-{
-	
-}

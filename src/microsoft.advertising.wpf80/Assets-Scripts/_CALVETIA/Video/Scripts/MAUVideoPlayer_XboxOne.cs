@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[RequireComponent(typeof(MeshRenderer))]
+[RequireComponent(typeof(AudioSource))]
+public class MAUVideoPlayer_XboxOne : MAUVideoPlayer
+{
+	
+}
