@@ -327,7 +327,7 @@ public class MAUViewport3D : MonoBehaviour, MAUIViewport
 		MAUWorld.Instance.UIController.ViewportUI.SetActive(viewportUI, true);
 	}
 	
-	virtual public void OnClose(bool animate)
+	virtual public void OnClose(bool animate = true)
 	{
 		if(MAUGamePad.Instance.GamepadEnabled && MAUWorld.Instance.UIController.ViewportUI.ViewportButtonsControllerClose.Viewport as MAUViewport3D == this)
 		{

@@ -530,7 +530,7 @@ public class MAUScript : MonoBehaviour
 		return rowsList;
 	}
 		
-	public MAUScriptRow GetRow(string screenName, string hotspotName, string subHotspotName, string actionName, int line)
+	public MAUScriptRow GetRow(string screenName, string hotspotName, string subHotspotName, string actionName = "Enable", int line = 1)
 	{
 		
 		List<MAUScriptRow> rowsList = GetRows(screenName, hotspotName);

@@ -199,11 +199,11 @@ public class MAUDialogCanvasInfo : MAUDialogCanvas {
 
         //Hasta que no termine la colocación del diálogo y la animacion del viewport no lanzamos el DialogShowed
         if (MAUInventoryManager.Instance.UseWindowController.CurrentItemToUseWith != null &&
-            MAUInventoryManager.Instance.UseWindowController.CurrentItemToUseWith.State == SpriteState.CLOSED)
+            MAUInventoryManager.Instance.UseWindowController.CurrentItemToUseWith.State == UIElementState.Hidden)
         {
             MAUMessaging.AddListener(GameEvent.ItemsToUseWithWindowsOpenAnimationEnd, OnViewportOrItemOpenAnimationEnds, true);
         }
-        else if (MAUViewportManager.Instance.CurrentViewport == null || MAUViewportManager.Instance.CurrentViewport.State != SpriteState.CLOSED)  
+        else if (MAUViewportManager.Instance.CurrentViewport == null || MAUViewportManager.Instance.CurrentViewport.State != UIElementState.Hidden)  
         {
             OnViewportOrItemOpenAnimationEnds(GameEvent.ViewportOpenAnimationEnds);
         }

@@ -10,7 +10,7 @@ public class MAUSaveGame
 		public string CurrentLevel;
 		public int CurrentProgress = 0;
 		public int ExtraProgress = 0;
-		public int CurrentPlayer = MAUWorld.PLAYER_1;
+		public int CurrentPlayer = 1;
 		public MAUUtils.Vector3Serializer[] PlayerPosition = new MAUUtils.Vector3Serializer[2];
 		public MAUUtils.QuaternionSerializer[] PlayerRotation = new MAUUtils.QuaternionSerializer[2];
 		public int EntryPoint = -1;

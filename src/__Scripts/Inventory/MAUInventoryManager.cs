@@ -231,7 +231,7 @@ public class MAUInventoryManager : MonoBehaviour {
 		}
 	}
 
-    public void Show(bool _bShow, float _fTimeBeforceClose = 0.0f, int openInventoryOfPlayer = -1)
+    public void Show(bool _bShow = true, float _fTimeBeforceClose = 0.0f, int openInventoryOfPlayer = -1)
     {
         if (Lock)
             return;

@@ -460,7 +460,7 @@ public class MAUDialogManager : MonoBehaviour
 	        // Execute script marked on this row
 	        bool scriptExecution = MAUScriptEngine.Instance.ExecuteScript(_row.ScriptCode, this);
 			// Execute internal script
-	        bool internalScriptExecution = MAUScriptEngine.Instance.ExecuteInternalScript(_row.Screen != "Conv" ? _row.Hotspot : _row.Screen, _row.Key);
+	        bool internalScriptExecution = MAUScriptEngine.Instance.ExecuteInternalScript(_row.Screen != "Conv" ? _row.Screen : _row.Hotspot, _row.Key);
 
 	        if (internalScriptExecution)
 	        {

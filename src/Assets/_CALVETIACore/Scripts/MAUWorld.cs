@@ -1076,7 +1076,7 @@ public class MAUWorld: MonoBehaviour
         }
     }
 
-    public void OpenScene(string _strOpenScene, bool _bResetAll)
+    public void OpenScene(string _strOpenScene, bool _bResetAll = false)
     {
         if (_bResetAll)
         {

@@ -1313,7 +1313,7 @@ public class J02 : MonoBehaviour
 	{
 		bool glooveTaken = false;
 		
-		MAUMessaging.AddListener (GameEvent.InventoryClosed, delegate(GameEvent gameEvent, params object[] param) {
+		MAUMessaging.AddListener (GameEvent.InventoryClosed, delegate(GameEvent gameEvent, object[] param) {
 			glooveTaken = true;		
 			
 			return false;

@@ -26,7 +26,7 @@ public class C01 : MonoBehaviour
             }
 
             // Control special avatar object positions
-            if(MAUWorld.Instance.CurrentPlayerControl == MAUWorld.PlayerControl.John)
+            if(MAUWorld.Instance.CurrentPlayerControl == 1)
             {
                 // Move John away
                 MAUSL.DisableGameObject( "John_Antiquarian_Shirt_Prefab_Principal", false );

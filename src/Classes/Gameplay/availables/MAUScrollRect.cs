@@ -175,7 +175,7 @@ public class MAUScrollRect : UnityEngine.UI.ScrollRect
 	{
 		if (!focusStatus)
 		{
-			if (MAUWorld.Instance.InputMode == InputModes.KeyboardAndMouse) 
+			if (MAUWorld.Instance.InputMode == MAUInputMode.Mouse) 
 			{
 				if (dragging)
 				{

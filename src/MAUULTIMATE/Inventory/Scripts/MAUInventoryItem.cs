@@ -244,13 +244,13 @@ public class MAUInventoryItem : MonoBehaviour, IPointerEnterHandler, IPointerExi
 		{
 			gradientSide = GradientSide.Right;
 			
-			alpha = 1 - ((currentRight - scrollWidth) / scrollRect.itemWidth) * (MAUInventoryManager.Instance.fadeEffect != MAUInventoryManager.FadeEffect.Full ? 1 : scrollRect.fadeSpeed);
+			alpha = 1 - ((currentRight - scrollWidth) / scrollRect.itemWidth) * (MAUInventoryManager.Instance.fadeEffect != MAUInventoryManager.FadeEffect.Basic ? 1 : scrollRect.fadeSpeed);
 		}
 		else if(currentLeft < 0 && currentLeft > -scrollRect.itemWidth)
 		{
 			gradientSide = GradientSide.Left;
 			
-			alpha = 1 - (1 - Mathf.Abs(currentRight / scrollRect.itemWidth)) * (MAUInventoryManager.Instance.fadeEffect != MAUInventoryManager.FadeEffect.Full ? 1 : scrollRect.fadeSpeed);
+			alpha = 1 - (1 - Mathf.Abs(currentRight / scrollRect.itemWidth)) * (MAUInventoryManager.Instance.fadeEffect != MAUInventoryManager.FadeEffect.Basic ? 1 : scrollRect.fadeSpeed);
 		}
 		else if(currentLeft > scrollWidth || currentRight < 0)
 		{
@@ -266,7 +266,7 @@ public class MAUInventoryItem : MonoBehaviour, IPointerEnterHandler, IPointerExi
 			gradientOffset = IsInfoItem ? MAUInventoryManager.Instance.gradientFadeLeftCurve.Evaluate(alpha) : MAUInventoryManager.Instance.gradientFadeRightCurve.Evaluate(alpha);
 		}
 		
-		if(MAUInventoryManager.Instance.fadeEffect == MAUInventoryManager.FadeEffect.Full)
+		if(MAUInventoryManager.Instance.fadeEffect == MAUInventoryManager.FadeEffect.Basic)
 		{
 			Color imageColor = m_UIImageObject.color;
 			if(imageColor.a != alpha)

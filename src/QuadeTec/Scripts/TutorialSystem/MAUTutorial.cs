@@ -234,7 +234,7 @@ public class MAUTutorial : MonoBehaviour {
 				AddMessage("CloseHotspot");
 			} else {
 				if (MAUViewportManager.Instance.CurrentViewport!=null &&
-				    (MAUViewportManager.Instance.CurrentViewport as MAUViewport3D).ControllerState!=MAUViewport3D.ControllerScrollState.StaticViewport) {
+				    (MAUViewportManager.Instance.CurrentViewport as MAUViewport3D).Type!=Viewport3DType.StaticImage) {
 					MAUMessaging.AddListener(GameEvent.EndDrag, new MAUMessaging.Callback(OnExitTipOnEndDrag), true);
 				} else {
 					AddMessage("CloseHotspot");
@@ -316,7 +316,7 @@ public class MAUTutorial : MonoBehaviour {
 				AddMessage("Subhotspots");
 			} else {
 				if (MAUViewportManager.Instance.CurrentViewport!=null &&
-				    (MAUViewportManager.Instance.CurrentViewport as MAUViewport3D).ControllerState!=MAUViewport3D.ControllerScrollState.StaticViewport) {
+				    (MAUViewportManager.Instance.CurrentViewport as MAUViewport3D).Type!=Viewport3DType.StaticImage) {
 					MAUMessaging.AddListener(GameEvent.EndDrag, new MAUMessaging.Callback(OnFirstSugusFocusedEndDrag), true);
 				} else {
 					AddMessage("Subhotspots");

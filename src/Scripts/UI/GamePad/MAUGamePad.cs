@@ -457,10 +457,10 @@ public class MAUGamePad : MonoBehaviour
 
 			bool visible = false;
 
-            if (hotspot.hotspotOwner == MAUPlayerControl.All
+            if (hotspot.hotspotOwner == MAUSceneObjectOwner.Any
                 || (int)hotspot.hotspotOwner == MAUWorld.Instance.CurrentPlayerControl)
 			{
-                MAUGamePadItem gameObjhs = MAUWorld.Instance.UIController.GamePadUI.GetHotspot(hotspot);
+                MAUGamePadUIHotspot gameObjhs = MAUWorld.Instance.UIController.GamePadUI.GetHotspot(hotspot);
 
 				if (!noPlayerScene)
 				{	

@@ -431,7 +431,7 @@ public class MAUInventory : MonoBehaviour
         }
     }
 
-    public virtual void Show(bool _bShow, float _fTimeBeforceClose = 0)
+    public virtual void Show(bool _bShow = true, float _fTimeBeforceClose = 0)
     {
         ShowInventoryOnDialogEnds = false;
 

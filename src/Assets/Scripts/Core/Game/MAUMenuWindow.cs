@@ -137,7 +137,7 @@ public class MAUMenuWindow : MonoBehaviour
             }
         }
 
-        public void FocusElement(int column, int row)
+        public void FocusElement(int column, int row = 0)
         {
             if (!ElementExists(column, row))
                 return;

@@ -543,7 +543,7 @@ public class MAUMain : MonoBehaviour
 		MAUHotspotManager.Instance.ResetAll();
 		MAUWorld.Instance.RemoveAllIncidents ();
 
-		MAUWorld.Instance.CurrentPlayerControl = ObjectType.Pintar;
+		MAUWorld.Instance.CurrentPlayerControl = 1;
 
 		yield return StartCoroutine(MAUProgress.Instance.ResetAllProgressIncidents());
 

@@ -304,11 +304,11 @@ public class MAUDialogCanvas : MonoBehaviour {
 		currentPeakOffsetPercent = offsetPercent;
 
 		if (MAUInventoryManager.Instance.UseWindowController.CurrentItemToUseWith != null &&
-		    MAUInventoryManager.Instance.UseWindowController.CurrentItemToUseWith.State == MAUProp.PropState.OPENING) {
+		    MAUInventoryManager.Instance.UseWindowController.CurrentItemToUseWith.State == UIElementState.Showing) {
 
 			MAUMessaging.AddListener (GameEvent.ItemsToUseWithWindowsOpenAnimationEnd, OnViewportOrItemOpenAnimationEnds, true);
 
-		} else if (MAUViewportManager.Instance.CurrentViewport == null || MAUViewportManager.Instance.CurrentViewport.State != MAUViewport.ViewportState.OPENING) {
+		} else if (MAUViewportManager.Instance.CurrentViewport == null || MAUViewportManager.Instance.CurrentViewport.State != UIElementState.Showing) {
 
 			OnViewportOrItemOpenAnimationEnds (GameEvent.ViewportOpenAnimationEnds);
 

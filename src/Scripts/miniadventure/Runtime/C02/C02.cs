@@ -625,7 +625,7 @@ public class C02 : MonoBehaviour {
     bool OnTakePicturesEnds(GameEvent gameEvent, object [] param)
     {
         MAUSL.UnlockInputAndShowCursor();
-        MAUWorld.Instance.HideVeil(duration:0.2f, keep:false);
+        MAUWorld.Instance.HideVeil(0.2f, false);
 
         MAUSL.PlayRows("C02", "OnOpen", "OnOpen", "Enable", 6, 8, 10);
         MAUSL.PlayDialog();

@@ -30,7 +30,7 @@ public class MAUMenuButtonActionOpenMenu : MonoBehaviour
 
     public void OnClick()
     {
-        if (this.button == null || this.windowToOpen == MAUMenuWindowManager.Window.None)
+        if (this.button == null || this.windowToOpen == MAUMenuWindowManager.Window.NONE)
         {
             return;
         }
