@@ -1,0 +1,79 @@
+// Stand-in hook (not a Unity name): what a mouse click of the player on an object does, for the host's click command.
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+	public static class PlayerClick
+	{
+		static GameObject s_Hovered;
+
+		// Pointer exit/enter along the hierarchy, then down, up and click each to the nearest object (or parent) handling it.
+		public static bool Click(GameObject go)
+		{
+			if (go == null || !go.activeInHierarchy)
+				return false;
+			PointerEventData data = new PointerEventData(EventSystem.current);
+			data.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+			data.button = PointerEventData.InputButton.Left;
+			bool handled = Hover(go, data);
+			data.pointerPress = Bubble<IPointerDownHandler>(go, h => h.OnPointerDown(data), ref handled);
+			Bubble<IPointerUpHandler>(go, h => h.OnPointerUp(data), ref handled);
+			Bubble<IPointerClickHandler>(go, h => h.OnPointerClick(data), ref handled);
+			return handled;
+		}
+
+		static bool Hover(GameObject go, PointerEventData data)
+		{
+			List<GameObject> oldChain = Chain(s_Hovered);
+			List<GameObject> newChain = Chain(go);
+			bool handled = false;
+			foreach (GameObject old in oldChain)
+				if (!newChain.Contains(old))
+					Execute<IPointerExitHandler>(old, h => h.OnPointerExit(data), ref handled);
+			handled = false;
+			foreach (GameObject entered in newChain)
+				if (!oldChain.Contains(entered))
+					Execute<IPointerEnterHandler>(entered, h => h.OnPointerEnter(data), ref handled);
+			s_Hovered = go;
+			return handled;
+		}
+
+		static List<GameObject> Chain(GameObject go)
+		{
+			List<GameObject> chain = new List<GameObject>();
+			for (Transform t = go != null ? go.transform : null; t != null; t = t.parent)
+				chain.Add(t.gameObject);
+			return chain;
+		}
+
+		static GameObject Bubble<T>(GameObject go, System.Action<T> call, ref bool handled) where T : class, IEventSystemHandler
+		{
+			for (Transform t = go.transform; t != null; t = t.parent)
+			{
+				bool found = false;
+				Execute(t.gameObject, call, ref found);
+				if (found)
+				{
+					handled = true;
+					return t.gameObject;
+				}
+			}
+			return null;
+		}
+
+		static void Execute<T>(GameObject go, System.Action<T> call, ref bool handled) where T : class, IEventSystemHandler
+		{
+			if (go == null || !go.activeInHierarchy)
+				return;
+			foreach (Component c in go.GetComponents<Component>())
+			{
+				T handler = c as T;
+				Behaviour b = c as Behaviour;
+				if (handler == null || (b != null && !b.isActiveAndEnabled))
+					continue;
+				call(handler);
+				handled = true;
+			}
+		}
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for Unity: UnityEngine.UI.Button (onClick called on a click while active and interactable).
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class Button : Selectable, IPointerClickHandler
+	{
+		[Serializable]
+		public class ButtonClickedEvent : UnityEvent { }
+
+		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
+				return;
+			m_OnClick.Invoke();
+		}
+	}
+}
