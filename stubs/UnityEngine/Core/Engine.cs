@@ -173,7 +173,25 @@ namespace UnityEngine
 			c.m_GameObject = go;
 			go.m_Components.Add(c);
 			if (c is MonoBehaviour) s_Behaviours.Add((MonoBehaviour)c);
+			FillSerializedFields(c);
 			return c;
+		}
+
+		// Unity's serializer leaves no serialized field of a [Serializable] class, array or List null.
+		static void FillSerializedFields(object target)
+		{
+			for (Type t = target.GetType(); !IsEngineCore(t) && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+				foreach (FieldInfo field in t.GetFields(Declared))
+				{
+					if (!IsSerializedField(field) || field.GetValue(target) != null) continue;
+					Type ft = field.FieldType;
+					if (ft.IsArray && !typeof(Object).IsAssignableFrom(ft)) field.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType || IsPlainSerializable(ft))
+					{
+						ConstructorInfo ctor = ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+						if (ctor != null) field.SetValue(target, ctor.Invoke(null));
+					}
+				}
 		}
 
 		static void ReplaceWithRectTransform(GameObject go)
@@ -767,6 +785,7 @@ namespace UnityEngine
 			ProcessSceneLoads();
 			RunStarts();
 			RunMessage("Update");
+			FrameTick.AfterUpdate();
 			RunCoroutines(false);
 			RunInvokes();
 			RunMessage("LateUpdate");
