@@ -282,6 +282,9 @@ public class MAUWorld: MonoBehaviour
         
         // Initialize LanguageManager
         InitializeLanguageManager();
+
+        // Progress
+        gameObject.AddComponent<MAUProgress>();
         
         // Inicializamos aquí el Video Manager que es un singleton y no heredad de MAUGameManager
         // para que en la primera escena no de problemas con la inicialización de los Singletons al ser dependecias con AVProVideo
