@@ -1,0 +1,63 @@
+// Stand-in for Unity: UnityEngine.Mathf (float math helpers).
+using System;
+
+namespace UnityEngine
+{
+	public struct Mathf
+	{
+		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+
+		public static float Sin(float f) { return (float)Math.Sin(f); }
+		public static float Cos(float f) { return (float)Math.Cos(f); }
+		public static float Tan(float f) { return (float)Math.Tan(f); }
+		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
+		public static float Abs(float f) { return Math.Abs(f); }
+		public static int Abs(int value) { return Math.Abs(value); }
+		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static float Max(float a, float b) { return a > b ? a : b; }
+		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+		public static float Log10(float f) { return (float)Math.Log10(f); }
+		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
+		private static float Floor(float f) { return (float)Math.Floor(f); }
+		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
+		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
+
+		public static float Clamp(float value, float min, float max)
+		{
+			if (value < min) value = min;
+			else if (value > max) value = max;
+			return value;
+		}
+		public static int Clamp(int value, int min, int max)
+		{
+			if (value < min) value = min;
+			else if (value > max) value = max;
+			return value;
+		}
+		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+
+		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		public static float Repeat(float t, float length)
+		{
+			return Clamp(t - Floor(t / length) * length, 0f, length);
+		}
+		public static float PingPong(float t, float length)
+		{
+			t = Repeat(t, length * 2f);
+			return length - Math.Abs(t - length);
+		}
+		public static float DeltaAngle(float current, float target)
+		{
+			float delta = Repeat(target - current, 360f);
+			if (delta > 180f) delta -= 360f;
+			return delta;
+		}
+		public static bool Approximately(float a, float b)
+		{
+			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
+		}
+	}
+}

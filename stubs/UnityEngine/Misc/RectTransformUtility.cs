@@ -1,0 +1,13 @@
+// Stand-in for Unity: UnityEngine.RectTransformUtility.
+namespace UnityEngine
+{
+	public sealed class RectTransformUtility
+	{
+		public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
+		{
+			if (cam == null) return new Vector2(worldPoint.x, worldPoint.y);
+			Vector3 p = cam.WorldToScreenPoint(worldPoint);
+			return new Vector2(p.x, p.y);
+		}
+	}
+}
