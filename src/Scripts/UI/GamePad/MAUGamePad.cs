@@ -488,7 +488,7 @@ public class MAUGamePad : MonoBehaviour
                         && !MAUWorld.Instance.UIController.IsStoryBoardOpened
                         && !MAUWorld.Instance.UIController.MenuWindowManager.IsShowing)
 					{
-                        gameObjhs.Show();
+                        gameObjhs.Show(true);
 
 						mainScreenHotspotsAvailable = true;
 

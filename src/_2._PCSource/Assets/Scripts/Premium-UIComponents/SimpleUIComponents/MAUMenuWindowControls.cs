@@ -177,8 +177,7 @@ public class MAUMenuWindowControls : MAUMenuWindow
                 TextAlignment.Left,
                 0.5f,
                 (this.name == "ControlsPC") ? 28 : 34,
-                0.9f,
-                alwaysOnTop: false
+                0.9f
             );
 
             infoTexts.Add(floatingText);
@@ -218,8 +217,7 @@ public class MAUMenuWindowControls : MAUMenuWindow
                 TextAlignment.Right,
                 0.5f,
                 (this.name == "ControlsPC") ? 34 : 42,
-                0.9f,
-                alwaysOnTop: true
+                0.9f
             );
 
             infoTexts.Add(headers[i]);
@@ -238,8 +236,7 @@ public class MAUMenuWindowControls : MAUMenuWindow
                 TextAlignment.Left,
                 0.5f,
                 (this.name == "ControlsPC") ? 28 : 34,
-                0.9f,
-                alwaysOnTop: false
+                0.9f
             );
 
             infoTexts.Add(texts[i]);
