@@ -196,7 +196,7 @@ public class MAUViewport3D : MonoBehaviour, MAUIViewport
 		{
 			if(MAUDialogManager.Instance.IsShowingDialog == true ||
 				(LockInputWhenUsingItems == true && MAUInventoryManager.Instance.UseWindowController.ShowingItems) ||
-				(MAUInventoryManager.Instance.IsShowing == true && MAUButtonsMapping.triggerButtonPressed != MAUTriggerButton.None))
+				(MAUInventoryManager.Instance.IsShowing == true && MAUButtonsMapping.triggerButtonPressed != MAUGamePadButton.None))
 			{
 				
 			}

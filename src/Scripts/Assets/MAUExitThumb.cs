@@ -1,4 +1,3 @@
-using MAUMessageEnums;
 using UnityEngine;
 
 public class MAUExitThumb : MonoBehaviour {

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using WU = MAUHelpers;
 
 public class MAUMenuAnimationCreditsOnHide : MAUMenuAnimation
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using MAUUtils = MAUHelpers;
-using MV = MAUValues;
 
 public class MAUMenuWindowGraphics : MAUMenuWindow
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using MAUUtils	= MAUHelpers;
-using MV		= MAUValues;
 
 public class MAUMenuWindowLanguage : MAUMenuWindow
 {

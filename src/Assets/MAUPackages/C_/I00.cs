@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using MAU;
 using UnityEngine.SceneManagement;
 
 public class I00 : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MAU;
 
 public class I01_Kovac : MonoBehaviour
 {

@@ -103,7 +103,7 @@ public class MAUDebug : MonoBehaviour
         if (MAUInventoryManager.Instance != null)
         {
             map = new Dictionary<KeyCode, MAUInventoryItem>();            
-            foreach (KeyValuePair<string, MAUInventoryItem> item in MAUInventoryManager.Instance.inventories[MAUInventoryType.MASTER].GetItems())
+            foreach (KeyValuePair<string, MAUInventoryItem> item in MAUInventoryManager.Instance.CurrentInventory.GetItems())
             {
                 if (!item.Value.IsInfoItem)
                 {

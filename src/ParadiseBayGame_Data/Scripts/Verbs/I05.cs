@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using EnumeratorExtension;
 
 public class I05 : MonoBehaviour
 {

@@ -603,7 +603,7 @@ public class MAUGamePad : MonoBehaviour
 				{
                     if ((!MAUWorld.Instance.UIController.MenuWindowManager.IsShowing
                          || MAUWorld.Instance.UIController.MenuWindowManager.CurrentWindow == MAUMenuWindowManager.Window.Web)
-                        && MAUButtonsMapping.triggerButtonPressed == MAUGamePadTriggerButtons.None)
+                        && MAUButtonsMapping.triggerButtonPressed == MAUGamePadButton.None)
                     {
                         MAUViewport3D vp3d = MAUViewportManager.Instance.CurrentViewport as MAUViewport3D;
                         if (vp3d.Subhotspots != null)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using MAUDialogsSystem;
 using System;
 
 public class E02 : MonoBehaviour

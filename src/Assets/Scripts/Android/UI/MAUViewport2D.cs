@@ -108,6 +108,8 @@ public class MAUViewport2D : MonoBehaviour, MAUIViewport {
 		m_X = _iX;
 		m_Y = _iY;
 	}
+
+	public void RefindSubhotspots(bool includeInactive = false) { }
 	
 	//
 	// Properties

@@ -14,14 +14,14 @@ public class M02_Boris : MonoBehaviour
 		if ( M02_UseTorchWithBorisOnOpenActivated )
 		{
 			MAUMessaging.AddListener(GameEvent.DialogEnds, OnDialogEndsCloseConv, true);
-			MAUDialogManager.Instance.SetNextConversationLevel(KDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRowsBut("Conv", "M02_Boris", "Lv3", "Ch2", new int[] {1,2});
 			M02_UseTorchWithBorisOnOpenActivated = false;
 		}
 		else if ( M02_AskForThirstOnOpenActivated )
 		{
 			MAUMessaging.AddListener(GameEvent.DialogEnds, OnDialogEndsCloseConv, true);
-			MAUDialogManager.Instance.SetNextConversationLevel(KDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRows("M02", "Boris", "OnOpen", "Canteen", new int[] {2,4});
 			M02_AskForThirstOnOpenActivated = false;
 		}

@@ -23,7 +23,7 @@ public class M02_Taupe : MonoBehaviour
 		if ( M02_UseInfoClimbingInfoBottomOnOpenActivated )
 		{
 			MAUMessaging.AddListener(GameEvent.DialogEnds, OnDialogEndsCloseConv, true);
-			MAUDialogManager.Instance.SetNextConversationLevel(KDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRowsBut("Conv", "M02_Taupe", "Lv3", "Ch8", new int[] {1,2});
 			M02_UseInfoClimbingInfoBottomOnOpenActivated = false;
 		}

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using True_stail_namespace;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -7,7 +7,6 @@
  * Usa el componente:
  * http://docs.unity3d.com/Documentation/Components/class-ScrollRect.html
  */
-using Lorvevik.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
@@ -211,7 +210,7 @@ public class MAUMenuWindowCredits : MAUMenuWindow, UnityEngine.EventSystems.IPoi
 
     public void OnPointerDown(UnityEngine.EventSystems.PointerEventData eventData)
     {
-        if(MAUWorld.Instance.InputMode == MAUInputMode.Normal || MAUWorld.Instance.InputMode == MAUInputMode.Touch)
+        if(MAUWorld.Instance.InputMode == MAUInputMode.Mouse || MAUWorld.Instance.InputMode == MAUInputMode.Touch)
             Pause();
     }
 

@@ -1,5 +1,4 @@
 using System.Collections;
-using Lorvevik.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using MAU;
 
 using System;
 using System.Collections;

@@ -1,0 +1,6 @@
+// Lado del viewport de conversación
+public enum MAUAlignment
+{
+    Left,
+    Right
+}

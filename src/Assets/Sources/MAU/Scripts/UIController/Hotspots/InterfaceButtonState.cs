@@ -1,0 +1,8 @@
+// Estado de un MAUInterfaceButton
+public enum InterfaceButtonState
+{
+	Off,
+	GoingOn,
+	On,
+	GoingOff
+}

@@ -1,0 +1,124 @@
+using UnityEngine;
+
+// Cámara lógica (la de la escena o la del viewport abierto): decide qué hotspot hay bajo el ratón
+// y lleva el clic sobre un hotspot hasta el jugador, como hace MAUGamePad con el botón Accept
+public class MAUCameraControl : MonoBehaviour
+{
+    private Camera m_CurrentCamera;
+
+    public Camera CurrentCamera
+    {
+        get { return m_CurrentCamera; }
+    }
+
+    void Start()
+    {
+        MAUMessaging.AddListener(GameEvent.Click, OnClick, MAUMessaging.Priority.Lowest);
+    }
+
+    void OnDestroy()
+    {
+        MAUMessaging.RemoveListener(GameEvent.Click, OnClick);
+    }
+
+    public void SetCamera(Camera _camera)
+    {
+        m_CurrentCamera = _camera;
+    }
+
+    public void DisableCamera()
+    {
+        m_CurrentCamera = null;
+    }
+
+    // Sin física: el hotspot bajo el ratón es aquel cuya caja (BoxCollider activo) proyectada en pantalla
+    // contiene el ratón; si hay varios, el más cercano a la cámara
+    public void CheckHotspotsUnderMouse(out MAUHotspot _hotspot)
+    {
+        _hotspot = null;
+
+        if (m_CurrentCamera == null)
+        {
+            return;
+        }
+
+        Vector3 mousePosition = MAUResolutionManager.GetMousePositionUsingReferenceResolution();
+        mousePosition.y -= MAUResolutionManager.BottomSpace;
+        float nearest = float.MaxValue;
+
+        foreach (System.Collections.Generic.Dictionary<string, MAUHotspot> hotspots in MAUHotspotManager.Instance.HotspotsDictionary.Values)
+        {
+            foreach (MAUHotspot hotspot in hotspots.Values)
+            {
+                BoxCollider box = hotspot.m_Collider as BoxCollider;
+                if (box == null || !hotspot.IsColliderEnabled || !hotspot.gameObject.activeInHierarchy)
+                {
+                    continue;
+                }
+
+                Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+                Vector3 max = new Vector3(float.MinValue, float.MinValue, float.MinValue);
+                for (int i = 0; i < 8; i++)
+                {
+                    Vector3 corner = box.center + new Vector3(box.size.x * ((i & 1) - 0.5f), box.size.y * (((i >> 1) & 1) - 0.5f), box.size.z * (((i >> 2) & 1) - 0.5f));
+                    Vector3 screen = MAUResolutionManager.GetCalcFinalScreenPosition(hotspot.transform.TransformPoint(corner));
+                    min = new Vector3(Mathf.Min(min.x, screen.x), Mathf.Min(min.y, screen.y), Mathf.Min(min.z, screen.z));
+                    max = new Vector3(Mathf.Max(max.x, screen.x), Mathf.Max(max.y, screen.y), Mathf.Max(max.z, screen.z));
+                }
+
+                if (min.z > 0 && min.z < nearest
+                    && mousePosition.x >= min.x && mousePosition.x <= max.x && mousePosition.y >= min.y && mousePosition.y <= max.y)
+                {
+                    nearest = min.z;
+                    _hotspot = hotspot;
+                }
+            }
+        }
+    }
+
+    bool OnClick(GameEvent gameEvent, params object[] param)
+    {
+        if (MAUViewportManager.Instance.CurrentViewport != null
+            || MAUDialogManager.Instance.IsShowingDialog
+            || MAUWorld.Instance.UIController.IsStoryBoardOpened
+            || MAUWorld.Instance.UIController.MenuWindowManager.IsShowing
+            || MAUWorld.Instance.UIController.Cursor.currentFocusedUIGameObject != null)
+        {
+            return false;
+        }
+
+        // Igual que MAUCursor: primero las zonas (MAUHotZone), después las cajas de los hotspots
+        MAUHotspot hotspot = null;
+        MAUMessaging.Send(GameEvent.CheckHotspotUnderCursor, null);
+        if (MAUHotspotManager.Instance.CurrentHotspotUnderCursor != null)
+        {
+            hotspot = MAUHotspotManager.Instance.CurrentHotspotUnderCursor;
+            MAUHotspotManager.Instance.CurrentHotspotUnderCursor = null;
+        }
+        else
+        {
+            CheckHotspotsUnderMouse(out hotspot);
+        }
+
+        if (hotspot == null)
+        {
+            return false;
+        }
+
+        if (hotspot.m_callbackOnClick != null && hotspot.m_onClickSendMessage != null)
+        {
+            hotspot.m_callbackOnClick.SendMessage(hotspot.m_onClickSendMessage, hotspot);
+        }
+
+        if (MAUWorld.Instance.CurrentPlayer == null || MAUWorld.Instance.CurrentPlayer.IsStatic)
+        {
+            MAUHotspotManager.Instance.OpenHotspot(hotspot, true);
+        }
+        else
+        {
+            MAUWorld.Instance.CurrentPlayer.GoToHotspot(hotspot);
+        }
+
+        return true;
+    }
+}

@@ -1,0 +1,15 @@
+// Tipo de incidencia
+public enum ETypeIncident
+{
+	UNDEFINED,
+	ITEM,
+	INTEGER,
+	ANIMATION,
+	CONVERSATION,
+	CHAIN,
+	ACTIVATEDTIMES,
+	CHARACTER,
+	GAMEOBJECT,
+	HOTSPOT,
+	SOUND
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+// Tween del color EndColor del MAUUIGradient del objeto
+[RequireComponent(typeof(MAUUIGradient))]
+public class TweenEndColorUIGradient : Tweener
+{
+	public Color from = Color.white;
+	public Color to = Color.white;
+
+	private MAUUIGradient m_Gradient;
+
+	public Color value
+	{
+		get { return Gradient.EndColor; }
+		set { Gradient.EndColor = value; }
+	}
+
+	private MAUUIGradient Gradient
+	{
+		get
+		{
+			if (m_Gradient == null)
+			{
+				m_Gradient = GetComponent<MAUUIGradient>();
+			}
+			return m_Gradient;
+		}
+	}
+
+	public static TweenEndColorUIGradient Begin(GameObject go, float duration, Color color)
+	{
+		TweenEndColorUIGradient comp = Begin<TweenEndColorUIGradient>(go, duration);
+		comp.from = comp.value;
+		comp.to = color;
+		return comp;
+	}
+
+	protected override void OnUpdate(float factor)
+	{
+		value = Color.Lerp(from, to, factor);
+	}
+}

@@ -1,0 +1,5 @@
+// Tipo de bucle del lenguaje de script
+public enum MAULoopType
+{
+	WHILE
+}
