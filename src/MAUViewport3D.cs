@@ -257,13 +257,13 @@ public class MAUViewport3D : MonoBehaviour, MAUIViewport
 					MAUWorld.Instance.UIController.ViewportUI.DeleteFrame(viewportUI);
 					viewportUI = null;
 					
-					MAUMessaging.Send(GameEvent.OnViewportClosed, this);
+					MAUMessaging.Send(GameEvent.ViewportCloseAnimationEnds, this);
 					ResetOnClose();
 				}
 				else if(aniScale.EndValue == 1)
 				{
 					m_State = UIElementState.Visible;
-					MAUMessaging.Send(GameEvent.OnViewportOpened, this);
+					MAUMessaging.Send(GameEvent.ViewportOpenAnimationEnds, this);
 				}
 					
 				aniScale = null;
@@ -294,7 +294,7 @@ public class MAUViewport3D : MonoBehaviour, MAUIViewport
 			aniCenter = new MAUAnimatedVector2(initPosition, targetPosition, MAUViewportManager.Instance.aniTimeIn, MAUEasingType.Linear)
 			{ EasingType = MAUViewportManager.Instance.aniEaseIn };
 			aniScale = new MAUAnimatedFloat(Scale, 1, MAUViewportManager.Instance.aniTimeIn, MAUViewportManager.Instance.aniEaseIn);
-			MAUMessaging.Send(GameEvent.OnViewportOpening, this);
+			MAUMessaging.Send(GameEvent.ViewportOpenAnimationBegin, this);
 		}
 		else
 		{
