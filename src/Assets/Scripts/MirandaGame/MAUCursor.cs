@@ -657,7 +657,7 @@ public class MAUCursor : MonoBehaviour
 			return false;
 		}
 
-		if(param == null)
+		if(param == null || param.Length == 0)
 		{
 			currentFocusedUIGameObject = null;
 			

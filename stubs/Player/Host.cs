@@ -1,0 +1,110 @@
+// The Player's part as the tests drive it: set the folders, register the prefabs, load KickStart, run frames, click.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+public static class Host
+{
+	// The repository this program was built from (the game's data lives in its src/Assets).
+	public static string Root
+	{
+		get
+		{
+			foreach (AssemblyMetadataAttribute a in typeof(Host).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>())
+				if (a.Key == "RepositoryRoot") return a.Value;
+			return Directory.GetCurrentDirectory();
+		}
+	}
+
+	static bool s_Booted;
+
+	public static bool QuitRequested { get { return PlayerHost.QuitRequested; } }
+
+	// Starts the game as the player does: folders, prefabs, scene builder, then the first scene, KickStart.
+	// The game keeps static state (singletons, listeners) that only a new process clears: one boot per process.
+	public static void Boot(string persistentDataPath)
+	{
+		if (s_Booted) throw new InvalidOperationException("The game was already started in this process; its static state allows one boot per process.");
+		s_Booted = true;
+		PlayerHost.Reset();
+		string dataPath = Path.Combine(Path.GetTempPath(), "YesterdayOrigins_Player", "Data");
+		Directory.CreateDirectory(dataPath);
+		Directory.CreateDirectory(persistentDataPath);
+		PlayerHost.SetPaths(dataPath, Path.GetFullPath(persistentDataPath), Path.Combine(Root, "src", "Assets", "StreamingAssets"));
+		List<string> resources = new List<string>(Directory.GetDirectories(Path.Combine(Root, "src", "Assets"), "Resources", SearchOption.AllDirectories));
+		resources.Sort(StringComparer.Ordinal);
+		PlayerHost.ResourceFolders = resources;
+		PlayerHost.SceneBuilder = Scenes.Build;
+		Prefabs.Register();
+		SceneManager.LoadScene("KickStart");
+	}
+
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count && !PlayerHost.QuitRequested; i++) PlayerHost.Frame();
+	}
+
+	// Runs frames until the condition holds (true) or the frames run out (false).
+	public static bool RunUntil(Func<bool> condition, int maxFrames)
+	{
+		for (int i = 0; i < maxFrames && !PlayerHost.QuitRequested; i++)
+		{
+			if (condition()) return true;
+			PlayerHost.Frame();
+		}
+		return condition();
+	}
+
+	// A mouse click on the object: pointer events to it now, the left button down for the next frame.
+	public static bool Click(string path)
+	{
+		GameObject go = Find(path);
+		if (go == null) return false;
+		PlayerHost.PressMouse(0);
+		PlayerClick.Click(go);
+		return true;
+	}
+
+	// The active object whose hierarchy path ends with path ("A/B"); "(Clone)" in names is ignored.
+	public static GameObject Find(string path)
+	{
+		string[] parts = path.Trim('/').Split('/');
+		foreach (GameObject go in All())
+		{
+			Transform t = go.transform;
+			bool match = true;
+			for (int i = parts.Length - 1; i >= 0 && match; i--, t = t.parent)
+				match = t != null && Name(t.gameObject) == parts[i];
+			if (match) return go;
+		}
+		return null;
+	}
+
+	public static string Name(GameObject go) { return go.name.Replace("(Clone)", ""); }
+
+	public static string PathOf(GameObject go)
+	{
+		string path = Name(go);
+		for (Transform t = go.transform.parent; t != null; t = t.parent) path = Name(t.gameObject) + "/" + path;
+		return path;
+	}
+
+	// Every active object of the loaded scenes, depth first.
+	public static IEnumerable<GameObject> All()
+	{
+		Stack<Transform> stack = new Stack<Transform>();
+		List<GameObject> roots = new List<GameObject>(PlayerHost.AllRootObjects());
+		for (int i = roots.Count - 1; i >= 0; i--) stack.Push(roots[i].transform);
+		while (stack.Count > 0)
+		{
+			Transform t = stack.Pop();
+			if (!t.gameObject.activeSelf) continue;
+			yield return t.gameObject;
+			for (int i = t.childCount - 1; i >= 0; i--) stack.Push(t.GetChild(i));
+		}
+	}
+}

@@ -1,0 +1,283 @@
+// The prefabs the game loads by Resources path, built in code with the inspector references its code uses; art is blank.
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using RenderHeads.Media.AVProVideo;
+
+public static class Prefabs
+{
+	public static void Register()
+	{
+		PlayerHost.RegisterPrefab("MAUv1/MAUWorld", World());
+		PlayerHost.RegisterPrefab("UI/VeilCamera", Veil());
+		PlayerHost.RegisterPrefab("UI/Canvas_UI", CanvasUI());
+		PlayerHost.RegisterPrefab("UI/UIEventSystem", EventSystem());
+		PlayerHost.RegisterPrefab("3DItems/ItemViewport", ItemViewport());
+		PlayerHost.RegisterPrefab("Sound/MAUSoundController", SoundController());
+		PlayerHost.RegisterPrefab("MasterMixer", Mixer());
+		PlayerHost.RegisterPrefab("Sound/KickStart_Sound", BlockSound("KickStart", "Choirs"));
+		PlayerHost.RegisterPrefab("Movies/MAUVideoPlayer_AVPro", VideoPlayer());
+	}
+
+	// MAUWorld with its [RequireComponent]s and the singletons its code reaches through Instance.
+	static GameObject World()
+	{
+		GameObject go = Build.Asset("MAUWorld");
+		Build.Add<MAUWorld>(go, "Veil");
+		Build.Add<MAUTutorial>(go);
+		Build.Add<MAUPlatformManager>(go);
+		Build.Add<MAUResolutionManager>(go);
+		return go;
+	}
+
+	static GameObject Veil()
+	{
+		GameObject go = Build.Asset("VeilCamera");
+		MAUVeil veil = Build.Add<MAUVeil>(go, "mainCamera");
+		veil.orthoCamera = Build.Add<Camera>(go);
+		return go;
+	}
+
+	static GameObject EventSystem()
+	{
+		GameObject go = Build.Asset("UIEventSystem");
+		Build.Add<EventSystem>(go);
+		return go;
+	}
+
+	static GameObject ItemViewport()
+	{
+		GameObject go = Build.Asset("ItemViewport");
+		Build.Add<MAUViewport3D>(go, "MoveContent");
+		Build.Add<MAUInventoryItemViewer>(go);
+		return go;
+	}
+
+	static GameObject SoundController()
+	{
+		GameObject go = Build.Asset("MAUSoundController");
+		Build.Add<MAUSoundController>(go, "audioMixer", "PlayOnce", "reverbZone", "currentVoice");
+		Build.Add<MAUSoundPlayOnce>(go);
+		return go;
+	}
+
+	static AudioMixer Mixer()
+	{
+		AudioMixer mixer = new AudioMixer { name = "MasterMixer" };
+		foreach (string group in new[] { "Master", "FX", "Ambience", "Music", "Voice", "Interface" }) mixer.AddGroup(group);
+		return mixer;
+	}
+
+	// Sound/<block>_Sound: one MAUChannel child per named sound of the block (sounds are silent placeholders).
+	static GameObject BlockSound(string block, params string[] fxChannels)
+	{
+		GameObject go = Build.Asset(block + "_Sound");
+		foreach (string channel in fxChannels) Build.Child<MAUChannelFX>(go.transform, channel);
+		return go;
+	}
+
+	static GameObject VideoPlayer()
+	{
+		GameObject go = Build.Asset("MAUVideoPlayer_AVPro");
+		MAUVideoPlayer_AVPro player = Build.Add<MAUVideoPlayer_AVPro>(go, "m_FXChannel", "m_MusicChannel", "m_VoiceChannel");
+		Build.Add<AudioSource>(go);
+		Build.Add<AudioSource>(go);
+		player.mediaplayer = Build.Add<MediaPlayer>(go);
+		return go;
+	}
+
+	// UI/Canvas_UI: MAUUIController and everything its references lead to.
+	static GameObject CanvasUI()
+	{
+		GameObject go = Build.Asset("Canvas_UI", true);
+		((RectTransform)go.transform).sizeDelta = new Vector2(MAUConstants.REFERENCE_RESOLUTION_WIDTH, MAUConstants.REFERENCE_RESOLUTION_HEIGHT);
+		Build.Add<Canvas>(go);
+		Build.Add<GraphicRaycaster>(go);
+		MAUUIController ui = Build.Add<MAUUIController>(go, "m_videoButtonsGamepad");
+		Transform t = go.transform;
+
+		Anchor(ui.m_OptionsButton, new Vector2(0f, 1f), new Vector2(80f, -80f));
+		Anchor(ui.m_HotspotsButton, new Vector2(1f, 1f), new Vector2(-80f, -80f));
+		Anchor(ui.m_InventoryButton, new Vector2(0.5f, 0f), new Vector2(0f, 80f));
+		Build.OnClick(Build.Add<Button>(ui.m_OptionsButton), ui, "OnOptionsButton", null);
+		Build.OnClick(Build.Add<Button>(ui.m_HotspotsButton), ui, "OnHotspotHelperButton", null);
+		Build.OnClick(Build.Add<Button>(ui.m_InventoryButton), ui, "OnInventoryButton", null);
+		Build.OnClick(Build.Child<Button>(ui.m_skipVideoRoot.transform, "SkipVideoButton"), ui, "OnSkipVideoButton", null);
+		Build.OnClick(Build.Child<Button>(ui.m_skipVideoRoot.transform, "PauseVideoButton"), ui, "OnPauseVideoButton", null);
+		Build.OnClick(Build.Child<Button>(ui.m_skipVideoRoot.transform, "ResumeVideoButton"), ui, "OnPauseVideoButton", null);
+		ui.m_skipVideoRoot.SetActive(false);
+		ui.LoadingImage.gameObject.SetActive(false);
+		ui.LoadingText.gameObject.SetActive(false);
+
+		ui.Cursor = Build.Child<MAUCursor>(t, "Cursor");
+		Build.Add<Image>(ui.Cursor.gameObject);
+		Build.Add<Image>(ui.Cursor.cursorClose);
+		ui.ViewportUI = ViewportUI(t);
+		ui.main = Main(t);
+		ui.MenuWindowManager = MenuWindowManager(t);
+		ui.ConversationController = Build.Child<MAUConversationController>(t, "ConversationController");
+		ui.ConversationController.gameObject.SetActive(false);
+		ui.defaultDialogCanvas = Dialog<MAUDialogCanvas>(t, "DialogCanvas");
+		ui.godDialogCanvas = Dialog<MAUDialogCanvas>(t, "GodDialogCanvas");
+		ui.infoDialogCanvas = InfoDialog<MAUDialogCanvasInfo>(t, "InfoDialogCanvas");
+		ui.infoGamepadDialogCanvas = InfoDialog<MAUDialogCanvasInfoGamepad>(t, "InfoGamepadDialogCanvas");
+		ui.StoryBoard = Build.Child<MAUStoryBoard>(t, "StoryBoard", "selectedElement", "nextFocusedElement");
+		ui.StoryBoard.gameObject.SetActive(false);
+		ui.GamePadUI = GamePadUI(t);
+		ui.HelperManager = Build.Child<MAUHotspotHelperManager>(t, "HelperManager");
+
+		MAUFloatingTextManager texts = Build.Add<MAUFloatingTextManager>(go);
+		texts.floatingTextPrefab = FloatingText("FloatingText").transform;
+		MAUInventoryManager inventory = Build.Child<MAUInventoryManager>(t, "Inventory");
+		inventory.UseWindowController = Build.Child<MAUUseWindowController>(inventory.transform, "UseWindowController");
+		return go;
+	}
+
+	static void Anchor(GameObject go, Vector2 anchor, Vector2 position)
+	{
+		RectTransform rect = (RectTransform)go.transform;
+		rect.anchorMin = rect.anchorMax = anchor;
+		rect.anchoredPosition = position;
+	}
+
+	// The gamepad marks over hotspots: inactive templates the code clones, and the inventory "Y" mark.
+	static MAUGamePadUI GamePadUI(Transform parent)
+	{
+		MAUGamePadUI pad = Build.Child<MAUGamePadUI>(parent, "GamePadUI", "ActiveUIHotspot");
+		pad.gamePadUIHotspotTemplate = GamePadHotspot(pad, "HotspotTemplate", false);
+		pad.miniATemplate = GamePadHotspot(pad, "MiniATemplate", false);
+		pad.inventoryY = GamePadHotspot(pad, "InventoryY", true);
+		Build.Add<Image>(pad.exitArrowTemplate);
+		pad.exitArrowTemplate.SetActive(false);
+		return pad;
+	}
+
+	static MAUGamePadUIHotspot GamePadHotspot(MAUGamePadUI pad, string name, bool active)
+	{
+		MAUGamePadUIHotspot mark = Build.Child<MAUGamePadUIHotspot>(pad.transform, name, "arrowImage");
+		Build.Add<Image>(mark.gameObject);
+		Build.Add<Animator>(mark.gameObject);
+		mark.gamePadUI = pad;
+		mark.gameObject.SetActive(active);
+		return mark;
+	}
+
+	static MAUViewportUI ViewportUI(Transform parent)
+	{
+		MAUViewportUI vp = Build.Child<MAUViewportUI>(parent, "ViewportUI");
+		Transform t = vp.transform;
+		vp.ViewportTip = Build.Child<MAUViewportTip>(t, "ViewportTip");
+		vp.HotspotsController = Build.Child<MAUUIHotspotsController>(t, "HotspotsController");
+		vp.ViewportButtonsController = Build.Child<MAUViewportButtonsController>(t, "ViewportButtonsController");
+		vp.ViewportButtonsControllerClose = Build.Child<MAUViewportButtonsController_Close>(t, "ViewportButtonsControllerClose");
+		vp.radialVeil = Build.Child<MAURadialVeil>(t, "RadialVeil", "currentHotspot");
+		Build.Add<Image>(vp.radialVeil.gameObject).material = Build.BlankMaterial();
+		return vp;
+	}
+
+	// The title screen: logos, the four profile slots (each Button calls MAUMain.SelectSlot(n)), the exit button.
+	static MAUMain Main(Transform parent)
+	{
+		MAUMain main = Build.Child<MAUMain>(parent, "Main", "root");
+		Transform t = main.transform;
+		foreach (Image logo in new[] { main.m_lorvevikLogo, main.m_melvevioLogo, main.m_stageLogo, main.m_GamePad })
+			logo.color = Color.clear;
+		main.m_warningSaveText1.color = main.m_warningSaveText2.color = main.m_GamePadText.color = Color.clear;
+		main.m_saveHandler = Build.Child<MAUUISaveHandler>(t, "SaveHandler");
+		Build.Add<Image>(main.m_saveHandler.gameObject);
+		Build.Child<Image>(main.m_saveHandler.transform, "Full");
+		for (int slot = 1; slot <= 4; slot++)
+		{
+			MAUProfileButton profile = Build.Child<MAUProfileButton>(main.m_unselectedRoot, "Slot" + slot);
+			profile.m_slotIndex = slot;
+			profile.m_particles.gameObject.AddComponent<Animator>();
+			Build.Add<TweenPosition>(profile.m_deleteIcon);
+			Button button = Build.Add<Button>(profile.gameObject);
+			Build.OnClick(button, main, "SelectSlot", slot);
+			Build.OnClick(Build.Add<Button>(profile.m_deleteIcon), main, "DeleteSlot", slot);
+			main.m_buttonSlots.Add(profile);
+		}
+		RectTransform rect = (RectTransform)main.transform;
+		rect.anchorMin = Vector2.zero;
+		rect.anchorMax = Vector2.one;
+		rect.sizeDelta = Vector2.zero;
+		rect.pivot = new Vector2(0f, 1f);
+		Anchor(main.buttonExitGame, new Vector2(0f, 1f), new Vector2(0f, 96f));
+		((RectTransform)main.buttonExitGame.transform).pivot = Vector2.one;
+		((RectTransform)main.buttonExitGame.transform).sizeDelta = new Vector2(96f, 96f);
+		Build.OnClick(Build.Add<Button>(main.buttonExitGame), main, "OnShowExitDialog", null);
+		main.gameObject.SetActive(false);
+		return main;
+	}
+
+	static MAUMenuWindowManager MenuWindowManager(Transform parent)
+	{
+		MAUMenuWindowManager manager = Build.Child<MAUMenuWindowManager>(parent, "MenuWindowManager", "nextWindow");
+		Transform windows = Build.Object("Windows", manager.transform, true).transform;
+		Window<MAUMenuWindowMain>(windows, "Main", 1);
+		Window<MAUMenuWindow>(windows, "Story", 0);
+		Window<MAUMenuWindowLanguage>(windows, "Language", 2);
+		Window<MAUMenuWindowAudio>(windows, "Audio", 0);
+		Window<MAUMenuWindowGraphics>(windows, "Graphics", 0);
+		Window<MAUMenuWindowControls>(windows, "Controls", 0);
+		Window<MAUMenuWindowWeb>(windows, "Web", 0);
+		Window<MAUMenuWindowCredits>(windows, "Credits", 0);
+		Window<MAUMenuWindowSettings>(windows, "Settings", 1);
+		Window<MAUMenuWindowDemoFinalWindow>(windows, "DemoFinalWindow", 0);
+		Window<MAUMenuWindowControls>(windows, "ControlsPC", 0);
+		manager.gameObject.SetActive(false);
+		return manager;
+	}
+
+	static T Window<T>(Transform parent, string name, int columns) where T : MAUMenuWindow
+	{
+		T window = Build.Child<T>(parent, name);
+		window.focusableElements.elementColumns = new MAUMenuWindow.WindowVerticalFocusableElements[columns];
+		for (int i = 0; i < columns; i++)
+			window.focusableElements.elementColumns[i] = new MAUMenuWindow.WindowVerticalFocusableElements { elements = new MAUMenuButton[0] };
+		window.gameObject.SetActive(false);
+		return window;
+	}
+
+	// A dialog balloon, hidden until a line is shown.
+	static T Dialog<T>(Transform parent, string name) where T : MAUDialogCanvas
+	{
+		T dialog = Build.Child<T>(parent, name);
+		dialog.imageBalloon.enabled = false;
+		return dialog;
+	}
+
+	// The info balloon with its Yes/No buttons; text lines are clones of textWithButtonsPrefab.
+	static T InfoDialog<T>(Transform parent, string name) where T : MAUDialogCanvasInfo
+	{
+		T info = Dialog<T>(parent, name);
+		info.textHeader = TextWithButtons(Build.Object("Header", info.infoContainer, true).transform, "HeaderText");
+		info.textWithButtonsPrefab = TextWithButtons(null, "TextWithButtons").transform;
+		Build.OnClick(Build.Child<Button>(info.buttonsYesNo.transform, "Yes"), info, "OnButtonYesPressed", null);
+		Build.OnClick(Build.Child<Button>(info.buttonsYesNo.transform, "No"), info, "OnButtonNoPressed", null);
+		info.yesTextButtons = new[] { TextWithButtons(info.buttonsYesNo.transform.Find("Yes"), "Text") };
+		info.noTextButtons = new[] { TextWithButtons(info.buttonsYesNo.transform.Find("No"), "Text") };
+		info.buttonsYesNo.SetActive(false);
+		info.buttonsYesNoGamepad.SetActive(false);
+		return info;
+	}
+
+	// A MAUUITextWithButtons: its own Text, then children Shadow (0), Text (1) and Icons (2); a prefab when parent is null.
+	static MAUUITextWithButtons TextWithButtons(Transform parent, string name)
+	{
+		GameObject go = parent == null ? Build.Asset(name, true) : Build.Object(name, parent, true);
+		Build.Add<Text>(go);
+		Build.Child<Text>(go.transform, "Shadow");
+		Build.Child<Text>(go.transform, "Text");
+		Build.Object("Icons", go.transform, true);
+		return Build.Add<MAUUITextWithButtons>(go);
+	}
+
+	static GameObject FloatingText(string name)
+	{
+		MAUUITextWithButtons text = TextWithButtons(null, name);
+		Build.Add<MAUFloatingText>(text.gameObject);
+		return text.gameObject;
+	}
+}
