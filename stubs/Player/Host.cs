@@ -20,16 +20,15 @@ public static class Host
 		}
 	}
 
-	static bool s_Booted;
+	static Dictionary<System.Reflection.FieldInfo, object> s_Statics;
 
 	public static bool QuitRequested { get { return PlayerHost.QuitRequested; } }
 
 	// Starts the game as the player does: folders, prefabs, scene builder, then the first scene, KickStart.
-	// The game keeps static state (singletons, listeners) that only a new process clears: one boot per process.
+	// A new boot in the same process (tests) first puts the game's static state back as it was, as Unity's domain reload does.
 	public static void Boot(string persistentDataPath)
 	{
-		if (s_Booted) throw new InvalidOperationException("The game was already started in this process; its static state allows one boot per process.");
-		s_Booted = true;
+		ReloadGameStatics();
 		PlayerHost.Reset();
 		string dataPath = Path.Combine(Path.GetTempPath(), "YesterdayOrigins_Player", "Data");
 		Directory.CreateDirectory(dataPath);
@@ -41,6 +40,31 @@ public static class Host
 		PlayerHost.SceneBuilder = Scenes.Build;
 		Prefabs.Register();
 		SceneManager.LoadScene("KickStart");
+	}
+
+	static void ReloadGameStatics()
+	{
+		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
+		bool first = s_Statics == null;
+		if (first) s_Statics = new Dictionary<System.Reflection.FieldInfo, object>();
+		foreach (Type type in typeof(MAUWorld).Assembly.GetTypes())
+		{
+			if (type.IsGenericTypeDefinition) continue;
+			foreach (System.Reflection.FieldInfo field in type.GetFields(flags))
+			{
+				if (field.IsLiteral || field.IsInitOnly) continue;
+				if (first) s_Statics[field] = Copy(field.GetValue(null));
+				else field.SetValue(null, Copy(s_Statics[field]));
+			}
+		}
+	}
+
+	// Collections are copied, so that what the game adds to them is not kept in the snapshot.
+	static object Copy(object value)
+	{
+		System.Collections.ICollection collection = value as System.Collections.ICollection;
+		if (collection == null || value is Array) return value is Array ? ((Array)value).Clone() : value;
+		return Activator.CreateInstance(value.GetType(), value);
 	}
 
 	public static void Frames(int count)
