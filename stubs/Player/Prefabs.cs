@@ -17,6 +17,11 @@ public static class Prefabs
 		PlayerHost.RegisterPrefab("Sound/MAUSoundController", SoundController());
 		PlayerHost.RegisterPrefab("MasterMixer", Mixer());
 		PlayerHost.RegisterPrefab("Sound/KickStart_Sound", BlockSound("KickStart", "Choirs"));
+		PlayerHost.RegisterPrefab("Sound/A_Sound", BlockSound("A", "AmbienceFX"));
+		PlayerHost.RegisterPrefab("Sound/VoicePrefab", Voice());
+		PlayerHost.RegisterPrefab("UI/InventoryTemplate", Inventory("InventoryTemplate"));
+		PlayerHost.RegisterPrefab("UI/InventoryTemplate_4_3", Inventory("InventoryTemplate_4_3"));
+		PlayerHost.RegisterPrefab("UI/InventoryItem", InventoryItem());
 		PlayerHost.RegisterPrefab("Movies/MAUVideoPlayer_AVPro", VideoPlayer());
 	}
 
@@ -74,6 +79,43 @@ public static class Prefabs
 	{
 		GameObject go = Build.Asset(block + "_Sound");
 		foreach (string channel in fxChannels) Build.Child<MAUChannelFX>(go.transform, channel);
+		return go;
+	}
+
+	static GameObject Voice()
+	{
+		GameObject go = Build.Asset("VoicePrefab");
+		Build.Add<MAUChannelVoice>(go);
+		Build.Add<MAUVoice>(go);
+		return go;
+	}
+
+	// A player's inventory strip: the players' buttons and the scrolls of items and info items.
+	static GameObject Inventory(string name)
+	{
+		GameObject go = Build.Asset(name, true);
+		MAUInventory inventory = Build.Add<MAUInventory>(go);
+		inventory.Players = Build.Child<MAUInventoryPlayers>(go.transform, "Players");
+		Build.Add<CanvasGroup>(inventory.Players.gameObject);
+		for (int i = 0; i < 2; i++)
+		{
+			inventory.Players.playerButton[i] = Build.Child<MAUPlayerButton>(inventory.Players.transform, "Player" + (i + 1));
+			inventory.Players.playerButton[i].playerId = i + 1;
+			Build.Add<Image>(inventory.Players.playerButton[i].gameObject);
+		}
+		inventory.inventoryScrollRect = Build.Add<MAUScrollRect>(inventory.m_ItemsScroll.gameObject);
+		inventory.infoItemsScrollRect = Build.Add<MAUScrollRect>(inventory.m_InfoItemsScroll.gameObject);
+		inventory.m_ItemsScrollContent.transform.SetParent(inventory.m_ItemsScroll, false);
+		inventory.m_InfoItemsScrollContent.transform.SetParent(inventory.m_InfoItemsScroll, false);
+		inventory.inventoryScrollRect.content = (RectTransform)inventory.m_ItemsScrollContent.transform;
+		inventory.infoItemsScrollRect.content = (RectTransform)inventory.m_InfoItemsScrollContent.transform;
+		return go;
+	}
+
+	static GameObject InventoryItem()
+	{
+		GameObject go = Build.Asset("InventoryItem", true);
+		Build.Add<MAUInventoryItem>(go);
 		return go;
 	}
 

@@ -1,16 +1,27 @@
 // The scenes the game opens, built from their names (the Unity player would load them from the build).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 
 public static class Scenes
 {
+	static readonly Assembly s_Game = typeof(MAUWorld).Assembly;
+	static readonly string[] NoCallbacks = { "m_callbackOnClick", "m_callbackOnOpen", "m_Collider" };
+
 	public static bool Build(string name)
 	{
 		switch (name)
 		{
 			case "KickStart": KickStart(); return true;
 			case "Loading": Loading(); return true;
-			default: return false;
 		}
+		Type code = s_Game.GetType(name.StartsWith("Conv_") ? name.Substring(5) : name.Split('_')[0]);
+		if (code == null || !typeof(MonoBehaviour).IsAssignableFrom(code)) return false;
+		if (name.StartsWith("Conv_")) Conversation(name, code);
+		else Level(name, code);
+		return true;
 	}
 
 	static Camera MainCamera()
@@ -34,5 +45,125 @@ public static class Scenes
 	{
 		MainCamera();
 		new GameObject("Scene");
+	}
+
+	// A level "<screen>_<name>": the screen's code on "Scene", the scene settings with the player, the entry points,
+	// the camera (at -10 on z, looking at the hotspots on z = 0) and one hotspot per hotspot of the screen's game script.
+	static void Level(string name, Type code)
+	{
+		string screen = code.Name;
+		MainCamera().transform.position = new Vector3(0f, 0f, -10f);
+		MonoBehaviour screenCode = (MonoBehaviour)global::Build.Add(new GameObject("Scene"), code);
+		foreach (FieldInfo f in code.GetFields(BindingFlags.Instance | BindingFlags.Public))
+			if (typeof(MAUChannel).IsAssignableFrom(f.FieldType) && f.GetValue(screenCode) == null)
+				f.SetValue(screenCode, global::Build.Add(global::Build.Object(f.Name, screenCode.transform), f.FieldType));
+
+		GameObject settingsObject = new GameObject("SceneSettings");
+		settingsObject.tag = "SceneSettings";
+		MAUSceneSettings settings = global::Build.Add<MAUSceneSettings>(settingsObject);
+		settings.m_InventoryItems = Resources.Load<TextAsset>("Inventory/" + name);
+		settings.m_PlayerOne = Player("Player1", settingsObject.transform);
+
+		for (int i = 0; i <= 9; i++)
+		{
+			MAUSceneEntryPoint entry = global::Build.Add<MAUSceneEntryPoint>(new GameObject("EntryPoint_" + i));
+			entry.m_EntryID = i;
+			entry.transform.position = new Vector3(-9f + i * 2f, -3f, 0f);
+		}
+
+		// Objects the screen's code reaches by name through MAUSL (animators, objects it enables and disables).
+		foreach (string objectName in NamedObjects(code))
+			if (GameObject.Find(objectName) == null) global::Build.Add<Animator>(new GameObject(objectName));
+
+		int index = 0;
+		GameObject hotspots = new GameObject("Hotspots");
+		MAUScriptScreen script;
+		MAUWorld.Instance.Script.ScreensLoadedDictionary.TryGetValue(screen, out script);
+		foreach (MAUScriptHotspot scriptHotspot in script != null ? script.HotspotsDictionary.Values : (IEnumerable<MAUScriptHotspot>)new MAUScriptHotspot[0])
+		{
+			MAUHotspot hotspot = global::Build.Add<MAUHotspot>(global::Build.Object(scriptHotspot.Name, hotspots.transform), NoCallbacks);
+			hotspot.transform.position = new Vector3(-8f + index % 9 * 2f, 4f - index / 9 % 5 * 2f, 0f);
+			hotspot.m_Collider = global::Build.Add<BoxCollider>(hotspot.gameObject);
+			hotspot.ForceCreateIncident = true;
+			global::Build.Object("PlayerPosition", hotspot.transform).transform.position = new Vector3(hotspot.transform.position.x, -3f, 0f);
+			foreach (string subName in scriptHotspot.GetSubHotspotNames())
+			{
+				MAUHotspot sub = global::Build.Add<MAUHotspot>(global::Build.Object(subName, hotspot.transform), NoCallbacks);
+				sub.m_ParentHotspot = hotspot;
+				sub.ForceCreateIncident = true;
+			}
+			index++;
+		}
+	}
+
+	// The player: a walking character, its animator with the parameters MAUPlayer sets, a (blank) skinned body.
+	static MAUPlayer Player(string name, Transform parent)
+	{
+		GameObject go = global::Build.Object(name, parent);
+		global::Build.Add<NavMeshAgent>(go);
+		RuntimeAnimatorController controller = new RuntimeAnimatorController { name = name };
+		controller.AddState("Idle", 1f, true);
+		controller.AddParameter("Speed", AnimatorControllerParameterType.Float);
+		controller.AddParameter("SpinningR", AnimatorControllerParameterType.Bool);
+		controller.AddParameter("SpinningL", AnimatorControllerParameterType.Bool);
+		global::Build.Add<Animator>(go).runtimeAnimatorController = controller;
+		global::Build.Child<SkinnedMeshRenderer>(go.transform, "Body");
+		return global::Build.Add<MAUPlayer>(go);
+	}
+
+	// Conv_<id>: the root Conv_<id> with MAUSetConversation and the conversation's code.
+	static void Conversation(string name, Type code)
+	{
+		GameObject root = new GameObject(name);
+		global::Build.Add<MAUSetConversation>(root).m_ConversationID = code.Name;
+		global::Build.Add(root, code);
+	}
+
+	// The string literals that the screen's code passes as the object name (_strGo) of a MAUSL call.
+	static List<string> NamedObjects(Type code)
+	{
+		Dictionary<short, OpCode> opCodes = new Dictionary<short, OpCode>();
+		foreach (FieldInfo f in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
+		{
+			OpCode op = (OpCode)f.GetValue(null);
+			opCodes[op.Value] = op;
+		}
+		List<string> names = new List<string>();
+		foreach (MethodInfo method in code.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		{
+			MethodBody body = method.GetMethodBody();
+			if (body == null) continue;
+			byte[] il = body.GetILAsByteArray();
+			List<string> pushed = new List<string>();
+			for (int i = 0; i < il.Length;)
+			{
+				OpCode op = il[i] == 0xFE ? opCodes[(short)(0xFE00 | il[i + 1])] : opCodes[il[i]];
+				i += op.Size;
+				if (op == OpCodes.Ldstr) pushed.Add(method.Module.ResolveString(BitConverter.ToInt32(il, i)));
+				else if (op == OpCodes.Call || op == OpCodes.Callvirt)
+				{
+					MethodBase callee = method.Module.ResolveMethod(BitConverter.ToInt32(il, i));
+					ParameterInfo[] parameters = callee.GetParameters();
+					if (callee.DeclaringType == typeof(MAUSL) && parameters.Length > 0 && parameters[0].Name == "_strGo" && pushed.Count > 0 && !names.Contains(pushed[0]))
+						names.Add(pushed[0]);
+					pushed.Clear();
+				}
+				i += OperandSize(op, il, i);
+			}
+		}
+		return names;
+	}
+
+	static int OperandSize(OpCode op, byte[] il, int at)
+	{
+		switch (op.OperandType)
+		{
+			case OperandType.InlineNone: return 0;
+			case OperandType.ShortInlineBrTarget: case OperandType.ShortInlineI: case OperandType.ShortInlineVar: return 1;
+			case OperandType.InlineVar: return 2;
+			case OperandType.InlineI8: case OperandType.InlineR: return 8;
+			case OperandType.InlineSwitch: return 4 + 4 * BitConverter.ToInt32(il, at);
+			default: return 4;
+		}
 	}
 }
