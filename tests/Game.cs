@@ -1,0 +1,36 @@
+// Starts the game in-process as the player does, and drives it the way a user would.
+using System;
+using System.IO;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+static class Game
+{
+	public static string BootToSlots(string persistent = null)
+	{
+		persistent = persistent ?? Path.Combine(Path.GetTempPath(), "yo-test-" + Guid.NewGuid().ToString("N"));
+		UnityEngine.PlayerHost.LogToConsole = false;
+		Host.Boot(persistent);
+		Assert.True(Host.RunUntil(() => MAUMain.isInitialized, 900), "the slot screen did not open");
+		Host.Frames(30);
+		return persistent;
+	}
+
+	// Slot 1 chosen twice (focus, confirm): a new game after the tutorial question, or the slot's autosave.
+	public static void PlaySlot1(bool newGame)
+	{
+		Assert.True(Host.Click("Slot1"));
+		Host.Frames(30);
+		Assert.True(Host.Click("Slot1"));
+		if (newGame)
+		{
+			Assert.True(Host.RunUntil(() => Host.Find("InfoDialogCanvas/buttonsYesNo/No") != null, 300), "no tutorial question");
+			Host.Click("InfoDialogCanvas/buttonsYesNo/No");
+		}
+		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "A01_Cell" && MAUSceneSettings.Instance != null, 1500), "the first level did not open");
+		// the level's own autosave, written by a writer that wakes once a second
+		Assert.True(Host.RunUntil(() => !MAUSavedGamesManager.Instance.isSavingGame, 300));
+		Host.Frames(40);
+		Assert.True(Host.RunUntil(() => !MAUSavedGamesManager.Instance.isWritingToDisk, 300));
+	}
+}
