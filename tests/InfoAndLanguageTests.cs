@@ -26,8 +26,8 @@ public class InfoAndLanguageTests
 	public void ChangingTheSubtitleLanguageMakesTheScriptAnswerInIt()
 	{
 		Game.BootToSlots();
-		MAUScriptGeneralString text = MAUWorld.Instance.Script.GetGeneralString("NewPlayer");
-		Assert.Equal("New player", text.GetTranslatedText());
+		MAUScriptRow row = MAUInfoMsg.infoMsgRows["Delete"]["Mouse"];
+		Assert.Equal("DO YOU WANT TO DELETE THIS PROFILE? THE SAVED GAME WILL BE LOST.", row.GetTranslatedText());
 		int sent = 0;
 		MAUMessaging.AddListener(GameEvent.ChangeLanguage, (e, p) => { sent++; return false; });
 
@@ -35,7 +35,6 @@ public class InfoAndLanguageTests
 
 		Assert.Equal(1, sent);
 		Assert.Equal(MAULanguage.FRENCH, MAUWorld.Instance.LanguageManager.CurrentLanguageEnum);
-		Assert.Equal("Nouveau joueur", text.GetTranslatedText());
-		Assert.Equal("NOUVEAU JOUEUR", MAUWorld.Instance.Script.GetGeneralStringText("NewPlayer"));
+		Assert.Equal("Voulez-vous supprimer ce profil ? La partie sauvegardée sera perdue.".ToUpper(), row.GetTranslatedText());
 	}
 }
