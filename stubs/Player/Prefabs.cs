@@ -96,6 +96,7 @@ public static class Prefabs
 		GameObject go = Build.Asset(name, true);
 		MAUInventory inventory = Build.Add<MAUInventory>(go);
 		inventory.Players = Build.Child<MAUInventoryPlayers>(go.transform, "Players");
+		inventory.Players.Inventory = inventory;
 		Build.Add<CanvasGroup>(inventory.Players.gameObject);
 		for (int i = 0; i < 2; i++)
 		{

@@ -111,12 +111,14 @@ public static class Scenes
 		return global::Build.Add<MAUPlayer>(go);
 	}
 
-	// Conv_<id>: the root Conv_<id> with MAUSetConversation and the conversation's code.
+	// Conv_<id>: the root Conv_<id> with MAUSetConversation; the conversation's code goes on the level's "Scene",
+	// where MAUScriptEngine looks for it (as the screen's code does: A01.cs, GetComponent<A02_Guard>()).
 	static void Conversation(string name, Type code)
 	{
 		GameObject root = new GameObject(name);
 		global::Build.Add<MAUSetConversation>(root).m_ConversationID = code.Name;
-		global::Build.Add(root, code);
+		GameObject scene = GameObject.Find("Scene") ?? root;
+		if (scene.GetComponent(code) == null) global::Build.Add(scene, code);
 	}
 
 	// The string literals that the screen's code passes as the object name (_strGo) of a MAUSL call.
