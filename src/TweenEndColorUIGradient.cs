@@ -7,24 +7,10 @@ public class TweenEndColorUIGradient : Tweener
 	public Color from = Color.white;
 	public Color to = Color.white;
 
-	private MAUUIGradient m_Gradient;
-
 	public Color value
 	{
-		get { return Gradient.EndColor; }
-		set { Gradient.EndColor = value; }
-	}
-
-	private MAUUIGradient Gradient
-	{
-		get
-		{
-			if (m_Gradient == null)
-			{
-				m_Gradient = GetComponent<MAUUIGradient>();
-			}
-			return m_Gradient;
-		}
+		get { return GetComponent<MAUUIGradient>().EndColor; }
+		set { GetComponent<MAUUIGradient>().EndColor = value; }
 	}
 
 	public static TweenEndColorUIGradient Begin(GameObject go, float duration, Color color)

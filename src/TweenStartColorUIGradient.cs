@@ -7,24 +7,10 @@ public class TweenStartColorUIGradient : Tweener
 	public Color from = Color.white;
 	public Color to = Color.white;
 
-	private MAUUIGradient m_Gradient;
-
 	public Color value
 	{
-		get { return Gradient.StartColor; }
-		set { Gradient.StartColor = value; }
-	}
-
-	private MAUUIGradient Gradient
-	{
-		get
-		{
-			if (m_Gradient == null)
-			{
-				m_Gradient = GetComponent<MAUUIGradient>();
-			}
-			return m_Gradient;
-		}
+		get { return GetComponent<MAUUIGradient>().StartColor; }
+		set { GetComponent<MAUUIGradient>().StartColor = value; }
 	}
 
 	public static TweenStartColorUIGradient Begin(GameObject go, float duration, Color color)

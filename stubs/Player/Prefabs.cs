@@ -157,7 +157,7 @@ public static class Prefabs
 		Build.Add<Image>(ui.Cursor.gameObject);
 		Build.Add<Image>(ui.Cursor.cursorClose);
 		ui.ViewportUI = ViewportUI(t);
-		ui.main = Main(t);
+		ui.main = SlotScreen(t);
 		ui.MenuWindowManager = MenuWindowManager(t);
 		ui.ConversationController = Build.Child<MAUConversationController>(t, "ConversationController");
 		ui.ConversationController.gameObject.SetActive(false);
@@ -220,7 +220,7 @@ public static class Prefabs
 	}
 
 	// The title screen: logos, the four profile slots (each Button calls MAUMain.SelectSlot(n)), the exit button.
-	static MAUMain Main(Transform parent)
+	static MAUMain SlotScreen(Transform parent)
 	{
 		MAUMain main = Build.Child<MAUMain>(parent, "Main", "root");
 		Transform t = main.transform;
