@@ -25,12 +25,12 @@ public static class Host
 	public static bool QuitRequested { get { return PlayerHost.QuitRequested; } }
 
 	// Starts the game as the player does: folders, prefabs, scene builder, then the first scene, KickStart.
-	// A new boot in the same process (tests) first puts the game's static state back as it was, as Unity's domain reload does.
+	// Each process has its own data folder. A new boot in the same process (tests) first puts the game's static state back as it was, as Unity's domain reload does.
 	public static void Boot(string persistentDataPath)
 	{
 		ReloadGameStatics();
 		PlayerHost.Reset();
-		string dataPath = Path.Combine(Path.GetTempPath(), "YesterdayOrigins_Player", "Data");
+		string dataPath = Path.Combine(Path.GetTempPath(), "YesterdayOrigins_Player", Environment.ProcessId.ToString(), "Data");
 		Directory.CreateDirectory(dataPath);
 		Directory.CreateDirectory(persistentDataPath);
 		PlayerHost.SetPaths(dataPath, Path.GetFullPath(persistentDataPath), Path.Combine(Root, "src", "Assets", "StreamingAssets"));
