@@ -33,4 +33,12 @@ static class Game
 		Host.Frames(40);
 		Assert.True(Host.RunUntil(() => !MAUSavedGamesManager.Instance.isWritingToDisk, 300));
 	}
+
+	// A new game in slot 1, until the cell's opening has given control back.
+	public static void PlayToControl()
+	{
+		PlaySlot1(true);
+		Assert.True(Host.RunUntil(() => MAUSL.CheckIncidentState("A01_IntroVideoFinished", "True") && !MAUWorld.Instance.LockInput, 1500), "the opening did not give control back");
+		Host.Frames(5);
+	}
 }

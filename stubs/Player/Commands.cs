@@ -47,7 +47,7 @@ public static class Commands
 		}
 	}
 
-	// What the screen shows: the scene, then the active windows, dialogs, visible texts and buttons, by hierarchy path.
+	// What the screen shows: the scene, then the active windows, dialogs, hotspots a click reaches, visible texts and buttons, by hierarchy path.
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -61,6 +61,12 @@ public static class Commands
 			Text text = go.GetComponent<Text>();
 			if (text != null && text.enabled && go.transform.parent.GetComponent<MAUUITextWithButtons>() == null && text.color.a > 0f && text.text.Trim() != "")
 				sb.Append("text   ").Append(path).Append(": \"").Append(text.text.Replace("\n", "\\n")).Append("\"\n");
+			MAUHotspot hotspot = go.GetComponent<MAUHotspot>();
+			if (hotspot != null && hotspot.m_Collider != null && hotspot.IsColliderEnabled)
+			{
+				Vector3 at = Host.ScreenPoint(go);
+				sb.AppendFormat(CultureInfo.InvariantCulture, "hotspot {0} at ({1:0}, {2:0})\n", path, at.x, at.y);
+			}
 			Button button = go.GetComponent<Button>();
 			if (button != null && button.isActiveAndEnabled && button.interactable)
 				sb.Append("button ").Append(path).Append(OffScreen(go) ? " (off-screen)\n" : "\n");

@@ -24,12 +24,13 @@ public static class Host
 
 	public static bool QuitRequested { get { return PlayerHost.QuitRequested; } }
 
-	// Starts the game as the player does: folders, prefabs, scene builder, then the first scene, KickStart.
+	// Starts the game as the player does: folders, prefabs, scene builder, the mouse in the middle of the screen, then the first scene, KickStart.
 	// Each process has its own data folder. A new boot in the same process (tests) first puts the game's static state back as it was, as Unity's domain reload does.
 	public static void Boot(string persistentDataPath)
 	{
 		ReloadGameStatics();
 		PlayerHost.Reset();
+		PlayerHost.MousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
 		string dataPath = Path.Combine(Path.GetTempPath(), "YesterdayOrigins_Player", Environment.ProcessId.ToString(), "Data");
 		Directory.CreateDirectory(dataPath);
 		Directory.CreateDirectory(persistentDataPath);
@@ -83,14 +84,24 @@ public static class Host
 		return condition();
 	}
 
-	// A mouse click on the object: pointer events to it now, the left button down for the next frame.
+	// A mouse click on the object: the mouse moved onto a hotspot of the scene, or pointer events to a UI object;
+	// the left button down for the next frame.
 	public static bool Click(string path)
 	{
 		GameObject go = Find(path);
 		if (go == null) return false;
 		PlayerHost.PressMouse(0);
-		PlayerClick.Click(go);
+		if (go.GetComponent<MAUHotspot>() != null && !(go.transform is RectTransform)) PlayerHost.MousePosition = ScreenPoint(go);
+		else PlayerClick.Click(go);
 		return true;
+	}
+
+	// Where an object of the level stands on the screen, in pixels (MAUCameraControl works in the reference resolution).
+	public static Vector3 ScreenPoint(GameObject go)
+	{
+		Vector3 onScreen = MAUResolutionManager.GetCalcFinalScreenPosition(go.transform.position);
+		return new Vector3(onScreen.x * Screen.width / MAUConstants.REFERENCE_RESOLUTION_WIDTH,
+			(onScreen.y + MAUResolutionManager.BottomSpace) * Screen.height / MAUResolutionManager.WholeScreenReferenceResolution.y, 0f);
 	}
 
 	// The active object whose hierarchy path ends with path ("A/B"); "(Clone)" in names is ignored.

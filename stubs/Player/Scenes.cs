@@ -83,7 +83,7 @@ public static class Scenes
 		{
 			MAUHotspot hotspot = global::Build.Add<MAUHotspot>(global::Build.Object(scriptHotspot.Name, hotspots.transform), NoCallbacks);
 			hotspot.transform.position = new Vector3(-8f + index % 9 * 2f, 4f - index / 9 % 5 * 2f, 0f);
-			hotspot.m_Collider = global::Build.Add<BoxCollider>(hotspot.gameObject);
+			if (scriptHotspot.Name != "OnOpen") hotspot.m_Collider = global::Build.Add<BoxCollider>(hotspot.gameObject);
 			hotspot.ForceCreateIncident = true;
 			global::Build.Object("PlayerPosition", hotspot.transform).transform.position = new Vector3(hotspot.transform.position.x, -3f, 0f);
 			foreach (string subName in scriptHotspot.GetSubHotspotNames())

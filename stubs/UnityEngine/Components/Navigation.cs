@@ -97,7 +97,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		// One frame of walking: straight towards the destination, stopping at stoppingDistance.
+		// One frame of walking: straight towards the destination, stopping once within stoppingDistance of it.
 		internal void Tick(float deltaTime)
 		{
 			if (!m_HasPath || m_Stopped)
@@ -115,7 +115,7 @@ namespace UnityEngine
 					m_HasPath = false;
 				return;
 			}
-			float step = Mathf.Min(speed * deltaTime, distance - stoppingDistance);
+			float step = Mathf.Min(speed * deltaTime, distance);
 			Vector3 direction = toTarget / distance;
 			velocity = deltaTime > 0f ? direction * (step / deltaTime) : Vector3.zero;
 			position += direction * step;

@@ -784,6 +784,7 @@ namespace UnityEngine
 			Input.BeginFrame();
 			ProcessSceneLoads();
 			RunStarts();
+			RunMessage("FixedUpdate");
 			RunMessage("Update");
 			FrameTick.AfterUpdate();
 			RunCoroutines(false);
