@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-	public const string Help = "commands: wait N | click PATH | key KEYCODE | button NAME | axis NAME VALUE | mouse X Y | screen | quit";
+	public const string Help = "commands: wait N | click [PATH] | key KEYCODE | button NAME | axis NAME VALUE | mouse X Y | screen | quit";
 
 	// Runs one command line; returns what to print, or null.
 	public static string Run(string line)
@@ -22,7 +22,8 @@ public static class Commands
 				Host.Frames(arg == "" ? 1 : int.Parse(arg));
 				return null;
 			case "click":
-				return Host.Click(arg) ? null : "no active object " + arg;
+				if (arg == "") PlayerHost.PressMouse(0);
+				return arg == "" || Host.Click(arg) ? null : "no active object " + arg;
 			case "key":
 				PlayerHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 				return null;
@@ -47,7 +48,7 @@ public static class Commands
 		}
 	}
 
-	// What the screen shows: the scene, then the active windows, dialogs, hotspots a click reaches, visible texts and buttons, by hierarchy path.
+	// What the screen shows: the scene, then the active windows, dialogs, the open close-up, hotspots a click reaches, visible texts and buttons, by hierarchy path.
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -61,6 +62,8 @@ public static class Commands
 			Text text = go.GetComponent<Text>();
 			if (text != null && text.enabled && go.transform.parent.GetComponent<MAUUITextWithButtons>() == null && text.color.a > 0f && text.text.Trim() != "")
 				sb.Append("text   ").Append(path).Append(": \"").Append(text.text.Replace("\n", "\\n")).Append("\"\n");
+			if (go.GetComponent<MAUViewport3D>() != null && (object)MAUViewportManager.Instance.CurrentViewport == go.GetComponent<MAUViewport3D>())
+				sb.Append("closeup ").Append(path).Append('\n');
 			MAUHotspot hotspot = go.GetComponent<MAUHotspot>();
 			if (hotspot != null && hotspot.m_Collider != null && hotspot.IsColliderEnabled)
 			{

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using RenderHeads.Media.AVProVideo;
 
-public static class Prefabs
+public static partial class Prefabs
 {
 	public static void Register()
 	{
@@ -212,10 +212,11 @@ public static class Prefabs
 		Transform t = vp.transform;
 		vp.ViewportTip = Build.Child<MAUViewportTip>(t, "ViewportTip");
 		vp.HotspotsController = Build.Child<MAUUIHotspotsController>(t, "HotspotsController");
-		vp.ViewportButtonsController = Build.Child<MAUViewportButtonsController>(t, "ViewportButtonsController");
+		vp.ViewportButtonsController = Build.Child<MAUViewportButtonsController>(t, "ViewportButtonsController", "rect", "buttonConversation", "buttonView");
 		vp.ViewportButtonsControllerClose = Build.Child<MAUViewportButtonsController_Close>(t, "ViewportButtonsControllerClose");
 		vp.radialVeil = Build.Child<MAURadialVeil>(t, "RadialVeil", "currentHotspot");
 		Build.Add<Image>(vp.radialVeil.gameObject).material = Build.BlankMaterial();
+		CloseupUI(vp);
 		return vp;
 	}
 

@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	static readonly Assembly s_Game = typeof(MAUWorld).Assembly;
 	static readonly string[] NoCallbacks = { "m_callbackOnClick", "m_callbackOnOpen", "m_Collider" };
@@ -48,7 +48,8 @@ public static class Scenes
 	}
 
 	// A level "<screen>_<name>": the screen's code on "Scene", the scene settings with the player, the entry points,
-	// the camera (at -10 on z, looking at the hotspots on z = 0) and one hotspot per hotspot of the screen's game script.
+	// the camera (at -10 on z, looking at the hotspots on z = 0) and one hotspot per hotspot of the screen's game script,
+	// with its sub-hotspots (Closeups.cs).
 	static void Level(string name, Type code)
 	{
 		string screen = code.Name;
@@ -86,12 +87,7 @@ public static class Scenes
 			if (scriptHotspot.Name != "OnOpen") hotspot.m_Collider = global::Build.Add<BoxCollider>(hotspot.gameObject);
 			hotspot.ForceCreateIncident = true;
 			global::Build.Object("PlayerPosition", hotspot.transform).transform.position = new Vector3(hotspot.transform.position.x, -3f, 0f);
-			foreach (string subName in scriptHotspot.GetSubHotspotNames())
-			{
-				MAUHotspot sub = global::Build.Add<MAUHotspot>(global::Build.Object(subName, hotspot.transform), NoCallbacks);
-				sub.m_ParentHotspot = hotspot;
-				sub.ForceCreateIncident = true;
-			}
+			SubHotspots(hotspot, scriptHotspot, index);
 			index++;
 		}
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // Cámara lógica (la de la escena o la del viewport abierto): decide qué hotspot hay bajo el ratón
-// y lleva el clic sobre un hotspot hasta el jugador, como hace MAUGamePad con el botón Accept
+// y lleva el clic sobre un hotspot hasta el jugador, o abre el subhotspot del viewport, como hace MAUGamePad con el botón Accept
 public class MAUCameraControl : MonoBehaviour
 {
     private Camera m_CurrentCamera;
@@ -78,8 +78,7 @@ public class MAUCameraControl : MonoBehaviour
 
     bool OnClick(GameEvent gameEvent, params object[] param)
     {
-        if (MAUViewportManager.Instance.CurrentViewport != null
-            || MAUDialogManager.Instance.IsShowingDialog
+        if (MAUDialogManager.Instance.IsShowingDialog
             || MAUWorld.Instance.UIController.IsStoryBoardOpened
             || MAUWorld.Instance.UIController.MenuWindowManager.IsShowing
             || MAUWorld.Instance.UIController.Cursor.currentFocusedUIGameObject != null)
@@ -87,8 +86,21 @@ public class MAUCameraControl : MonoBehaviour
             return false;
         }
 
-        // Igual que MAUCursor: primero las zonas (MAUHotZone), después las cajas de los hotspots
         MAUHotspot hotspot = null;
+        // En un viewport abierto, como Accept con el mando: se abre el subhotspot enfocado que hay bajo el ratón
+        if (MAUViewportManager.Instance.CurrentViewport != null)
+        {
+            CheckHotspotsUnderMouse(out hotspot);
+            if (hotspot == null || !hotspot.IsSubHotspot || !hotspot.IsFocused)
+            {
+                return false;
+            }
+
+            MAUHotspotManager.Instance.OpenHotspot(hotspot, true);
+            return true;
+        }
+
+        // Igual que MAUCursor: primero las zonas (MAUHotZone), después las cajas de los hotspots
         MAUMessaging.Send(GameEvent.CheckHotspotUnderCursor, null);
         if (MAUHotspotManager.Instance.CurrentHotspotUnderCursor != null)
         {
