@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class AchievementTests
@@ -46,5 +47,22 @@ public class AchievementTests
 		Assert.InRange(times[0], 0.2f, 0.8f);
 		Assert.Equal("GodDialogCanvas: IN THE DUNGEONS OF THE HOLY INQUISITION...", shown[1]);
 		Assert.InRange(times[1], 0.8f, 1.7f);
+	}
+
+	[Fact]
+	public void OpeningAHotspotThatCountsMovesItsBlocksCounterOnce()
+	{
+		Game.BootToSlots();
+		Game.PlaySlot1(true);
+		MAUWorld.Instance.OpenScene("A02_Guard|5");
+		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "A02_Guard" && !MAUWorld.Instance.LockInput, 1500), "the guard's room did not open");
+		Assert.Equal(0, MAUAchievementsManager.GetHotspotsActivatedInBlock("A"));
+
+		MAUHotspotManager.Instance.OpenHotspot(MAUHotspotManager.Instance.GetHotspot("GuardNormal"), true);
+		MAUHotspotManager.Instance.OpenHotspot(MAUHotspotManager.Instance.GetHotspot("GuardNormal"), true);
+
+		Assert.Equal(1, MAUAchievementsManager.GetHotspotsActivatedInBlock("A"));
+		Assert.True(MAUAchievementsManager.ActivatedHotspots["A"]["A02_GuardNormal"]);
+		Assert.False(MAUAchievementsManager.ActivatedHotspots["A"]["A02_GuardNormal_Scar"]);
 	}
 }
