@@ -234,6 +234,8 @@ public class A01 : MonoBehaviour
         m_chain2Channel.volume = 0.2f;
 
         MAUInventoryManager.Instance.Lock = false;
+
+        MAUTutorial.Instance.StartTutorial();
     }
 
     public void A01_OnOpen_OnOpen()

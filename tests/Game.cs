@@ -16,8 +16,8 @@ static class Game
 		return persistent;
 	}
 
-	// Slot 1 chosen twice (focus, confirm): a new game after the tutorial question, or the slot's autosave.
-	public static void PlaySlot1(bool newGame)
+	// Slot 1 chosen twice (focus, confirm): a new game after the tutorial question (answered No unless told), or the slot's autosave.
+	public static void PlaySlot1(bool newGame, string tutorial = "No")
 	{
 		Assert.True(Host.Click("Slot1"));
 		Host.Frames(30);
@@ -25,7 +25,7 @@ static class Game
 		if (newGame)
 		{
 			Assert.True(Host.RunUntil(() => Host.Find("InfoDialogCanvas/buttonsYesNo/No") != null, 300), "no tutorial question");
-			Host.Click("InfoDialogCanvas/buttonsYesNo/No");
+			Host.Click("InfoDialogCanvas/buttonsYesNo/" + tutorial);
 		}
 		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "A01_Cell" && MAUSceneSettings.Instance != null, 1500), "the first level did not open");
 		// the level's own autosave, written by a writer that wakes once a second
