@@ -239,6 +239,7 @@ public static class Prefabs
 			Button button = Build.Add<Button>(profile.gameObject);
 			Build.OnClick(button, main, "SelectSlot", slot);
 			Build.OnClick(Build.Add<Button>(profile.m_deleteIcon), main, "DeleteSlot", slot);
+			profile.m_deleteIcon.SetActive(false);
 			main.m_buttonSlots.Add(profile);
 		}
 		RectTransform rect = (RectTransform)main.transform;
@@ -246,6 +247,13 @@ public static class Prefabs
 		rect.anchorMax = Vector2.one;
 		rect.sizeDelta = Vector2.zero;
 		rect.pivot = new Vector2(0f, 1f);
+		// The fade covers the screen between the unselected slots and the chosen one; the code makes it a raycast target while a slot is chosen.
+		main.m_unselectedRoot.SetSiblingIndex(main.m_fade.transform.GetSiblingIndex());
+		main.m_fade.rectTransform.anchorMin = Vector2.zero;
+		main.m_fade.rectTransform.anchorMax = Vector2.one;
+		main.m_fade.rectTransform.sizeDelta = Vector2.zero;
+		main.m_fade.raycastTarget = false;
+		Build.OnClick(Build.Add<Button>(main.m_fade.gameObject), main, "OnFadeRaycastHit", null);
 		Anchor(main.buttonExitGame, new Vector2(0f, 1f), new Vector2(0f, 96f));
 		((RectTransform)main.buttonExitGame.transform).pivot = Vector2.one;
 		((RectTransform)main.buttonExitGame.transform).sizeDelta = new Vector2(96f, 96f);

@@ -8,10 +8,15 @@ namespace UnityEngine.EventSystems
 		static GameObject s_Hovered;
 
 		// Pointer exit/enter along the hierarchy, then down, up and click each to the nearest object (or parent) handling it.
+		// A raycast target over the whole screen drawn above the object (later in its hierarchy) takes the click instead.
 		public static bool Click(GameObject go)
 		{
 			if (go == null || !go.activeInHierarchy)
 				return false;
+			GameObject blocker = null;
+			bool passed = false;
+			FindBlocker(go.transform.root, go.transform, ref passed, ref blocker);
+			go = blocker ?? go;
 			PointerEventData data = new PointerEventData(EventSystem.current);
 			data.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 			data.button = PointerEventData.InputButton.Left;
@@ -20,6 +25,34 @@ namespace UnityEngine.EventSystems
 			Bubble<IPointerUpHandler>(go, h => h.OnPointerUp(data), ref handled);
 			Bubble<IPointerClickHandler>(go, h => h.OnPointerClick(data), ref handled);
 			return handled;
+		}
+
+		static void FindBlocker(Transform t, Transform clicked, ref bool passed, ref GameObject blocker)
+		{
+			if (!t.gameObject.activeSelf)
+				return;
+			if (t == clicked)
+			{
+				passed = true;
+				return;
+			}
+			UI.Graphic g = t.GetComponent<UI.Graphic>();
+			if (passed && g != null && g.isActiveAndEnabled && g.raycastTarget && CoversRoot(g.rectTransform))
+				blocker = t.gameObject;
+			for (int i = 0; i < t.childCount; i++)
+				FindBlocker(t.GetChild(i), clicked, ref passed, ref blocker);
+		}
+
+		static bool CoversRoot(RectTransform rt)
+		{
+			RectTransform root = rt.root as RectTransform;
+			if (root == null)
+				return false;
+			Rect r = rt.rect;
+			Vector2 p = r.position;
+			for (Transform t = rt; t != root; t = t.parent)
+				p += (Vector2)t.localPosition;
+			return p.x <= root.rect.xMin && p.y <= root.rect.yMin && p.x + r.width >= root.rect.xMax && p.y + r.height >= root.rect.yMax;
 		}
 
 		static bool Hover(GameObject go, PointerEventData data)
