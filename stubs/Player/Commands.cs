@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-	public const string Help = "commands: wait N | click PATH | key KEYCODE | button NAME | axis NAME VALUE | mouse X Y | screen | quit";
+	public const string Help = "commands: wait N | click PATH | key KEYCODE | button NAME | axis NAME VALUE | mouse X Y | down BUTTON | up BUTTON | screen | quit";
 
 	// Runs one command line; returns what to print, or null.
 	public static string Run(string line)
@@ -37,6 +37,12 @@ public static class Commands
 				string[] xy = arg.Split(' ');
 				PlayerHost.MousePosition = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0f);
 				return null;
+			case "down":
+				PlayerHost.MouseDown(int.Parse(arg));
+				return null;
+			case "up":
+				PlayerHost.MouseUp(int.Parse(arg));
+				return null;
 			case "screen":
 				return Screen();
 			case "quit":
@@ -63,9 +69,22 @@ public static class Commands
 				sb.Append("text   ").Append(path).Append(": \"").Append(text.text.Replace("\n", "\\n")).Append("\"\n");
 			Button button = go.GetComponent<Button>();
 			if (button != null && button.isActiveAndEnabled && button.interactable)
-				sb.Append("button ").Append(path).Append(OffScreen(go) ? " (off-screen)\n" : "\n");
+				sb.Append("button ").Append(path).Append(CheckBox(go)).Append(OffScreen(go) ? " (off-screen)\n" : "\n");
+			MAUMenuSlider slider = go.GetComponent<MAUMenuSlider>();
+			if (slider != null)
+				sb.AppendFormat(CultureInfo.InvariantCulture, "slider {0}: {1:0.00}\n", path, slider.CurrentValue);
 		}
 		return sb.ToString().TrimEnd('\n');
+	}
+
+	// A menu checkbox's state after its button; the choice of a button group (its check icon on the chosen button).
+	static string CheckBox(GameObject go)
+	{
+		MAUMenuButton button = go.GetComponent<MAUMenuButton>();
+		if (button == null) return "";
+		if (button.checkBox != null) return button.checkBox.Selected ? " [x]" : " [ ]";
+		MAUMenuCheck check = go.GetComponentInChildren<MAUMenuCheck>();
+		return check != null && check.CurrentState != MAUMenuElement.State.Disabled ? " (chosen)" : "";
 	}
 
 	// Wholly outside the 1920x1080 canvas (UI code hides elements by moving them out).

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using RenderHeads.Media.AVProVideo;
 
-public static class Prefabs
+public static partial class Prefabs
 {
 	public static void Register()
 	{
@@ -19,10 +19,11 @@ public static class Prefabs
 		PlayerHost.RegisterPrefab("Sound/KickStart_Sound", BlockSound("KickStart", "Choirs"));
 		PlayerHost.RegisterPrefab("Sound/A_Sound", BlockSound("A", "AmbienceFX"));
 		PlayerHost.RegisterPrefab("Sound/VoicePrefab", Voice());
-		PlayerHost.RegisterPrefab("UI/InventoryTemplate", Inventory("InventoryTemplate"));
-		PlayerHost.RegisterPrefab("UI/InventoryTemplate_4_3", Inventory("InventoryTemplate_4_3"));
+		PlayerHost.RegisterPrefab("UI/InventoryTemplate", Inventory<MAUInventory>("InventoryTemplate"));
+		PlayerHost.RegisterPrefab("UI/InventoryTemplate_4_3", Inventory<MAUInventory_4_3>("InventoryTemplate_4_3"));
 		PlayerHost.RegisterPrefab("UI/InventoryItem", InventoryItem());
 		PlayerHost.RegisterPrefab("Movies/MAUVideoPlayer_AVPro", VideoPlayer());
+		RegisterMenus();
 	}
 
 	// MAUWorld with its [RequireComponent]s and the singletons its code reaches through Instance.
@@ -91,10 +92,10 @@ public static class Prefabs
 	}
 
 	// A player's inventory strip: the players' buttons and the scrolls of items and info items.
-	static GameObject Inventory(string name)
+	static GameObject Inventory<T>(string name) where T : MAUInventory
 	{
 		GameObject go = Build.Asset(name, true);
-		MAUInventory inventory = Build.Add<MAUInventory>(go);
+		MAUInventory inventory = Build.Add<T>(go);
 		inventory.Players = Build.Child<MAUInventoryPlayers>(go.transform, "Players");
 		inventory.Players.Inventory = inventory;
 		Build.Add<CanvasGroup>(inventory.Players.gameObject);
@@ -252,35 +253,6 @@ public static class Prefabs
 		Build.OnClick(Build.Add<Button>(main.buttonExitGame), main, "OnShowExitDialog", null);
 		main.gameObject.SetActive(false);
 		return main;
-	}
-
-	static MAUMenuWindowManager MenuWindowManager(Transform parent)
-	{
-		MAUMenuWindowManager manager = Build.Child<MAUMenuWindowManager>(parent, "MenuWindowManager", "nextWindow");
-		Transform windows = Build.Object("Windows", manager.transform, true).transform;
-		Window<MAUMenuWindowMain>(windows, "Main", 1);
-		Window<MAUMenuWindow>(windows, "Story", 0);
-		Window<MAUMenuWindowLanguage>(windows, "Language", 2);
-		Window<MAUMenuWindowAudio>(windows, "Audio", 0);
-		Window<MAUMenuWindowGraphics>(windows, "Graphics", 0);
-		Window<MAUMenuWindowControls>(windows, "Controls", 0);
-		Window<MAUMenuWindowWeb>(windows, "Web", 0);
-		Window<MAUMenuWindowCredits>(windows, "Credits", 0);
-		Window<MAUMenuWindowSettings>(windows, "Settings", 1);
-		Window<MAUMenuWindowDemoFinalWindow>(windows, "DemoFinalWindow", 0);
-		Window<MAUMenuWindowControls>(windows, "ControlsPC", 0);
-		manager.gameObject.SetActive(false);
-		return manager;
-	}
-
-	static T Window<T>(Transform parent, string name, int columns) where T : MAUMenuWindow
-	{
-		T window = Build.Child<T>(parent, name);
-		window.focusableElements.elementColumns = new MAUMenuWindow.WindowVerticalFocusableElements[columns];
-		for (int i = 0; i < columns; i++)
-			window.focusableElements.elementColumns[i] = new MAUMenuWindow.WindowVerticalFocusableElements { elements = new MAUMenuButton[0] };
-		window.gameObject.SetActive(false);
-		return window;
 	}
 
 	// A dialog balloon, hidden until a line is shown.

@@ -19,6 +19,8 @@ namespace UnityEngine
 
 		// Pending: what the host pressed for the next frame; s_Held: pressed this frame; s_Up: released this frame.
 		internal static State s_Pending = new State(), s_Held = new State(), s_Up = new State();
+		// mouse buttons the host holds down across frames
+		internal static readonly HashSet<int> s_MouseHeld = new HashSet<int>();
 
 		internal static void BeginFrame()
 		{
@@ -30,6 +32,7 @@ namespace UnityEngine
 		{
 			s_Up = s_Held;
 			s_Up.Axes.Clear();
+			s_Up.Mouse.ExceptWith(s_MouseHeld);
 			s_Held = new State();
 		}
 
@@ -38,6 +41,7 @@ namespace UnityEngine
 			s_Pending = new State();
 			s_Held = new State();
 			s_Up = new State();
+			s_MouseHeld.Clear();
 		}
 
 		public static bool GetKey(KeyCode key) { return s_Held.Keys.Contains(key); }
@@ -55,7 +59,7 @@ namespace UnityEngine
 
 		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
-		public static bool GetMouseButton(int button) { return s_Held.Mouse.Contains(button); }
+		public static bool GetMouseButton(int button) { return s_Held.Mouse.Contains(button) || s_MouseHeld.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return s_Held.Mouse.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return s_Up.Mouse.Contains(button); }
 

@@ -49,6 +49,9 @@ namespace UnityEngine
 		public static void PressButton(string buttonName) { Input.s_Pending.Buttons.Add(buttonName); }
 		public static void SetAxis(string axisName, float value) { Input.s_Pending.Axes[axisName] = value; }
 		public static void PressMouse(int button) { Input.s_Pending.Mouse.Add(button); }
+		// A mouse button held from the next frame until MouseUp, which it reports as released in the frame after.
+		public static void MouseDown(int button) { PressMouse(button); Input.s_MouseHeld.Add(button); }
+		public static void MouseUp(int button) { Input.s_MouseHeld.Remove(button); Input.s_Up.Mouse.Add(button); }
 
 		public static void Reset()
 		{
