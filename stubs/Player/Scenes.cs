@@ -85,6 +85,7 @@ public static partial class Scenes
 			MAUHotspot hotspot = global::Build.Add<MAUHotspot>(global::Build.Object(scriptHotspot.Name, hotspots.transform), NoCallbacks);
 			hotspot.transform.position = new Vector3(-8f + index % 9 * 2f, 4f - index / 9 % 5 * 2f, 0f);
 			if (scriptHotspot.Name != "OnOpen") hotspot.m_Collider = global::Build.Add<BoxCollider>(hotspot.gameObject);
+			else hotspot.m_HiddenOnUI = true;
 			hotspot.ForceCreateIncident = true;
 			global::Build.Object("PlayerPosition", hotspot.transform).transform.position = new Vector3(hotspot.transform.position.x, -3f, 0f);
 			SubHotspots(hotspot, scriptHotspot, index);
