@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-	public const string Help = "commands: wait N | click PATH | key KEYCODE | button NAME | axis NAME VALUE | mouse X Y | screen | quit";
+	public const string Help = "commands: wait N | click PATH | key KEYCODE | button NAME | axis NAME VALUE | pad [NAME] | mouse X Y | screen | quit";
 
 	// Runs one command line; returns what to print, or null.
 	public static string Run(string line)
@@ -32,6 +32,9 @@ public static class Commands
 			case "axis":
 				string[] axis = arg.Split(' ');
 				PlayerHost.SetAxis(axis[0], float.Parse(axis[1], CultureInfo.InvariantCulture));
+				return null;
+			case "pad":
+				PlayerHost.PlugJoysticks(arg == "" ? new string[0] : new[] { arg });
 				return null;
 			case "mouse":
 				string[] xy = arg.Split(' ');

@@ -188,7 +188,7 @@ public static class Prefabs
 	static MAUGamePadUI GamePadUI(Transform parent)
 	{
 		MAUGamePadUI pad = Build.Child<MAUGamePadUI>(parent, "GamePadUI", "ActiveUIHotspot");
-		pad.gamePadUIHotspotTemplate = GamePadHotspot(pad, "HotspotTemplate", false);
+		pad.gamePadUIHotspotTemplate = GamePadHotspot(pad, "HotspotTemplate", true);
 		pad.miniATemplate = GamePadHotspot(pad, "MiniATemplate", false);
 		pad.inventoryY = GamePadHotspot(pad, "InventoryY", true);
 		Build.Add<Image>(pad.exitArrowTemplate);

@@ -47,13 +47,15 @@ public static class Scenes
 		new GameObject("Scene");
 	}
 
-	// A level "<screen>_<name>": the screen's code on "Scene", the scene settings with the player, the entry points,
-	// the camera (at -10 on z, looking at the hotspots on z = 0) and one hotspot per hotspot of the screen's game script.
+	// A level "<screen>_<name>": the screen's code on "Scene" with the level's MAUGamePad (K04.cs reaches it there), the scene
+	// settings with the player, the entry points, the camera (at -10 on z, looking at the hotspots on z = 0) and one hotspot
+	// per hotspot of the screen's game script.
 	static void Level(string name, Type code)
 	{
 		string screen = code.Name;
 		MainCamera().transform.position = new Vector3(0f, 0f, -10f);
 		MonoBehaviour screenCode = (MonoBehaviour)global::Build.Add(new GameObject("Scene"), code);
+		global::Build.Add<MAUGamePad>(screenCode.gameObject);
 		foreach (FieldInfo f in code.GetFields(BindingFlags.Instance | BindingFlags.Public))
 			if (typeof(MAUChannel).IsAssignableFrom(f.FieldType) && f.GetValue(screenCode) == null)
 				f.SetValue(screenCode, global::Build.Add(global::Build.Object(f.Name, screenCode.transform), f.FieldType));

@@ -1,4 +1,4 @@
-// Stand-in for Unity: UnityEngine.Input (nothing pressed unless PlayerHost presses it for a frame; no touch screen, no joystick).
+// Stand-in for Unity: UnityEngine.Input (nothing pressed unless PlayerHost presses it for a frame; no touch screen; the joysticks PlayerHost plugs in).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,6 +19,7 @@ namespace UnityEngine
 
 		// Pending: what the host pressed for the next frame; s_Held: pressed this frame; s_Up: released this frame.
 		internal static State s_Pending = new State(), s_Held = new State(), s_Up = new State();
+		internal static string[] s_JoystickNames = new string[0];
 
 		internal static void BeginFrame()
 		{
@@ -38,6 +39,7 @@ namespace UnityEngine
 			s_Pending = new State();
 			s_Held = new State();
 			s_Up = new State();
+			s_JoystickNames = new string[0];
 		}
 
 		public static bool GetKey(KeyCode key) { return s_Held.Keys.Contains(key); }
@@ -67,6 +69,6 @@ namespace UnityEngine
 		public static int touchCount { get { return 0; } }
 		public static bool touchSupported { get { return false; } }
 
-		public static string[] GetJoystickNames() { return new string[0]; }
+		public static string[] GetJoystickNames() { return (string[])s_JoystickNames.Clone(); }
 	}
 }

@@ -49,6 +49,7 @@ namespace UnityEngine
 		public static void PressButton(string buttonName) { Input.s_Pending.Buttons.Add(buttonName); }
 		public static void SetAxis(string axisName, float value) { Input.s_Pending.Axes[axisName] = value; }
 		public static void PressMouse(int button) { Input.s_Pending.Mouse.Add(button); }
+		public static void PlugJoysticks(params string[] names) { Input.s_JoystickNames = names; }
 
 		public static void Reset()
 		{
