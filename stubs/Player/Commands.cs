@@ -62,7 +62,8 @@ public static class Commands
 			MAUDialogCanvas dialog = go.GetComponent<MAUDialogCanvas>();
 			if (dialog != null && dialog.imageBalloon.enabled) sb.Append("dialog ").Append(path).Append('\n');
 			Text text = go.GetComponent<Text>();
-			if (text != null && text.enabled && go.transform.parent.GetComponent<MAUUITextWithButtons>() == null && text.color.a > 0f && text.text.Trim() != "")
+			MAUUITextWithButtons withButtons = go.GetComponent<MAUUITextWithButtons>();
+			if (text != null && text.enabled && go.transform.parent.GetComponent<MAUUITextWithButtons>() == null && (withButtons == null ? text.color.a : withButtons.alpha) > 0f && text.text.Trim() != "")
 				sb.Append("text   ").Append(path).Append(": \"").Append(text.text.Replace("\n", "\\n")).Append("\"\n");
 			Button button = go.GetComponent<Button>();
 			if (button != null && button.isActiveAndEnabled && button.interactable)
