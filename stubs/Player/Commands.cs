@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-	public const string Help = "commands: wait N | click [PATH] | key KEYCODE | button NAME | axis NAME VALUE | mouse X Y | down BUTTON | up BUTTON | screen | quit";
+	public const string Help = "commands: wait N | click [PATH] | key KEYCODE | button NAME | axis NAME VALUE | pad [NAME] | mouse X Y | down BUTTON | up BUTTON | screen | quit";
 
 	// Runs one command line; returns what to print, or null.
 	public static string Run(string line)
@@ -33,6 +33,9 @@ public static class Commands
 			case "axis":
 				string[] axis = arg.Split(' ');
 				PlayerHost.SetAxis(axis[0], float.Parse(axis[1], CultureInfo.InvariantCulture));
+				return null;
+			case "pad":
+				PlayerHost.PlugJoysticks(arg == "" ? new string[0] : new[] { arg });
 				return null;
 			case "mouse":
 				string[] xy = arg.Split(' ');
@@ -66,7 +69,8 @@ public static class Commands
 			MAUDialogCanvas dialog = go.GetComponent<MAUDialogCanvas>();
 			if (dialog != null && dialog.imageBalloon.enabled) sb.Append("dialog ").Append(path).Append('\n');
 			Text text = go.GetComponent<Text>();
-			if (text != null && text.enabled && go.transform.parent.GetComponent<MAUUITextWithButtons>() == null && text.color.a > 0f && text.text.Trim() != "")
+			MAUUITextWithButtons withButtons = go.GetComponent<MAUUITextWithButtons>();
+			if (text != null && text.enabled && go.transform.parent.GetComponent<MAUUITextWithButtons>() == null && (withButtons == null ? text.color.a : withButtons.alpha) > 0f && text.text.Trim() != "")
 				sb.Append("text   ").Append(path).Append(": \"").Append(text.text.Replace("\n", "\\n")).Append("\"\n");
 			if (go.GetComponent<MAUViewport3D>() != null && (object)MAUViewportManager.Instance.CurrentViewport == go.GetComponent<MAUViewport3D>())
 				sb.Append("closeup ").Append(path).Append('\n');

@@ -1,4 +1,4 @@
-// Stand-in for Unity: UnityEngine.Input (nothing pressed unless PlayerHost presses it for a frame; no touch screen, no joystick).
+// Stand-in for Unity: UnityEngine.Input (nothing pressed unless PlayerHost presses it for a frame; no touch screen; the joysticks PlayerHost plugs in).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -21,6 +21,7 @@ namespace UnityEngine
 		internal static State s_Pending = new State(), s_Held = new State(), s_Up = new State();
 		// mouse buttons the host holds down across frames
 		internal static readonly HashSet<int> s_MouseHeld = new HashSet<int>();
+		internal static string[] s_JoystickNames = new string[0];
 
 		internal static void BeginFrame()
 		{
@@ -42,6 +43,7 @@ namespace UnityEngine
 			s_Held = new State();
 			s_Up = new State();
 			s_MouseHeld.Clear();
+			s_JoystickNames = new string[0];
 		}
 
 		public static bool GetKey(KeyCode key) { return s_Held.Keys.Contains(key); }
@@ -71,6 +73,6 @@ namespace UnityEngine
 		public static int touchCount { get { return 0; } }
 		public static bool touchSupported { get { return false; } }
 
-		public static string[] GetJoystickNames() { return new string[0]; }
+		public static string[] GetJoystickNames() { return (string[])s_JoystickNames.Clone(); }
 	}
 }

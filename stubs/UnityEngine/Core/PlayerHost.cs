@@ -52,6 +52,7 @@ namespace UnityEngine
 		// A mouse button held from the next frame until MouseUp, which it reports as released in the frame after.
 		public static void MouseDown(int button) { PressMouse(button); Input.s_MouseHeld.Add(button); }
 		public static void MouseUp(int button) { Input.s_MouseHeld.Remove(button); Input.s_Up.Mouse.Add(button); }
+		public static void PlugJoysticks(params string[] names) { Input.s_JoystickNames = names; }
 
 		public static void Reset()
 		{
