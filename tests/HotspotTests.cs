@@ -39,5 +39,6 @@ public class HotspotTests
 		Host.Frames(5);
 		Assert.Equal(1, MAUWorld.Instance.CurrentEntryPointPlayer1);
 		Assert.Equal(GameObject.Find("EntryPoint_1").transform.position, MAUSceneSettings.Instance.PlayerOne.transform.position);
+		Assert.True(Host.RunUntil(() => !MAUWorld.Instance.LockInput && !MAUDialogManager.Instance.IsShowingDialog, 300), "control did not come back in the guard's room");
 	}
 }

@@ -50,7 +50,7 @@ public static partial class Scenes
 public static partial class Prefabs
 {
 	// The close-ups' parts of Canvas_UI: the tip's Image, the hotspot marker that MAUUIHotspotsController clones, and the
-	// character viewport's buttons (child 0 the gamepad texts, child 1 the mouse buttons Talk and View).
+	// character viewport's buttons (child 0 the gamepad texts, child 1 the mouse buttons Talk and View), off-screen until shown.
 	static void CloseupUI(MAUViewportUI vp)
 	{
 		Build.Add<Image>(vp.ViewportTip.gameObject);
@@ -61,6 +61,7 @@ public static partial class Prefabs
 		Build.Add<Animator>(marker);
 
 		MAUViewportButtonsController buttons = vp.ViewportButtonsController;
+		((RectTransform)buttons.transform).anchoredPosition = new Vector2(0f, -2000f);
 		Transform pad = Build.Object("GamePad", buttons.transform, true).transform;
 		TextWithButtons(pad, "Talk");
 		TextWithButtons(pad, "View");

@@ -73,7 +73,7 @@ public static class Commands
 			if (text != null && text.enabled && go.transform.parent.GetComponent<MAUUITextWithButtons>() == null && (withButtons == null ? text.color.a : withButtons.alpha) > 0f && text.text.Trim() != "")
 				sb.Append("text   ").Append(path).Append(": \"").Append(text.text.Replace("\n", "\\n")).Append("\"\n");
 			if (go.GetComponent<MAUViewport3D>() != null && (object)MAUViewportManager.Instance.CurrentViewport == go.GetComponent<MAUViewport3D>())
-				sb.Append("closeup ").Append(path).Append('\n');
+				sb.Append("closeup ").Append(path).Append(MAUWorld.Instance.UIController.ViewportUI.radialVeil.Enabled ? " (radial veil)\n" : "\n");
 			MAUHotspot hotspot = go.GetComponent<MAUHotspot>();
 			if (hotspot != null && hotspot.m_Collider != null && hotspot.IsColliderEnabled)
 			{
