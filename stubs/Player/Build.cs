@@ -116,17 +116,19 @@ public static class Build
 		call.target = target;
 		call.method = method;
 		call.intArgument = argument is int ? (int)argument : 0;
+		call.objectArgument = argument as UnityEngine.Object;
 		call.hasArgument = argument != null;
 		button.onClick.AddPersistentListener(call.Invoke);
 	}
 }
 
-// Stand-in for a serialized UnityEvent call (target, method, int argument), as a component so that Instantiate remaps it.
+// Stand-in for a serialized UnityEvent call (target, method, int or object argument), as a component so that Instantiate remaps it.
 public class PersistentCall : MonoBehaviour
 {
 	public MonoBehaviour target;
 	public string method;
 	public int intArgument;
+	public UnityEngine.Object objectArgument;
 	public bool hasArgument;
 
 	public void Invoke()
@@ -134,7 +136,7 @@ public class PersistentCall : MonoBehaviour
 		MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		try
 		{
-			m.Invoke(target, hasArgument ? new object[] { intArgument } : null);
+			m.Invoke(target, hasArgument ? new object[] { objectArgument != null ? objectArgument : (object)intArgument } : null);
 		}
 		catch (TargetInvocationException e)
 		{

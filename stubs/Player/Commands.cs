@@ -64,6 +64,8 @@ public static class Commands
 			Button button = go.GetComponent<Button>();
 			if (button != null && button.isActiveAndEnabled && button.interactable)
 				sb.Append("button ").Append(path).Append(OffScreen(go) ? " (off-screen)\n" : "\n");
+			MAUConversationOptionController option = go.GetComponent<MAUConversationOptionController>();
+			if (option != null && option.m_TicGameObject.activeSelf) sb.Append("tick   ").Append(path).Append('\n');
 		}
 		return sb.ToString().TrimEnd('\n');
 	}

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using RenderHeads.Media.AVProVideo;
 
-public static class Prefabs
+public static partial class Prefabs
 {
 	public static void Register()
 	{
@@ -160,6 +160,7 @@ public static class Prefabs
 		ui.main = SlotScreen(t);
 		ui.MenuWindowManager = MenuWindowManager(t);
 		ui.ConversationController = Build.Child<MAUConversationController>(t, "ConversationController");
+		Conversation(ui);
 		ui.ConversationController.gameObject.SetActive(false);
 		ui.defaultDialogCanvas = Dialog<MAUDialogCanvas>(t, "DialogCanvas");
 		ui.godDialogCanvas = Dialog<MAUDialogCanvas>(t, "GodDialogCanvas");

@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	static readonly Assembly s_Game = typeof(MAUWorld).Assembly;
 	static readonly string[] NoCallbacks = { "m_callbackOnClick", "m_callbackOnOpen", "m_Collider" };
@@ -117,6 +117,7 @@ public static class Scenes
 	{
 		GameObject root = new GameObject(name);
 		global::Build.Add<MAUSetConversation>(root).m_ConversationID = code.Name;
+		ConversationViewports(root.GetComponent<MAUSetConversation>());
 		GameObject scene = GameObject.Find("Scene") ?? root;
 		if (scene.GetComponent(code) == null) global::Build.Add(scene, code);
 	}
