@@ -1,5 +1,6 @@
 // The Player's part of conversations: the option template of Canvas_UI's ConversationController and the character
 // viewports of a Conv_<id> scene, as the Unity editor leaves them in the prefab and the scene.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,6 +32,17 @@ public static partial class Prefabs
 
 public static partial class Scenes
 {
+	// The code of the conversations that the screen's code loads (MAUSL.Conv_Load("Conv_<id>")), on its "Scene" from the
+	// start, where the screen's code reaches it (A01.cs: GetComponent<A02_Guard>() before Conv_Load("Conv_A02_Guard")).
+	static void ConversationCode(GameObject scene, Type code)
+	{
+		foreach (string conversation in NamedObjects(code, "Conv_Load"))
+		{
+			Type type = s_Game.GetType(conversation.Substring(5));
+			if (type != null && scene.GetComponent(type) == null) global::Build.Add(scene, type);
+		}
+	}
+
 	// One viewport per character that speaks in the conversation's rows (the options' PLAYER and the script's MAUSL rows
 	// are not characters), left and right as MAUSetConversation places them, shown from the start.
 	static void ConversationViewports(MAUSetConversation conversation)

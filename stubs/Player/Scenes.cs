@@ -57,6 +57,7 @@ public static partial class Scenes
 		foreach (FieldInfo f in code.GetFields(BindingFlags.Instance | BindingFlags.Public))
 			if (typeof(MAUChannel).IsAssignableFrom(f.FieldType) && f.GetValue(screenCode) == null)
 				f.SetValue(screenCode, global::Build.Add(global::Build.Object(f.Name, screenCode.transform), f.FieldType));
+		ConversationCode(screenCode.gameObject, code);
 
 		GameObject settingsObject = new GameObject("SceneSettings");
 		settingsObject.tag = "SceneSettings";
@@ -122,8 +123,8 @@ public static partial class Scenes
 		if (scene.GetComponent(code) == null) global::Build.Add(scene, code);
 	}
 
-	// The string literals that the screen's code passes as the object name (_strGo) of a MAUSL call.
-	static List<string> NamedObjects(Type code)
+	// The string literals that the screen's code passes as the object name (_strGo) of a MAUSL call, or first to the MAUSL method named.
+	static List<string> NamedObjects(Type code, string mausl = null)
 	{
 		Dictionary<short, OpCode> opCodes = new Dictionary<short, OpCode>();
 		foreach (FieldInfo f in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
@@ -147,7 +148,7 @@ public static partial class Scenes
 				{
 					MethodBase callee = method.Module.ResolveMethod(BitConverter.ToInt32(il, i));
 					ParameterInfo[] parameters = callee.GetParameters();
-					if (callee.DeclaringType == typeof(MAUSL) && parameters.Length > 0 && parameters[0].Name == "_strGo" && pushed.Count > 0 && !names.Contains(pushed[0]))
+					if (callee.DeclaringType == typeof(MAUSL) && (mausl != null ? callee.Name == mausl : parameters.Length > 0 && parameters[0].Name == "_strGo") && pushed.Count > 0 && !names.Contains(pushed[0]))
 						names.Add(pushed[0]);
 					pushed.Clear();
 				}
