@@ -112,31 +112,47 @@ public static class Build
 	// A listener wired in the inspector: target.method(argument), kept when the prefab is cloned.
 	public static void OnClick(Button button, MonoBehaviour target, string method, object argument)
 	{
-		PersistentCall call = button.gameObject.AddComponent<PersistentCall>();
+		button.onClick.AddPersistentListener(Call(button.gameObject, target, method, argument).Invoke);
+	}
+
+	// The same for an event with the event's data (EventTrigger entries, MAUMenuButton.onClick, MAUMenuSlider.onValueChanged).
+	public static void OnEvent(UnityEvent<UnityEngine.EventSystems.BaseEventData> e, GameObject go, MonoBehaviour target, string method, object argument)
+	{
+		e.AddPersistentListener(Call(go, target, method, argument).Invoke);
+	}
+
+	static PersistentCall Call(GameObject go, MonoBehaviour target, string method, object argument)
+	{
+		PersistentCall call = go.AddComponent<PersistentCall>();
 		call.target = target;
 		call.method = method;
 		call.intArgument = argument is int ? (int)argument : 0;
+		call.stringArgument = argument as string;
 		call.objectArgument = argument as UnityEngine.Object;
 		call.hasArgument = argument != null;
-		button.onClick.AddPersistentListener(call.Invoke);
+		return call;
 	}
 }
 
-// Stand-in for a serialized UnityEvent call (target, method, int or object argument), as a component so that Instantiate remaps it.
+// Stand-in for a serialized UnityEvent call (target, method, an int, string or object argument), as a component so that Instantiate remaps it.
 public class PersistentCall : MonoBehaviour
 {
 	public MonoBehaviour target;
 	public string method;
 	public int intArgument;
+	public string stringArgument;
 	public UnityEngine.Object objectArgument;
 	public bool hasArgument;
+
+	public void Invoke(UnityEngine.EventSystems.BaseEventData data) { Invoke(); }
 
 	public void Invoke()
 	{
 		MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		object argument = objectArgument != null ? objectArgument : stringArgument != null ? stringArgument : (object)intArgument;
 		try
 		{
-			m.Invoke(target, hasArgument ? new object[] { objectArgument != null ? objectArgument : (object)intArgument } : null);
+			m.Invoke(target, hasArgument ? new object[] { argument } : null);
 		}
 		catch (TargetInvocationException e)
 		{

@@ -56,6 +56,8 @@ public static class Commands
 		{
 			string path = Host.PathOf(go);
 			if (go.GetComponent<MAUMenuWindow>() != null) sb.Append("window ").Append(path).Append('\n');
+			MAUConversationOptionController option = go.GetComponent<MAUConversationOptionController>();
+			if (option != null && option.m_TicGameObject.activeSelf) sb.Append("tick   ").Append(path).Append('\n');
 			MAUDialogCanvas dialog = go.GetComponent<MAUDialogCanvas>();
 			if (dialog != null && dialog.imageBalloon.enabled) sb.Append("dialog ").Append(path).Append('\n');
 			Text text = go.GetComponent<Text>();
@@ -64,8 +66,6 @@ public static class Commands
 			Button button = go.GetComponent<Button>();
 			if (button != null && button.isActiveAndEnabled && button.interactable)
 				sb.Append("button ").Append(path).Append(OffScreen(go) ? " (off-screen)\n" : "\n");
-			MAUConversationOptionController option = go.GetComponent<MAUConversationOptionController>();
-			if (option != null && option.m_TicGameObject.activeSelf) sb.Append("tick   ").Append(path).Append('\n');
 		}
 		return sb.ToString().TrimEnd('\n');
 	}
