@@ -1,5 +1,5 @@
-// The Player's part of conversations: the option template of Canvas_UI's ConversationController and the character
-// viewports of a Conv_<id> scene, as the Unity editor leaves them in the prefab and the scene.
+// The Player's part of conversations: the option template of Canvas_UI's ConversationController, the character viewports
+// of a Conv_<id> scene and the conversation code on a level's "Scene", as the Unity editor leaves them in prefab and scenes.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -48,7 +48,6 @@ public static partial class Scenes
 	static void ConversationViewports(MAUSetConversation conversation)
 	{
 		List<MAUSetConversation.MAUConversationCharacterSetup> setups = new List<MAUSetConversation.MAUConversationCharacterSetup>();
-		List<MAUViewport3D> viewports = new List<MAUViewport3D>();
 		foreach (MAUScriptRow row in MAUWorld.Instance.Script.Conversations.GetRowsFromHotspot(conversation.m_ConversationID))
 		{
 			string character = row.Character.ToUpper();
@@ -57,12 +56,11 @@ public static partial class Scenes
 			MAUViewport3D viewport = global::Build.Child<MAUViewport3D>(conversation.transform, character.Substring(0, 1) + character.Substring(1).ToLower() + "ConvViewport");
 			viewport.Type = Viewport3DType.Character;
 			viewport.disableOnStart = false;
-			viewport.m_X = viewports.Count % 2 == 0 ? 212 : 988;
+			viewport.m_X = setups.Count % 2 == 0 ? 212 : 988;
 			viewport.m_Y = 168;
-			viewports.Add(viewport);
 			setups.Add(new MAUSetConversation.MAUConversationCharacterSetup { m_Viewport = viewport, m_CharacterNameInScript = character });
 		}
-		conversation.m_Viewports = viewports.ToArray();
+		conversation.m_Viewports = setups.ConvertAll(s => s.m_Viewport).ToArray();
 		conversation.m_CharactersSetup = setups.ToArray();
 	}
 }
