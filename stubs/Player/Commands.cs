@@ -66,6 +66,8 @@ public static class Commands
 		{
 			string path = Host.PathOf(go);
 			if (go.GetComponent<MAUMenuWindow>() != null) sb.Append("window ").Append(path).Append('\n');
+			MAUConversationOptionController option = go.GetComponent<MAUConversationOptionController>();
+			if (option != null && option.m_TicGameObject.activeSelf) sb.Append("tick   ").Append(path).Append('\n');
 			MAUDialogCanvas dialog = go.GetComponent<MAUDialogCanvas>();
 			if (dialog != null && dialog.imageBalloon.enabled) sb.Append("dialog ").Append(path).Append('\n');
 			Text text = go.GetComponent<Text>();

@@ -161,6 +161,7 @@ public static partial class Prefabs
 		ui.main = SlotScreen(t);
 		ui.MenuWindowManager = MenuWindowManager(t);
 		ui.ConversationController = Build.Child<MAUConversationController>(t, "ConversationController");
+		Conversation(ui);
 		ui.ConversationController.gameObject.SetActive(false);
 		ui.defaultDialogCanvas = Dialog<MAUDialogCanvas>(t, "DialogCanvas");
 		ui.godDialogCanvas = Dialog<MAUDialogCanvas>(t, "GodDialogCanvas");
