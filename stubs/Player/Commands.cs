@@ -67,6 +67,8 @@ public static class Commands
 				Vector3 at = Host.ScreenPoint(go);
 				sb.AppendFormat(CultureInfo.InvariantCulture, "hotspot {0} at ({1:0}, {2:0})\n", path, at.x, at.y);
 			}
+			MAUStoryBoardElement element = go.GetComponent<MAUStoryBoardElement>();
+			if (element != null) sb.Append("story  ").Append(path).Append(": ").Append(element.savegameFile).Append(" \"").Append(element.dialogRow.GetTranslatedText(string.Empty)).Append("\"\n");
 			Button button = go.GetComponent<Button>();
 			if (button != null && button.isActiveAndEnabled && button.interactable)
 				sb.Append("button ").Append(path).Append(OffScreen(go) ? " (off-screen)\n" : "\n");

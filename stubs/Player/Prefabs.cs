@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using RenderHeads.Media.AVProVideo;
 
-public static class Prefabs
+public static partial class Prefabs
 {
 	public static void Register()
 	{
@@ -23,6 +23,7 @@ public static class Prefabs
 		PlayerHost.RegisterPrefab("UI/InventoryTemplate_4_3", Inventory("InventoryTemplate_4_3"));
 		PlayerHost.RegisterPrefab("UI/InventoryItem", InventoryItem());
 		PlayerHost.RegisterPrefab("Movies/MAUVideoPlayer_AVPro", VideoPlayer());
+		PlayerHost.RegisterPrefab("UI/StoryBoardElement", StoryBoardElement());
 	}
 
 	// MAUWorld with its [RequireComponent]s and the singletons its code reaches through Instance.
@@ -165,8 +166,7 @@ public static class Prefabs
 		ui.godDialogCanvas = Dialog<MAUDialogCanvas>(t, "GodDialogCanvas");
 		ui.infoDialogCanvas = InfoDialog<MAUDialogCanvasInfo>(t, "InfoDialogCanvas");
 		ui.infoGamepadDialogCanvas = InfoDialog<MAUDialogCanvasInfoGamepad>(t, "InfoGamepadDialogCanvas");
-		ui.StoryBoard = Build.Child<MAUStoryBoard>(t, "StoryBoard", "selectedElement", "nextFocusedElement");
-		ui.StoryBoard.gameObject.SetActive(false);
+		ui.StoryBoard = StoryBoard(t);
 		ui.GamePadUI = GamePadUI(t);
 		ui.HelperManager = Build.Child<MAUHotspotHelperManager>(t, "HelperManager");
 

@@ -7,6 +7,7 @@ namespace UnityEngine
 		{
 			NavMeshAgent.TickAll(Time.deltaTime);
 			Animator.TickAll(Time.deltaTime);
+			EventSystems.PlayerClick.Release();
 		}
 	}
 }

@@ -55,6 +55,7 @@ namespace UnityEngine
 			Engine.Reset();
 			Resources.Reset();
 			Input.Reset();
+			EventSystems.PlayerClick.s_Pressed = null;
 			Time.Reset();
 			Application.ClearLogHandlers();
 			SceneManagement.SceneManager.ClearHandlers();

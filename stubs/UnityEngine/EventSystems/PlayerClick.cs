@@ -6,6 +6,8 @@ namespace UnityEngine.EventSystems
 	public static class PlayerClick
 	{
 		static GameObject s_Hovered;
+		internal static GameObject s_Pressed;
+		static PointerEventData s_PressData;
 
 		// Pointer exit/enter along the hierarchy, then down, up and click each to the nearest object (or parent) handling it.
 		public static bool Click(GameObject go)
@@ -17,9 +19,22 @@ namespace UnityEngine.EventSystems
 			data.button = PointerEventData.InputButton.Left;
 			bool handled = Hover(go, data);
 			data.pointerPress = Bubble<IPointerDownHandler>(go, h => h.OnPointerDown(data), ref handled);
+			s_Pressed = go;
+			s_PressData = data;
+			return handled;
+		}
+
+		// As the EventSystem does: up and click in the frame the button goes up, after the scripts' Update has seen it go up.
+		internal static void Release()
+		{
+			if (s_Pressed == null || !Input.GetMouseButtonUp(0))
+				return;
+			GameObject go = s_Pressed;
+			PointerEventData data = s_PressData;
+			s_Pressed = null;
+			bool handled = false;
 			Bubble<IPointerUpHandler>(go, h => h.OnPointerUp(data), ref handled);
 			Bubble<IPointerClickHandler>(go, h => h.OnPointerClick(data), ref handled);
-			return handled;
 		}
 
 		static bool Hover(GameObject go, PointerEventData data)
