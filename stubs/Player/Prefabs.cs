@@ -12,6 +12,7 @@ public static partial class Prefabs
 		PlayerHost.RegisterPrefab("MAUv1/MAUWorld", World());
 		PlayerHost.RegisterPrefab("UI/VeilCamera", Veil());
 		PlayerHost.RegisterPrefab("UI/Canvas_UI", CanvasUI());
+		PlayerHost.RegisterPrefab("UI/StoryBoardElement", StoryBoardElement());
 		PlayerHost.RegisterPrefab("UI/UIEventSystem", EventSystem());
 		PlayerHost.RegisterPrefab("3DItems/ItemViewport", ItemViewport());
 		PlayerHost.RegisterPrefab("Sound/MAUSoundController", SoundController());
@@ -23,7 +24,6 @@ public static partial class Prefabs
 		PlayerHost.RegisterPrefab("UI/InventoryTemplate_4_3", Inventory("InventoryTemplate_4_3"));
 		PlayerHost.RegisterPrefab("UI/InventoryItem", InventoryItem());
 		PlayerHost.RegisterPrefab("Movies/MAUVideoPlayer_AVPro", VideoPlayer());
-		PlayerHost.RegisterPrefab("UI/StoryBoardElement", StoryBoardElement());
 	}
 
 	// MAUWorld with its [RequireComponent]s and the singletons its code reaches through Instance.
