@@ -12,6 +12,7 @@ public static partial class Prefabs
 		PlayerHost.RegisterPrefab("MAUv1/MAUWorld", World());
 		PlayerHost.RegisterPrefab("UI/VeilCamera", Veil());
 		PlayerHost.RegisterPrefab("UI/Canvas_UI", CanvasUI());
+		PlayerHost.RegisterPrefab("UI/StoryBoardElement", StoryBoardElement());
 		PlayerHost.RegisterPrefab("UI/UIEventSystem", EventSystem());
 		PlayerHost.RegisterPrefab("3DItems/ItemViewport", ItemViewport());
 		PlayerHost.RegisterPrefab("Sound/MAUSoundController", SoundController());
@@ -167,8 +168,7 @@ public static partial class Prefabs
 		ui.godDialogCanvas = Dialog<MAUDialogCanvas>(t, "GodDialogCanvas");
 		ui.infoDialogCanvas = InfoDialog<MAUDialogCanvasInfo>(t, "InfoDialogCanvas");
 		ui.infoGamepadDialogCanvas = InfoDialog<MAUDialogCanvasInfoGamepad>(t, "InfoGamepadDialogCanvas");
-		ui.StoryBoard = Build.Child<MAUStoryBoard>(t, "StoryBoard", "selectedElement", "nextFocusedElement");
-		ui.StoryBoard.gameObject.SetActive(false);
+		ui.StoryBoard = StoryBoard(t);
 		ui.GamePadUI = GamePadUI(t);
 		ui.HelperManager = Build.Child<MAUHotspotHelperManager>(t, "HelperManager");
 
