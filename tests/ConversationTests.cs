@@ -13,9 +13,8 @@ public class ConversationTests
 		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "A02_Guard" && !MAUWorld.Instance.LockInput, 1500), "the guard's room did not open");
 		MAUDialogManager dialog = MAUDialogManager.Instance;
 
-		// the guard's OnOpen row loads Conv_A02_Guard; A02_Guard.Conv_A02_Guard_OnOpen starts it at level 1
-		PlayerHost.MousePosition = new Vector3(960f, 540f, 0f);
-		MAUHotspotManager.Instance.OpenHotspot("GuardNormal");
+		// the Talk button of the guard's viewport loads Conv_A02_Guard; A02_Guard.Conv_A02_Guard_OnOpen starts it at level 1
+		Talk();
 		Assert.True(Host.RunUntil(() => Option("Ch1") != null, 600), "level 1 did not show its options");
 		Assert.Null(Option("Return"));
 
@@ -47,14 +46,23 @@ public class ConversationTests
 		Assert.Equal(1, MAUSL.Conv_Option_GetChosenTimes("A02_Guard", 1, 2));
 
 		// opened again: level 1 was chosen before, so it starts at level 2; back at level 1 the tick is still there
-		PlayerHost.MousePosition = new Vector3(960f, 540f, 0f);
-		MAUHotspotManager.Instance.OpenHotspot("GuardNormal");
+		Talk();
 		Assert.True(Host.RunUntil(() => Option("Return") != null, 600), "the conversation did not open again at level 2");
 		Assert.Equal(2, MAUSL.Conv_GetActivatedTimes("A02_Guard"));
 		Assert.True(Host.Click("ConversationController/Return"));
 		Assert.True(Host.RunUntil(() => Option("Ch2") != null && Option("Return") == null, 900), "level 1 did not come back");
 		Assert.True(Ticked("Ch1"));
 		Assert.Equal(1, MAUSL.Conv_Option_GetChosenTimes("A02_Guard", 1, 1));
+	}
+
+	static void Talk()
+	{
+		PlayerHost.MousePosition = new Vector3(960f, 540f, 0f);
+		MAUHotspotManager.Instance.OpenHotspot("GuardNormal");
+		Assert.True(Host.RunUntil(() => MAUViewportManager.Instance.CurrentViewport != null && MAUViewportManager.Instance.CurrentViewport.State == UIElementState.Visible
+			&& !MAUDialogManager.Instance.IsWorking, 600), "the guard's viewport did not open");
+		Host.Frames(10);
+		Assert.True(Host.Click("ViewportButtonsController/Mouse/Talk"));
 	}
 
 	// The option shown under that name, or null.

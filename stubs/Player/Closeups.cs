@@ -1,6 +1,6 @@
 // Close-ups as a level scene holds them: a hotspot whose game script has sub-hotspots besides OnOpen opens a viewport
 // (MAUActionOpenViewport) that holds those sub-hotspots in front of its own camera, away from the room; dragging in it
-// pans them (MAUViewportPanning2DController).
+// pans them (MAUViewportPanning2DController). A character hotspot opens his viewport first, with Talk and View.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,27 +15,57 @@ public static partial class Scenes
 			if (subName == "OnOpen") SubHotspot(hotspot, subName, hotspot.transform);
 			else inside.Add(subName);
 		}
-		if (inside.Count == 0) return;
+		string conversation = scriptHotspot.IsConversation ? ConversationOf(scriptHotspot) : null;
+		GameObject closeup = null;
+		if (inside.Count > 0)
+		{
+			closeup = Viewport(scriptHotspot.Name + "_VP", index, 100f);
+			Transform content = global::Build.Add<MAUViewportPanning2DController>(closeup).content.transform;
+			for (int i = 0; i < inside.Count; i++)
+			{
+				MAUHotspot sub = SubHotspot(hotspot, inside[i], content);
+				sub.transform.localPosition = new Vector3((i - (inside.Count - 1) / 2f) * 2f, 0f, 0f);
+				sub.m_Collider = global::Build.Add<BoxCollider>(sub.gameObject);
+			}
+			closeup.SetActive(true);
+		}
+		// A character (isconversation): his viewport's Talk button loads his conversation, its View button opens the close-up.
+		GameObject opens = closeup;
+		if (conversation != null)
+		{
+			opens = Viewport(scriptHotspot.Name + "_Character_VP", index, 200f);
+			global::Build.Add<MAUViewportCommonSettings>(opens).m_IsCharacterViewport = true;
+			global::Build.Add<MAUCharacterViewController>(opens);
+			global::Build.Add<MAUActionOpenConversation>(opens, "m_Hotspot").m_Conversation = "Conv_" + conversation;
+			if (closeup != null) global::Build.Add<MAUActionOpenViewport>(opens).m_Viewport = closeup;
+			opens.SetActive(true);
+		}
+		if (opens != null) global::Build.Add<MAUActionOpenViewport>(hotspot.gameObject).m_Viewport = opens;
+	}
 
-		GameObject go = new GameObject(scriptHotspot.Name + "_VP");
+	// An inactive viewport away from the room, seen by its own camera, in the middle of the screen.
+	static GameObject Viewport(string name, int index, float height)
+	{
+		GameObject go = new GameObject(name);
 		go.SetActive(false);
-		go.transform.position = new Vector3(100f + index * 20f, 100f, 0f);
+		go.transform.position = new Vector3(100f + index * 20f, height, 0f);
 		MAUViewport3D viewport = global::Build.Add<MAUViewport3D>(go);
-		Transform content = global::Build.Add<MAUViewportPanning2DController>(go).content.transform;
 		viewport.m_X = 560;
 		viewport.m_Y = 190;
 		viewport.m_Width = 800;
 		viewport.m_Height = 600;
-		viewport.m_Camera.transform.position = viewport.transform.position + new Vector3(0f, 0f, -10f);
+		viewport.m_Camera.transform.position = go.transform.position + new Vector3(0f, 0f, -10f);
 		viewport.m_Camera.gameObject.SetActive(false);
-		global::Build.Add<MAUActionOpenViewport>(hotspot.gameObject).m_Viewport = go;
-		for (int i = 0; i < inside.Count; i++)
-		{
-			MAUHotspot sub = SubHotspot(hotspot, inside[i], content);
-			sub.transform.localPosition = new Vector3((i - (inside.Count - 1) / 2f) * 2f, 0f, 0f);
-			sub.m_Collider = global::Build.Add<BoxCollider>(sub.gameObject);
-		}
-		go.SetActive(true);
+		return go;
+	}
+
+	// The conversation "<screen>_<character>" of a character hotspot named after him (A02's GuardNormal: A02_Guard).
+	static string ConversationOf(MAUScriptHotspot scriptHotspot)
+	{
+		string screen = scriptHotspot.Screen.ScreenName + "_";
+		foreach (string id in MAUWorld.Instance.Script.Conversations.HotspotsDictionary.Keys)
+			if (id.StartsWith(screen) && scriptHotspot.Name.StartsWith(id.Substring(screen.Length))) return id;
+		return null;
 	}
 
 	static MAUHotspot SubHotspot(MAUHotspot hotspot, string name, Transform parent)

@@ -10,10 +10,9 @@ public static partial class Prefabs
 	// The conversation controller: its bounding box, the band of the conversation viewports (MAUSetConversation places
 	// them 168 from the top, viewportConversationHeight high) where the options show, outside which a click exits; its
 	// option template as it clones it: child 0 the Text (with a LayoutElement), the tick and back images, and a Button
-	// calling OnOptionClick with the option itself. The viewport tip's Image, which every closing viewport fades.
+	// calling OnOptionClick with the option itself.
 	static void Conversation(MAUUIController ui)
 	{
-		Build.Add<Image>(ui.ViewportUI.ViewportTip.gameObject);
 		MAUConversationController controller = ui.ConversationController;
 		controller.boundingBox = new Rect(0f, MAUConstants.REFERENCE_RESOLUTION_HEIGHT - 168f - controller.viewportConversationHeight,
 			MAUConstants.REFERENCE_RESOLUTION_WIDTH, controller.viewportConversationHeight);
