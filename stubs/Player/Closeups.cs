@@ -80,7 +80,8 @@ public static partial class Scenes
 public static partial class Prefabs
 {
 	// The close-ups' parts of Canvas_UI: the tip's Image, the hotspot marker that MAUUIHotspotsController clones, and the
-	// character viewport's buttons (child 0 the gamepad texts, child 1 the mouse buttons Talk and View), off-screen until shown.
+	// character viewport's buttons (child 0 the gamepad texts, child 1 the mouse buttons Talk and View, which
+	// take the mouse's focus from the close-up), off-screen until shown.
 	static void CloseupUI(MAUViewportUI vp)
 	{
 		Build.Add<Image>(vp.ViewportTip.gameObject);
@@ -102,5 +103,7 @@ public static partial class Prefabs
 		buttons.buttonView = (RectTransform)buttons.viewCharacterButton.transform;
 		Build.OnClick(Build.Add<Button>(buttons.conversationButton.gameObject), buttons, "OnConversationButton", null);
 		Build.OnClick(Build.Add<Button>(buttons.viewCharacterButton.gameObject), buttons, "OnViewCharacterButton", null);
+		Build.Add<MAUUIFocusable>(buttons.conversationButton.gameObject);
+		Build.Add<MAUUIFocusable>(buttons.viewCharacterButton.gameObject);
 	}
 }

@@ -39,7 +39,7 @@ public static class Commands
 				return null;
 			case "mouse":
 				string[] xy = arg.Split(' ');
-				PlayerHost.MousePosition = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0f);
+				Host.MoveMouse(new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0f));
 				return null;
 			case "down":
 				PlayerHost.MouseDown(int.Parse(arg));

@@ -91,9 +91,16 @@ public static class Host
 		GameObject go = Find(path);
 		if (go == null) return false;
 		PlayerHost.PressMouse(0);
-		if (go.GetComponent<MAUHotspot>() != null && !(go.transform is RectTransform)) PlayerHost.MousePosition = ScreenPoint(go);
+		if (go.GetComponent<MAUHotspot>() != null && !(go.transform is RectTransform)) MoveMouse(ScreenPoint(go));
 		else PlayerClick.Click(go);
 		return true;
+	}
+
+	// The mouse moved, off the UI object it was over.
+	public static void MoveMouse(Vector3 position)
+	{
+		PlayerClick.Leave();
+		PlayerHost.MousePosition = position;
 	}
 
 	// Where an object of the level stands on the screen, in pixels (MAUCameraControl works in the reference resolution).

@@ -29,6 +29,12 @@ namespace UnityEngine.EventSystems
 			return handled;
 		}
 
+		// The mouse moved off the object it was over: pointer exit along its hierarchy.
+		public static void Leave()
+		{
+			Hover(null, new PointerEventData(EventSystem.current));
+		}
+
 		// As the EventSystem does: up and click in the frame the button goes up, after the scripts' Update has seen it go up.
 		internal static void Release()
 		{
