@@ -1,6 +1,7 @@
-// Stands in for AVPro Video's MediaPlayer: opens a real file, "plays" it for a fixed short duration as frames pass and sends its events from Update; no picture or sound.
+// Stands in for AVPro Video's MediaPlayer: opens a real file, "plays" it for the length its header gives (an MP4's movie header box) as frames pass and sends its events from Update; no picture or sound.
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using UnityEngine;
 
 namespace RenderHeads.Media.AVProVideo
@@ -12,8 +13,6 @@ namespace RenderHeads.Media.AVProVideo
 			AbsolutePathOrURL
 		}
 
-		// The stand-in cannot decode a video, so every readable file lasts this long.
-		const float DurationMs = 2000f;
 		const int VideoWidth = 1920;
 		const int VideoHeight = 1080;
 
@@ -24,7 +23,7 @@ namespace RenderHeads.Media.AVProVideo
 			internal MediaControl(MediaPlayer player) { m_Player = player; }
 
 			public void SetLooping(bool looping) { m_Player.m_Looping = looping; }
-			public void Seek(float timeMs) { m_Player.m_TimeMs = Mathf.Clamp(timeMs, 0f, DurationMs); }
+			public void Seek(float timeMs) { m_Player.m_TimeMs = Mathf.Clamp(timeMs, 0f, m_Player.m_DurationMs); }
 			public float GetCurrentTimeMs() { return m_Player.m_TimeMs; }
 		}
 
@@ -34,7 +33,7 @@ namespace RenderHeads.Media.AVProVideo
 
 			internal MediaInfo(MediaPlayer player) { m_Player = player; }
 
-			public float GetDurationMs() { return m_Player.m_Control != null ? DurationMs : 0f; }
+			public float GetDurationMs() { return m_Player.m_Control != null ? m_Player.m_DurationMs : 0f; }
 			public int GetVideoWidth() { return m_Player.m_Control != null ? VideoWidth : 0; }
 			public int GetVideoHeight() { return m_Player.m_Control != null ? VideoHeight : 0; }
 		}
@@ -49,6 +48,7 @@ namespace RenderHeads.Media.AVProVideo
 		bool m_Playing;
 		bool m_StartedSent;
 		float m_TimeMs;
+		float m_DurationMs;
 
 		public MediaControl Control { get { return m_Control; } }
 		public MediaInfo Info { get { return m_Info ?? (m_Info = new MediaInfo(this)); } }
@@ -59,7 +59,7 @@ namespace RenderHeads.Media.AVProVideo
 			CloseVideo();
 			if (!string.IsNullOrEmpty(path) && !Path.IsPathRooted(path))
 				path = Path.Combine(Application.streamingAssetsPath, path);
-			if (string.IsNullOrEmpty(path) || !File.Exists(path))
+			if (string.IsNullOrEmpty(path) || !File.Exists(path) || (m_DurationMs = ReadDurationMs(path)) <= 0f)
 			{
 				m_Pending.Enqueue(MediaPlayerEvent.EventType.Error);
 				return false;
@@ -74,7 +74,7 @@ namespace RenderHeads.Media.AVProVideo
 		{
 			if (m_Control == null)
 				return;
-			if (m_TimeMs >= DurationMs)
+			if (m_TimeMs >= m_DurationMs)
 				m_TimeMs = 0f;
 			if (!m_Playing)
 				m_StartedSent = false;
@@ -123,16 +123,55 @@ namespace RenderHeads.Media.AVProVideo
 				return;
 			}
 			m_TimeMs += Time.deltaTime * 1000f;
-			if (m_TimeMs < DurationMs)
+			if (m_TimeMs < m_DurationMs)
 				return;
 			if (m_Looping)
 			{
-				m_TimeMs %= DurationMs;
+				m_TimeMs %= m_DurationMs;
 				return;
 			}
-			m_TimeMs = DurationMs;
+			m_TimeMs = m_DurationMs;
 			m_Playing = false;
 			m_Events.Invoke(this, MediaPlayerEvent.EventType.FinishedPlaying, ErrorCode.None);
+		}
+	
+
+		// The movie's length from its header: an MP4's movie header box (moov/mvhd), its duration over its timescale; 0 when it has none.
+		static float ReadDurationMs(string path)
+		{
+			byte[] data = File.ReadAllBytes(path);
+			int moov = FindBox(data, 0, data.Length, "moov");
+			int mvhd = moov < 0 ? -1 : FindBox(data, moov + 8, moov + (int)BigEndian(data, moov, 4), "mvhd");
+			bool v1 = mvhd >= 0 && data[mvhd + 8] == 1;
+			if (mvhd < 0 || mvhd + (v1 ? 40 : 28) > data.Length)
+				return 0f;
+			ulong timescale = BigEndian(data, mvhd + (v1 ? 28 : 20), 4);
+			ulong duration = BigEndian(data, mvhd + (v1 ? 32 : 24), v1 ? 8 : 4);
+			return timescale == 0 ? 0f : duration * 1000f / timescale;
+		}
+
+		// The offset of the first box of that type between start and end (each box: a 32-bit size, its type, its content).
+		static int FindBox(byte[] data, int start, int end, string type)
+		{
+			end = System.Math.Min(end, data.Length);
+			for (int at = start; at + 8 <= end; )
+			{
+				if (Encoding.ASCII.GetString(data, at + 4, 4) == type)
+					return at;
+				ulong size = BigEndian(data, at, 4);
+				if (size < 8)
+					return -1;
+				at += (int)size;
+			}
+			return -1;
+		}
+
+		static ulong BigEndian(byte[] data, int at, int bytes)
+		{
+			ulong value = 0;
+			for (int i = 0; i < bytes; i++)
+				value = (value << 8) | data[at + i];
+			return value;
 		}
 	}
 }
