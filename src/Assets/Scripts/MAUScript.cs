@@ -289,7 +289,7 @@ public class MAUScript : MonoBehaviour
 			XmlNodeList hotspotsList = node.GetElementsByTagName("hotspot");
 			Script_ParseHotspots(newScreen, hotspotsList, strScreenName);
 						
-			this.ScreensLoadedDictionary.Add(strScreenName, newScreen);
+			this.ScreensLoadedDictionary[strScreenName] = newScreen;
 		}
 		return true;
 	}
