@@ -62,6 +62,7 @@ public static class Commands
 		{
 			string path = Host.PathOf(go);
 			if (go.GetComponent<MAUMenuWindow>() != null) sb.Append("window ").Append(path).Append('\n');
+			if (go.GetComponent<MAUViewport3D>() != null) sb.Append("viewport ").Append(path).Append('\n');
 			MAUDialogCanvas dialog = go.GetComponent<MAUDialogCanvas>();
 			if (dialog != null && dialog.imageBalloon.enabled) sb.Append("dialog ").Append(path).Append('\n');
 			Text text = go.GetComponent<Text>();

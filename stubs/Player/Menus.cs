@@ -224,4 +224,17 @@ public static partial class Prefabs
 		Build.Add<MAUMenuAnimationCreditsOnHide>(credits.scroll.gameObject);
 		credits.borderFades = new[] { Build.Child<Image>(credits.transform, "BorderTop"), Build.Child<Image>(credits.transform, "BorderBottom") };
 	}
+
+	// The web window's page: the 3D viewport "Web_VP" that MAUMenuWindowWeb opens, its camera first; its third child holds
+	// the page's foreground, a mesh the window fades in.
+	static void WebViewport(Transform world)
+	{
+		MAUViewport3D web = Build.Child<MAUViewport3D>(world, "Web_VP", "MoveContent");
+		web.m_X = 320;
+		web.m_Y = 180;
+		web.m_Width = 1280;
+		web.m_Height = 720;
+		Build.Object("Background", web.transform);
+		Build.Child<MeshRenderer>(Build.Object("Page", web.transform).transform, "Foreground");
+	}
 }

@@ -34,6 +34,7 @@ public static partial class Prefabs
 		Build.Add<MAUTutorial>(go);
 		Build.Add<MAUPlatformManager>(go);
 		Build.Add<MAUResolutionManager>(go);
+		WebViewport(go.transform);
 		return go;
 	}
 
