@@ -143,6 +143,16 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheWebWindowOpensItsViewport()
+	{
+		OpenMenu();
+		Click(Window("Main/WebButton"));
+		Assert.True(Host.RunUntil(() => MAUViewportManager.Instance.CurrentViewport != null && MAUViewportManager.Instance.CurrentViewport.State == UIElementState.Visible, 300), "no viewport opened");
+		Assert.Equal("Web_VP", MAUViewportManager.Instance.CurrentViewport.Name);
+		Assert.Equal(MAUMenuWindowManager.Window.Web, Menu.CurrentWindow);
+	}
+
+	[Fact]
 	public void BackToTitleFromTheMenuShowsTheSlotScreen()
 	{
 		OpenMenu();

@@ -71,6 +71,8 @@ public static class Commands
 			Button button = go.GetComponent<Button>();
 			if (button != null && button.isActiveAndEnabled && button.interactable)
 				sb.Append("button ").Append(path).Append(CheckBox(go)).Append(OffScreen(go) ? " (off-screen)\n" : "\n");
+			else if (button != null && button.isActiveAndEnabled && go.GetComponent<MAUMenuButton>() != null)
+				sb.Append("button ").Append(path).Append(CheckBox(go)).Append(" (disabled)\n");
 			MAUMenuSlider slider = go.GetComponent<MAUMenuSlider>();
 			if (slider != null)
 				sb.AppendFormat(CultureInfo.InvariantCulture, "slider {0}: {1:0.00}\n", path, slider.CurrentValue);
