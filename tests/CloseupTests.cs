@@ -12,7 +12,7 @@ public class CloseupTests
 		Assert.True(Host.Click("Hotspots/Boot"));
 		Assert.True(Host.RunUntil(() => MAUViewportManager.Instance.CurrentViewport != null && MAUViewportManager.Instance.CurrentViewport.State == UIElementState.Visible
 			&& !MAUDialogManager.Instance.IsShowingDialog, 900), "the close-up did not open");
-		Assert.Contains("closeup Boot_VP", Commands.Screen());
+		Assert.Contains("viewport Boot_VP", Commands.Screen());
 
 		// a sub-hotspot is focused once the user has dragged in the close-up (the tip hides)
 		Assert.DoesNotContain("hotspot Boot_VP/content/Boot_Boot", Commands.Screen());

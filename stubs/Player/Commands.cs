@@ -57,7 +57,7 @@ public static class Commands
 		}
 	}
 
-	// What the screen shows: the scene, then the active windows, dialogs, the open close-up, hotspots a click reaches, visible texts and buttons, by hierarchy path.
+	// What the screen shows: the scene, then the active windows, dialogs, open viewports, hotspots a click reaches, visible texts and buttons, by hierarchy path.
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -74,8 +74,8 @@ public static class Commands
 			MAUUITextWithButtons withButtons = go.GetComponent<MAUUITextWithButtons>();
 			if (text != null && text.enabled && go.transform.parent.GetComponent<MAUUITextWithButtons>() == null && (withButtons == null ? text.color.a : withButtons.alpha) > 0f && text.text.Trim() != "")
 				sb.Append("text   ").Append(path).Append(": \"").Append(text.text.Replace("\n", "\\n")).Append("\"\n");
-			if (go.GetComponent<MAUViewport3D>() != null && (object)MAUViewportManager.Instance.CurrentViewport == go.GetComponent<MAUViewport3D>())
-				sb.Append("closeup ").Append(path).Append(MAUWorld.Instance.UIController.ViewportUI.radialVeil.Enabled ? " (radial veil)\n" : "\n");
+			if (go.GetComponent<MAUViewport3D>() != null)
+				sb.Append("viewport ").Append(path).Append(MAUWorld.Instance.UIController.ViewportUI.radialVeil.Enabled ? " (radial veil)\n" : "\n");
 			MAUHotspot hotspot = go.GetComponent<MAUHotspot>();
 			if (hotspot != null && hotspot.m_Collider != null && hotspot.IsColliderEnabled)
 			{
@@ -87,6 +87,8 @@ public static class Commands
 			Button button = go.GetComponent<Button>();
 			if (button != null && button.isActiveAndEnabled && button.interactable)
 				sb.Append("button ").Append(path).Append(CheckBox(go)).Append(OffScreen(go) ? " (off-screen)\n" : "\n");
+			else if (button != null && button.isActiveAndEnabled && go.GetComponent<MAUMenuButton>() != null)
+				sb.Append("button ").Append(path).Append(CheckBox(go)).Append(" (disabled)\n");
 			MAUMenuSlider slider = go.GetComponent<MAUMenuSlider>();
 			if (slider != null)
 				sb.AppendFormat(CultureInfo.InvariantCulture, "slider {0}: {1:0.00}\n", path, slider.CurrentValue);
