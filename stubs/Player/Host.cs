@@ -28,6 +28,8 @@ public static class Host
 	// Each process has its own data folder. A new boot in the same process (tests) first puts the game's static state back as it was, as Unity's domain reload does.
 	public static void Boot(string persistentDataPath)
 	{
+		// a save of the previous boot still being written by its thread (which reads the game's statics) ends first
+		for (int i = 0; i < 500 && MAUSavedGamesManager.Instance != null && MAUSavedGamesManager.Instance.isWritingToDisk; i++) System.Threading.Thread.Sleep(10);
 		ReloadGameStatics();
 		PlayerHost.Reset();
 		PlayerHost.MousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
