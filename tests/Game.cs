@@ -6,11 +6,13 @@ using Xunit;
 
 static class Game
 {
-	public static string BootToSlots(string persistent = null)
+	// pad: the name of a gamepad plugged in before the first frame.
+	public static string BootToSlots(string persistent = null, string pad = null)
 	{
 		persistent = persistent ?? Path.Combine(Path.GetTempPath(), "yo-test-" + Guid.NewGuid().ToString("N"));
 		UnityEngine.PlayerHost.LogToConsole = false;
 		Host.Boot(persistent);
+		if (pad != null) UnityEngine.PlayerHost.PlugJoysticks(pad);
 		Assert.True(Host.RunUntil(() => MAUMain.isInitialized, 900), "the slot screen did not open");
 		Host.Frames(30);
 		return persistent;

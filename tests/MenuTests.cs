@@ -96,6 +96,28 @@ public class MenuTests
 		Assert.Equal(before - 0.2f, MAUWorld.Instance.SoundController.MusicVolume, 3);
 	}
 
+	// The audio test says A03's voice row (a blank clip, its lip-sync phrase a closed mouth) again and again until clicked again.
+	[Fact]
+	public void TheAudioTestSaysItsVoiceRowAgainUntilClickedAgain()
+	{
+		OpenMenu();
+		List<string> logs = new List<string>();
+		Application.logMessageReceived += (text, stack, type) => logs.Add(type + " " + text);
+		int said = 0;
+		MAUMessaging.AddListener(GameEvent.NewPhoneme, (e, param) => { if ((string)param[0] == "GINES") said++; return false; });
+		Open(Window("Main/SettingsButton"), "Settings");
+		Open(Window("Settings/AudioButton"), "Audio");
+		Click(Window("Audio/AudioTestButton"));
+		Host.Frames(100);
+		Assert.True(said >= 2, "the voice was said " + said + " times");
+		Click(Window("Audio/AudioTestButton"));
+		Host.Frames(15);
+		int stopped = said;
+		Host.Frames(100);
+		Assert.Equal(stopped, said);
+		Assert.DoesNotContain(logs, l => l.StartsWith("Exception"));
+	}
+
 	[Fact]
 	public void AResolutionChosenInGraphicsIsTheScreensAtTheNextStart()
 	{
@@ -112,6 +134,24 @@ public class MenuTests
 		Assert.Equal(1600, Screen.width);
 		Assert.Equal(900, Screen.height);
 		Assert.Equal(MAUGraphicQuality.Medium, MAUSavedGamesManager.Instance.config.GetGraphicQuality());
+	}
+
+	// With a pad plugged in (gamepad mode), the mouse chosen in Controls is the mode at the next start, the pad still plugged in.
+	[Fact]
+	public void TheMouseChosenInControlsWithAPadIsKeptAtTheNextStart()
+	{
+		string persistent = OpenMenu();
+		PlayerHost.PlugJoysticks("Xbox Wireless Controller");
+		Host.Frames(2);
+		Assert.Equal(MAUInputMode.GamePad, MAUWorld.Instance.InputMode);
+		Open(Window("Main/SettingsButton"), "Settings");
+		Open(Window("Settings/ControlsButton"), "ControlsPC");
+		Click(Window("ControlsPC/InputGroup/MouseButton"));
+		Assert.Equal(MAUInputMode.Mouse, MAUWorld.Instance.InputMode);
+		CloseAndSave();
+
+		Game.BootToSlots(persistent, "Xbox Wireless Controller");
+		Assert.Equal(MAUInputMode.Mouse, MAUWorld.Instance.InputMode);
 	}
 
 	[Fact]
