@@ -47,7 +47,7 @@ public static class Commands
 		}
 	}
 
-	// What the screen shows: the scene, then the active windows, dialogs, hotspots a click reaches, visible texts and buttons, by hierarchy path.
+	// What the screen shows: the scene, then the active windows, dialogs, hotspots a click reaches, the items of an open inventory, visible texts and buttons, by hierarchy path.
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -67,6 +67,9 @@ public static class Commands
 				Vector3 at = Host.ScreenPoint(go);
 				sb.AppendFormat(CultureInfo.InvariantCulture, "hotspot {0} at ({1:0}, {2:0})\n", path, at.x, at.y);
 			}
+			MAUInventoryItem item = go.GetComponent<MAUInventoryItem>();
+			if (item != null && item.Inventory.IsShowing && item.GetCurrentStatus() != null && !item.GetCurrentStatus().HideInInventory)
+				sb.Append("item   ").Append(path).Append('\n');
 			Button button = go.GetComponent<Button>();
 			if (button != null && button.isActiveAndEnabled && button.interactable)
 				sb.Append("button ").Append(path).Append(OffScreen(go) ? " (off-screen)\n" : "\n");

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using RenderHeads.Media.AVProVideo;
 
-public static class Prefabs
+public static partial class Prefabs
 {
 	public static void Register()
 	{
@@ -23,6 +23,7 @@ public static class Prefabs
 		PlayerHost.RegisterPrefab("UI/InventoryTemplate_4_3", Inventory("InventoryTemplate_4_3"));
 		PlayerHost.RegisterPrefab("UI/InventoryItem", InventoryItem());
 		PlayerHost.RegisterPrefab("Movies/MAUVideoPlayer_AVPro", VideoPlayer());
+		RegisterItems();
 	}
 
 	// MAUWorld with its [RequireComponent]s and the singletons its code reaches through Instance.
@@ -116,6 +117,7 @@ public static class Prefabs
 	static GameObject InventoryItem()
 	{
 		GameObject go = Build.Asset("InventoryItem", true);
+		Build.Add<Image>(go);
 		Build.Add<MAUInventoryItem>(go);
 		return go;
 	}
@@ -174,6 +176,7 @@ public static class Prefabs
 		texts.floatingTextPrefab = FloatingText("FloatingText").transform;
 		MAUInventoryManager inventory = Build.Child<MAUInventoryManager>(t, "Inventory");
 		inventory.UseWindowController = Build.Child<MAUUseWindowController>(inventory.transform, "UseWindowController");
+		inventory.UseWindowController.itemToUseWithTemplate = ItemToUseWith(inventory.UseWindowController.transform);
 		return go;
 	}
 

@@ -54,6 +54,8 @@ public static class Scenes
 		string screen = code.Name;
 		MainCamera().transform.position = new Vector3(0f, 0f, -10f);
 		MonoBehaviour screenCode = (MonoBehaviour)global::Build.Add(new GameObject("Scene"), code);
+		Type items = s_Game.GetType(screen[0] + "00"); // the code of the block's items (A00), which MAUScriptEngine also looks for on "Scene"
+		if (items != null) global::Build.Add(screenCode.gameObject, items);
 		foreach (FieldInfo f in code.GetFields(BindingFlags.Instance | BindingFlags.Public))
 			if (typeof(MAUChannel).IsAssignableFrom(f.FieldType) && f.GetValue(screenCode) == null)
 				f.SetValue(screenCode, global::Build.Add(global::Build.Object(f.Name, screenCode.transform), f.FieldType));

@@ -1,0 +1,116 @@
+using UnityEngine;
+using Xunit;
+
+public class InventoryTests
+{
+	// After a new game: the item's hotspot clicked, then its sub-hotspot of the same name opened (until the close-ups
+	// of issue 17 are in, directly); its last row takes the item with the take animation and gives control back.
+	static MAUInventoryItem Take(string name)
+	{
+		Assert.True(Host.Click("Hotspots/" + name));
+		Assert.True(Host.RunUntil(() => MAUSL.GetActivatedTimes(name) == 1 && Idle(), 900), "the hotspot was not opened");
+		MAUHotspotManager.Instance.OpenHotspot(name + "_" + name);
+		Assert.True(Host.RunUntil(() => MAUInventoryManager.Instance.TakingItem, 900), "the take animation did not start");
+		Assert.True(Host.RunUntil(() => !MAUInventoryManager.Instance.TakingItem && !MAUWorld.Instance.LockInput, 600), "control did not come back");
+		return MAUInventoryManager.Instance.GetItem(name);
+	}
+
+	// The mouse rests at the bottom edge until the inventory shows.
+	static void OpenInventory()
+	{
+		Commands.Run("mouse 960 0");
+		Assert.True(Host.RunUntil(() => MAUInventoryManager.Instance.CurrentInventory.State == UIElementState.Visible, 300), "the inventory did not open");
+	}
+
+	// No line playing and no animation holding the input (the semaphore of MAUWorld's clicks).
+	static bool Idle()
+	{
+		return !MAUDialogManager.Instance.IsWorking && MAUWorld.Instance.InputSemaphoreIsGreen;
+	}
+
+	static bool Says(string line)
+	{
+		return Commands.Screen().Contains("DialogCanvas/text: \"" + line + "\"");
+	}
+
+	[Fact]
+	public void AnItemTakenInTheCellIsInTheInventoryAndTheSlot()
+	{
+		Game.BootToSlots();
+		Game.PlayToControl();
+		Assert.True(MAUSL.CheckIncidentState("A01_Boot", "NotTaken"));
+
+		MAUInventoryItem boot = Take("Boot");
+
+		Assert.True(MAUSL.CheckIncidentState("A01_Boot", "Taken"));
+		Assert.Equal(0, boot.Position);
+		Assert.Contains(boot.name, MAUSavedGamesManager.Instance.currentSlot.m_itemsCollected);
+		Assert.DoesNotContain("item ", Commands.Screen());
+		OpenInventory();
+		Assert.Contains("item   Canvas_UI/Inventory/Inventory_1/m_ItemsScroll/m_ItemsScrollContent/InventoryItem - Boot", Commands.Screen());
+		Assert.DoesNotContain("InventoryItem - IronBar", Commands.Screen());
+	}
+
+	[Fact]
+	public void TheBootOnThePigsBodyPlaysItsRowsAndTheIronBarIsForbidden()
+	{
+		Game.BootToSlots();
+		Game.PlayToControl();
+		MAUInventoryItem boot = Take("Boot");
+		MAUInventoryItem bar = Take("IronBar");
+		Assert.True(Host.Click("Hotspots/PigSleeping"));
+		Assert.True(Host.RunUntil(() => MAUSL.GetActivatedTimes("PigSleeping") == 1 && Idle(), 900), "the pig was not opened");
+		// Until the close-ups of issue 17 are in: a close-up is open, its tip hidden (as a drag in it hides it), the pig's body focused.
+		MAUViewport3D closeUp = Build.Add<MAUViewport3D>(new GameObject("PigSleeping_VP"), "MoveContent");
+		closeUp.disableOnStart = false;
+		MAUViewportManager.Instance.OpenViewport(closeUp, false, false, false);
+		Assert.True(Host.RunUntil(Idle, 300));
+		MAUWorld.Instance.UIController.ViewportUI.ViewportTip.Showing = false;
+		MAUHotspotManager.Instance.GetHotspot("PigSleeping_Body").OnFocus();
+		OpenInventory();
+
+		Assert.True(Host.Click("InventoryItem - Boot"));
+		Assert.True(Host.RunUntil(() => Says("I COULD KICK IT AWAKE WITH THE BOOT. NOT YET."), 60), "the boot's row was not played");
+		Assert.Equal(1, boot.GetUsedTimesWithObject("PigSleeping_Body"));
+		// A01_PigSleeping_Body_Boot_1 keeps its first line while the guard is not poisoned
+		Assert.True(Host.RunUntil(() => Says("WAKE UP, PIG!") || Idle(), 600));
+		Assert.False(Says("WAKE UP, PIG!"));
+
+		Vector2 at = bar.m_UIImageObject.rectTransform.anchoredPosition;
+		Assert.True(Host.Click("InventoryItem - IronBar"));
+		Assert.True(Host.RunUntil(() => bar.m_UIImageObject.rectTransform.anchoredPosition != at, 10), "the iron bar was not shaken");
+		Assert.False(MAUDialogManager.Instance.IsWorking);
+		Assert.Equal(0, bar.GetUsedTimesWithObject("PigSleeping_Body"));
+	}
+
+	[Fact]
+	public void TheIronBarViewedKeepsTheLineForAnUnusedBar()
+	{
+		Game.BootToSlots();
+		Game.PlayToControl();
+		Take("IronBar");
+		OpenInventory();
+
+		Assert.True(Host.Click("InventoryItem - IronBar"));
+		Assert.True(Host.RunUntil(() => Says("STILL HOT. I HAVE NOT USED IT ON ANYTHING YET."), 120), "the bar's line was not shown");
+		Assert.True(MAUWorld.Instance.IsInventoryViewportOpen);
+		Assert.Equal("IronBar", MAUWorld.Instance.InventoryViewer.CurrentItem.name);
+	}
+
+	[Fact]
+	public void TheBootUsedOnTheViewedIronBarPlaysTheirRow()
+	{
+		Game.BootToSlots();
+		Game.PlayToControl();
+		MAUInventoryItem boot = Take("Boot");
+		MAUInventoryItem bar = Take("IronBar");
+		OpenInventory();
+		Assert.True(Host.Click("InventoryItem - IronBar"));
+		Assert.True(Host.RunUntil(() => MAUDialogManager.Instance.IsWorking, 120));
+		Assert.True(Host.RunUntil(Idle, 600));
+		Assert.True(Host.Click("InventoryItem - Boot"));
+		Assert.True(Host.RunUntil(() => Says("BAR AND BOOT. THEY DO NOT FIT TOGETHER."), 120), "the combine row was not played");
+		Assert.Equal(1, bar.GetUsedTimesWithObject("Boot"));
+		Assert.Equal(1, boot.GetUsedTimesWithObject("IronBar"));
+	}
+}
