@@ -11,7 +11,7 @@ public class InventoryTests
 		Assert.True(Host.RunUntil(() => MAUSL.GetActivatedTimes(name) == 1 && Idle(), 900), "the hotspot was not opened");
 		MAUHotspotManager.Instance.OpenHotspot(name + "_" + name);
 		Assert.True(Host.RunUntil(() => MAUInventoryManager.Instance.TakingItem, 900), "the take animation did not start");
-		Assert.True(Host.RunUntil(() => !MAUInventoryManager.Instance.TakingItem && !MAUWorld.Instance.LockInput, 600), "control did not come back");
+		Assert.True(Host.RunUntil(() => !MAUInventoryManager.Instance.TakingItem && !MAUWorld.Instance.LockInput && Idle(), 600), "control did not come back");
 		return MAUInventoryManager.Instance.GetItem(name);
 	}
 
@@ -95,6 +95,12 @@ public class InventoryTests
 		Assert.True(Host.RunUntil(() => Says("STILL HOT. I HAVE NOT USED IT ON ANYTHING YET."), 120), "the bar's line was not shown");
 		Assert.True(MAUWorld.Instance.IsInventoryViewportOpen);
 		Assert.Equal("IronBar", MAUWorld.Instance.InventoryViewer.CurrentItem.name);
+
+		// a click beside the viewer closes it
+		Assert.True(Host.RunUntil(Idle, 600));
+		Commands.Run("mouse 100 1000");
+		PlayerHost.PressMouse(0);
+		Assert.True(Host.RunUntil(() => !MAUViewportManager.Instance.HasViewportsOpened, 120), "the viewer was not closed");
 	}
 
 	[Fact]

@@ -36,6 +36,7 @@ public static class Commands
 			case "mouse":
 				string[] xy = arg.Split(' ');
 				PlayerHost.MousePosition = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0f);
+				UnityEngine.EventSystems.PlayerClick.Leave();
 				return null;
 			case "screen":
 				return Screen();

@@ -52,10 +52,15 @@ public static partial class Prefabs
 		return go;
 	}
 
+	// The item viewer, in the middle of the screen at the size of MAUItemViewportInfo's default (960 x 720).
 	static GameObject ItemViewport()
 	{
 		GameObject go = Build.Asset("ItemViewport");
-		Build.Add<MAUViewport3D>(go, "MoveContent");
+		MAUViewport3D viewport = Build.Add<MAUViewport3D>(go, "MoveContent");
+		viewport.m_X = 480;
+		viewport.m_Y = 180;
+		viewport.m_Width = 960;
+		viewport.m_Height = 720;
 		Build.Add<MAUInventoryItemViewer>(go);
 		return go;
 	}

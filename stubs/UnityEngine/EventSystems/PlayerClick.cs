@@ -22,6 +22,13 @@ namespace UnityEngine.EventSystems
 			return handled;
 		}
 
+		// The pointer moved off the object it was over (the host moved the mouse): pointer exit along its hierarchy.
+		public static void Leave()
+		{
+			if (s_Hovered != null)
+				Hover(null, new PointerEventData(EventSystem.current));
+		}
+
 		static bool Hover(GameObject go, PointerEventData data)
 		{
 			List<GameObject> oldChain = Chain(s_Hovered);
