@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class InventoryTests
@@ -72,6 +73,7 @@ public class InventoryTests
 		Assert.True(Host.Click("InventoryItem - Boot"));
 		Assert.True(Host.RunUntil(() => Says("I COULD KICK IT AWAKE WITH THE BOOT. NOT YET."), 60), "the boot's row was not played");
 		Assert.Equal(1, boot.GetUsedTimesWithObject("PigSleeping_Body"));
+		Assert.True(MAUInventoryManager.Instance.UseWindowController.IsItemOpened(boot));
 		// A01_PigSleeping_Body_Boot_1 keeps its first line while the guard is not poisoned
 		Assert.True(Host.RunUntil(() => Says("WAKE UP, PIG!") || Idle(), 600));
 		Assert.False(Says("WAKE UP, PIG!"));
@@ -88,19 +90,24 @@ public class InventoryTests
 	{
 		Game.BootToSlots();
 		Game.PlayToControl();
-		Take("IronBar");
+		MAUInventoryItem bar = Take("IronBar");
 		OpenInventory();
 
 		Assert.True(Host.Click("InventoryItem - IronBar"));
-		Assert.True(Host.RunUntil(() => Says("STILL HOT. I HAVE NOT USED IT ON ANYTHING YET."), 120), "the bar's line was not shown");
+		// A00_IronBar_OnOpen_Enable_1 keeps the second of its three lines while the bar has not been used
+		Assert.True(Host.RunUntil(() => MAUDialogManager.Instance.IsShowingDialog && Commands.Screen().Contains("DialogCanvas/text"), 120), "no line was shown");
+		Assert.True(Says("STILL HOT. I HAVE NOT USED IT ON ANYTHING YET."));
 		Assert.True(MAUWorld.Instance.IsInventoryViewportOpen);
 		Assert.Equal("IronBar", MAUWorld.Instance.InventoryViewer.CurrentItem.name);
+		Assert.False(MAUWorld.Instance.InventoryViewer.CurrentItem.GetComponent<MAUItemViewportInfo>().IsVideo);
+		Assert.False(bar.GetComponent<Image>().enabled);
 
 		// a click beside the viewer closes it
 		Assert.True(Host.RunUntil(Idle, 600));
 		Commands.Run("mouse 100 1000");
 		PlayerHost.PressMouse(0);
 		Assert.True(Host.RunUntil(() => !MAUViewportManager.Instance.HasViewportsOpened, 120), "the viewer was not closed");
+		Assert.True(Host.RunUntil(() => bar.GetComponent<Image>().enabled, 60), "the item did not come back to the inventory");
 	}
 
 	[Fact]
