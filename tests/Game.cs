@@ -36,6 +36,20 @@ static class Game
 		Assert.True(Host.RunUntil(() => !MAUSavedGamesManager.Instance.isWritingToDisk, 300));
 	}
 
+	// A close-up is open: the user drags in it (which hides its tip) until its sub-hotspot shows on screen.
+	public static void ExploreCloseUp(string subHotspotPath)
+	{
+		Assert.True(Host.RunUntil(() => MAUViewportManager.Instance.CurrentViewport != null && MAUViewportManager.Instance.CurrentViewport.State == UIElementState.Visible
+			&& !MAUDialogManager.Instance.IsWorking, 900), "the close-up did not open");
+		Host.MoveMouse(new UnityEngine.Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0f));
+		UnityEngine.PlayerHost.MouseDown(0);
+		Host.Frames(2);
+		UnityEngine.PlayerHost.MousePosition += new UnityEngine.Vector3(30f, 10f, 0f);
+		Host.Frames(2);
+		UnityEngine.PlayerHost.MouseUp(0);
+		Assert.True(Host.RunUntil(() => Commands.Screen().Contains("hotspot " + subHotspotPath), 60), "no sub-hotspot can be clicked");
+	}
+
 	// A new game in slot 1, until the cell's opening has given control back.
 	public static void PlayToControl()
 	{

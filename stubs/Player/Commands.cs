@@ -57,7 +57,7 @@ public static class Commands
 		}
 	}
 
-	// What the screen shows: the scene, then the active windows, dialogs, open viewports, hotspots a click reaches, visible texts and buttons, by hierarchy path.
+	// What the screen shows: the scene, then the active windows, dialogs, open viewports, hotspots a click reaches, the items of an open inventory, visible texts and buttons, by hierarchy path.
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -84,6 +84,9 @@ public static class Commands
 			}
 			MAUStoryBoardElement element = go.GetComponent<MAUStoryBoardElement>();
 			if (element != null) sb.Append("story  ").Append(path).Append(": ").Append(element.savegameFile).Append(" \"").Append(element.dialogRow.GetTranslatedText(string.Empty)).Append("\"\n");
+			MAUInventoryItem item = go.GetComponent<MAUInventoryItem>();
+			if (item != null && item.Inventory.IsShowing && item.GetCurrentStatus() != null && !item.GetCurrentStatus().HideInInventory)
+				sb.Append("item   ").Append(path).Append('\n');
 			Button button = go.GetComponent<Button>();
 			if (button != null && button.isActiveAndEnabled && button.interactable)
 				sb.Append("button ").Append(path).Append(CheckBox(go)).Append(OffScreen(go) ? " (off-screen)\n" : "\n");

@@ -25,6 +25,7 @@ public static partial class Prefabs
 		PlayerHost.RegisterPrefab("UI/InventoryItem", InventoryItem());
 		PlayerHost.RegisterPrefab("Movies/MAUVideoPlayer_AVPro", VideoPlayer());
 		RegisterMenus();
+		RegisterItems();
 	}
 
 	// MAUWorld with its [RequireComponent]s and the singletons its code reaches through Instance.
@@ -54,10 +55,15 @@ public static partial class Prefabs
 		return go;
 	}
 
+	// The item viewer, in the middle of the screen at the size of MAUItemViewportInfo's default (960 x 720).
 	static GameObject ItemViewport()
 	{
 		GameObject go = Build.Asset("ItemViewport");
-		Build.Add<MAUViewport3D>(go, "MoveContent");
+		MAUViewport3D viewport = Build.Add<MAUViewport3D>(go, "MoveContent");
+		viewport.m_X = 480;
+		viewport.m_Y = 180;
+		viewport.m_Width = 960;
+		viewport.m_Height = 720;
 		Build.Add<MAUInventoryItemViewer>(go);
 		return go;
 	}
@@ -119,6 +125,7 @@ public static partial class Prefabs
 	static GameObject InventoryItem()
 	{
 		GameObject go = Build.Asset("InventoryItem", true);
+		Build.Add<Image>(go);
 		Build.Add<MAUInventoryItem>(go);
 		return go;
 	}
@@ -177,6 +184,7 @@ public static partial class Prefabs
 		texts.floatingTextPrefab = FloatingText("FloatingText").transform;
 		MAUInventoryManager inventory = Build.Child<MAUInventoryManager>(t, "Inventory");
 		inventory.UseWindowController = Build.Child<MAUUseWindowController>(inventory.transform, "UseWindowController");
+		inventory.UseWindowController.itemToUseWithTemplate = ItemToUseWith(inventory.UseWindowController.transform);
 		return go;
 	}
 

@@ -29,12 +29,6 @@ namespace UnityEngine.EventSystems
 			return handled;
 		}
 
-		// The mouse moved off the object it was over: pointer exit along its hierarchy.
-		public static void Leave()
-		{
-			Hover(null, new PointerEventData(EventSystem.current));
-		}
-
 		// As the EventSystem does: up and click in the frame the button goes up, after the scripts' Update has seen it go up.
 		internal static void Release()
 		{
@@ -74,6 +68,13 @@ namespace UnityEngine.EventSystems
 			for (Transform t = rt; t != root; t = t.parent)
 				p += (Vector2)t.localPosition;
 			return p.x <= root.rect.xMin && p.y <= root.rect.yMin && p.x + r.width >= root.rect.xMax && p.y + r.height >= root.rect.yMax;
+		}
+
+		// The pointer moved off the object it was over (the host moved the mouse): pointer exit along its hierarchy.
+		public static void Leave()
+		{
+			if (s_Hovered != null)
+				Hover(null, new PointerEventData(EventSystem.current));
 		}
 
 		static bool Hover(GameObject go, PointerEventData data)
