@@ -79,7 +79,7 @@ public static partial class Scenes
 
 public static partial class Prefabs
 {
-	// The close-ups' parts of Canvas_UI: the tip's Image, the hotspot marker that MAUUIHotspotsController clones, and the
+	// The close-ups' parts of Canvas_UI, over the whole screen and placed from its bottom left as the code places them: the tip's Image, the hotspot marker that MAUUIHotspotsController clones, and the
 	// character viewport's buttons (child 0 the gamepad texts, child 1 the mouse buttons Talk and View, which
 	// take the mouse's focus from the close-up), off-screen until shown.
 	static void CloseupUI(MAUViewportUI vp)
@@ -91,8 +91,13 @@ public static partial class Prefabs
 		hotspotUI.image = Build.Add<Image>(marker);
 		Build.Add<Animator>(marker);
 
+		RectTransform whole = (RectTransform)vp.transform;
+		whole.anchorMin = Vector2.zero;
+		whole.anchorMax = Vector2.one;
 		MAUViewportButtonsController buttons = vp.ViewportButtonsController;
-		((RectTransform)buttons.transform).anchoredPosition = new Vector2(0f, -2000f);
+		RectTransform rect = (RectTransform)buttons.transform;
+		rect.anchorMin = rect.anchorMax = rect.pivot = Vector2.zero;
+		rect.anchoredPosition = new Vector2(0f, -2000f);
 		Transform pad = Build.Object("GamePad", buttons.transform, true).transform;
 		TextWithButtons(pad, "Talk");
 		TextWithButtons(pad, "View");
