@@ -81,7 +81,8 @@ public static partial class Prefabs
 {
 	// The close-ups' parts of Canvas_UI, over the whole screen and placed from its bottom left as the code places them: the tip's Image, the hotspot marker that MAUUIHotspotsController clones, and the
 	// character viewport's buttons (child 0 the gamepad texts, child 1 the mouse buttons Talk and View, which
-	// take the mouse's focus from the close-up), off-screen until shown.
+	// take the mouse's focus from the close-up), off-screen until shown and masked
+	// when they slide down on hiding.
 	static void CloseupUI(MAUViewportUI vp)
 	{
 		Build.Add<Image>(vp.ViewportTip.gameObject);
@@ -98,6 +99,8 @@ public static partial class Prefabs
 		RectTransform rect = (RectTransform)buttons.transform;
 		rect.anchorMin = rect.anchorMax = rect.pivot = Vector2.zero;
 		rect.anchoredPosition = new Vector2(0f, -2000f);
+		rect.sizeDelta = new Vector2(0f, 96f);
+		Build.Add<Mask>(buttons.gameObject);
 		Transform pad = Build.Object("GamePad", buttons.transform, true).transform;
 		TextWithButtons(pad, "Talk");
 		TextWithButtons(pad, "View");

@@ -110,12 +110,18 @@ public static class Commands
 	}
 
 	// Wholly outside the 1920x1080 canvas (UI code hides elements by moving them out).
+	// Or outside a Mask above it, which clips it.
 	static bool OffScreen(GameObject go)
 	{
 		RectTransform rect = go.transform as RectTransform;
 		if (rect == null) return false;
 		Vector2 p = new Vector2(rect.rect.x + rect.rect.width / 2f, rect.rect.y + rect.rect.height / 2f);
-		for (Transform t = rect; t.parent != null; t = t.parent) p += (Vector2)t.localPosition;
+		for (Transform t = rect; t.parent != null; t = t.parent)
+		{
+			p += (Vector2)t.localPosition;
+			RectTransform mask = t.parent as RectTransform;
+			if (mask != null && mask.GetComponent<Mask>() != null && !mask.rect.Contains(p)) return true;
+		}
 		return Mathf.Abs(p.x) - rect.rect.width / 2f >= 960f || Mathf.Abs(p.y) - rect.rect.height / 2f >= 540f;
 	}
 }
