@@ -92,9 +92,7 @@ public static partial class Prefabs
 		hotspotUI.image = Build.Add<Image>(marker);
 		Build.Add<Animator>(marker);
 
-		RectTransform whole = (RectTransform)vp.transform;
-		whole.anchorMin = Vector2.zero;
-		whole.anchorMax = Vector2.one;
+		Stretch(vp.transform);
 		MAUViewportButtonsController buttons = vp.ViewportButtonsController;
 		RectTransform rect = (RectTransform)buttons.transform;
 		rect.anchorMin = rect.anchorMax = rect.pivot = Vector2.zero;

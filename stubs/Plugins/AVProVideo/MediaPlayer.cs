@@ -134,7 +134,6 @@ namespace RenderHeads.Media.AVProVideo
 			m_Playing = false;
 			m_Events.Invoke(this, MediaPlayerEvent.EventType.FinishedPlaying, ErrorCode.None);
 		}
-	
 
 		// The movie's length from its header: an MP4's movie header box (moov/mvhd), its duration over its timescale; 0 when it has none.
 		static float ReadDurationMs(string path)
