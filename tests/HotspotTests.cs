@@ -28,6 +28,29 @@ public class HotspotTests
 	}
 
 	[Fact]
+	public void AClickOnTheGroundWalksThePlayerThereAndADoubleClickGetsHimThereAtOnce()
+	{
+		Game.BootToSlots();
+		Game.PlayToControl();
+		MAUPlayer player = MAUWorld.Instance.CurrentPlayer;
+		Vector3 target = new Vector3(0f, -3f, 2f);
+		Host.MoveMouse(MAUWorld.Instance.GetLogicCamera().WorldToScreenPoint(target));
+		PlayerHost.PressMouse(0);
+		Assert.True(Host.RunUntil(() => player.playerState == PlayerState.Walking, 10), "the player did not walk");
+		Assert.True(Host.RunUntil(() => player.playerState == PlayerState.Idle, 300), "the player did not arrive");
+		Assert.InRange(Vector3.Distance(target, player.transform.position), 0f, 0.5f);
+
+		target = new Vector3(-8f, -3f, -2f);
+		Host.MoveMouse(MAUWorld.Instance.GetLogicCamera().WorldToScreenPoint(target));
+		PlayerHost.PressMouse(0);
+		Host.Frames(3);
+		PlayerHost.PressMouse(0);
+		Assert.True(Host.RunUntil(() => player.playerState == PlayerState.TeleportFadeOut, 10), "a double click did not teleport him");
+		Assert.True(Host.RunUntil(() => player.playerState == PlayerState.Idle, 300), "the player did not arrive");
+		Assert.InRange(Vector3.Distance(target, player.transform.position), 0f, 0.5f);
+	}
+
+	[Fact]
 	public void TheExitOfTheCellOpensTheGuardsRoomAtItsEntryPoint()
 	{
 		Game.BootToSlots();

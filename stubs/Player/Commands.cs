@@ -57,7 +57,7 @@ public static class Commands
 		}
 	}
 
-	// What the screen shows: the scene, then the active windows, dialogs, open viewports, hotspots a click reaches, the items of an open inventory, visible texts and buttons, by hierarchy path.
+	// What the screen shows: the scene, then the active windows, dialogs, open viewports, hotspots a click reaches, the player where he stands, the items of an open inventory, visible texts and buttons, by hierarchy path.
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -81,6 +81,11 @@ public static class Commands
 			{
 				Vector3 at = Host.ScreenPoint(go);
 				sb.AppendFormat(CultureInfo.InvariantCulture, "hotspot {0} at ({1:0}, {2:0})\n", path, at.x, at.y);
+			}
+			if (MAUWorld.Instance != null && MAUWorld.Instance.CurrentPlayer != null && go == MAUWorld.Instance.CurrentPlayer.gameObject)
+			{
+				Vector3 at = Host.ScreenPoint(go);
+				sb.AppendFormat(CultureInfo.InvariantCulture, "player {0} at ({1:0}, {2:0}) {3}\n", path, at.x, at.y, MAUWorld.Instance.CurrentPlayer.playerState);
 			}
 			MAUStoryBoardElement element = go.GetComponent<MAUStoryBoardElement>();
 			if (element != null) sb.Append("story  ").Append(path).Append(": ").Append(element.savegameFile).Append(" \"").Append(element.dialogRow.GetTranslatedText(string.Empty)).Append("\"\n");

@@ -48,7 +48,7 @@ public static partial class Scenes
 	}
 
 	// A level "<screen>_<name>": the screen's code on "Scene" with the level's MAUGamePad (K04.cs reaches it there), the scene
-	// settings with the player, the entry points, the camera (at -10 on z, looking at the hotspots on z = 0) and one hotspot
+	// settings with the player, the floor, the entry points, the camera (at -10 on z, looking at the hotspots on z = 0) and one hotspot
 	// per hotspot of the screen's game script, with its sub-hotspots (Closeups.cs).
 	static void Level(string name, Type code)
 	{
@@ -68,6 +68,12 @@ public static partial class Scenes
 		MAUSceneSettings settings = global::Build.Add<MAUSceneSettings>(settingsObject);
 		settings.m_InventoryItems = Resources.Load<TextAsset>("Inventory/" + name);
 		settings.m_PlayerOne = Player("Player1", settingsObject.transform);
+
+		// The floor the player walks on (y = -3), where the entry points and the hotspots' PlayerPosition stand.
+		GameObject floor = new GameObject("Floor");
+		floor.tag = "Floor";
+		floor.transform.position = new Vector3(0f, -3f, 0f);
+		global::Build.Add<BoxCollider>(floor).size = new Vector3(20f, 0f, 20f);
 
 		for (int i = 0; i <= 9; i++)
 		{

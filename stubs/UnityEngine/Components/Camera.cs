@@ -77,5 +77,16 @@ namespace UnityEngine
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
+
+		// The ray from the camera through a screen point, the inverse of WorldToScreenPoint.
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			Rect r = pixelRect;
+			float halfHeight = HalfHeightAt(1f);
+			Vector3 local = new Vector3(((position.x - r.x) / r.width - 0.5f) * 2f * halfHeight * aspect, ((position.y - r.y) / r.height - 0.5f) * 2f * halfHeight, 1f);
+			if (orthographic)
+				return new Ray(transform.position + transform.rotation * new Vector3(local.x, local.y, 0f), transform.forward);
+			return new Ray(transform.position, transform.rotation * local);
+		}
 	}
 }

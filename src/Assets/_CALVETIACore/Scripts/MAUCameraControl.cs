@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // Cámara lógica (la de la escena o la del viewport abierto): decide qué hotspot hay bajo el ratón
-// y lleva el clic sobre un hotspot hasta el jugador, o abre el subhotspot del viewport, como hace MAUGamePad con el botón Accept
+// y lleva el clic sobre un hotspot (o sobre el suelo) hasta el jugador, o abre el subhotspot del viewport, como hace MAUGamePad con el botón Accept
 public class MAUCameraControl : MonoBehaviour
 {
     private Camera m_CurrentCamera;
@@ -76,6 +76,44 @@ public class MAUCameraControl : MonoBehaviour
         }
     }
 
+    // Sin física: el punto del suelo bajo el ratón es donde el rayo de la cámara corta la cara superior de la caja
+    // (BoxCollider) de un objeto con la etiqueta "Floor"; si hay varios, el más cercano a la cámara
+    public bool CheckFloorUnderMouse(out Vector3 _point)
+    {
+        _point = Vector3.zero;
+
+        if (m_CurrentCamera == null)
+        {
+            return false;
+        }
+
+        Ray ray = m_CurrentCamera.ScreenPointToRay(MAUInput.mousePosition);
+        float nearest = float.MaxValue;
+
+        foreach (GameObject floor in GameObject.FindGameObjectsWithTag("Floor"))
+        {
+            BoxCollider box = floor.GetComponent<BoxCollider>();
+            if (box == null || !box.enabled)
+            {
+                continue;
+            }
+
+            Vector3 origin = floor.transform.InverseTransformPoint(ray.origin);
+            Vector3 direction = floor.transform.InverseTransformPoint(ray.origin + ray.direction) - origin;
+            float distance = direction.y < 0 ? (box.center.y + box.size.y * 0.5f - origin.y) / direction.y : -1;
+            Vector3 local = origin + direction * distance;
+
+            if (distance > 0 && distance < nearest
+                && Mathf.Abs(local.x - box.center.x) <= box.size.x * 0.5f && Mathf.Abs(local.z - box.center.z) <= box.size.z * 0.5f)
+            {
+                nearest = distance;
+                _point = floor.transform.TransformPoint(local);
+            }
+        }
+
+        return nearest < float.MaxValue;
+    }
+
     bool OnClick(GameEvent gameEvent, params object[] param)
     {
         if (MAUDialogManager.Instance.IsShowingDialog
@@ -112,9 +150,17 @@ public class MAUCameraControl : MonoBehaviour
             CheckHotspotsUnderMouse(out hotspot);
         }
 
+        // Un clic en el suelo lleva al jugador hasta ese punto; el doble clic le llega a MAUPlayer como GameEvent.DoubleClick
         if (hotspot == null)
         {
-            return false;
+            Vector3 point;
+            if (MAUWorld.Instance.CurrentPlayer == null || MAUWorld.Instance.CurrentPlayer.IsStatic || !CheckFloorUnderMouse(out point))
+            {
+                return false;
+            }
+
+            MAUWorld.Instance.CurrentPlayer.MoveTo(point);
+            return true;
         }
 
         if (hotspot.m_callbackOnClick != null && hotspot.m_onClickSendMessage != null)
