@@ -6,7 +6,7 @@ using Xunit;
 public class GamePadTests
 {
 	[Fact]
-	public void APadPluggedInSwitchesToGamePadModeChoosesTheSlotAndItsAcceptOpensTheFocusedHotspot()
+	public void APadPluggedInSwitchesToGamePadModeChoosesTheSlotAndItsAcceptOpensTheFocusedHotspotWithItsCloseHint()
 	{
 		Game.BootToSlots();
 		List<string> logs = new List<string>();
@@ -36,6 +36,8 @@ public class GamePadTests
 
 		PlayerHost.PressButton("XBox_Button_A");
 		Assert.True(Host.RunUntil(() => MAUSL.GetActivatedTimes("GuardNormal") == 1, 600), "the focused hotspot was not opened");
+		// his viewport shows the pad's Close hint
+		Assert.True(Host.RunUntil(() => Commands.Screen().Contains("ViewportButtonsControllerClose/Text: \" < >  CLOSE\""), 300), "no Close hint");
 		Assert.DoesNotContain(logs, l => l.StartsWith("Exception"));
 	}
 }

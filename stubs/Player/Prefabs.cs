@@ -224,7 +224,9 @@ public static partial class Prefabs
 		vp.ViewportTip = Build.Child<MAUViewportTip>(t, "ViewportTip");
 		vp.HotspotsController = Build.Child<MAUUIHotspotsController>(t, "HotspotsController");
 		vp.ViewportButtonsController = Build.Child<MAUViewportButtonsController>(t, "ViewportButtonsController", "rect", "buttonConversation", "buttonView");
-		vp.ViewportButtonsControllerClose = Build.Child<MAUViewportButtonsController_Close>(t, "ViewportButtonsControllerClose");
+		// its first child is the "Close" hint the code fills and slides in; rect is the code's own RectTransform, set in Start
+		vp.ViewportButtonsControllerClose = Build.Child<MAUViewportButtonsController_Close>(t, "ViewportButtonsControllerClose", "rect");
+		TextWithButtons(vp.ViewportButtonsControllerClose.transform, "Text");
 		vp.radialVeil = Build.Child<MAURadialVeil>(t, "RadialVeil", "currentHotspot");
 		Build.Add<Image>(vp.radialVeil.gameObject).material = Build.BlankMaterial();
 		CloseupUI(vp);
@@ -290,8 +292,9 @@ public static partial class Prefabs
 		info.textWithButtonsPrefab = TextWithButtons(null, "TextWithButtons").transform;
 		Build.OnClick(Build.Child<Button>(info.buttonsYesNo.transform, "Yes"), info, "OnButtonYesPressed", null);
 		Build.OnClick(Build.Child<Button>(info.buttonsYesNo.transform, "No"), info, "OnButtonNoPressed", null);
-		info.yesTextButtons = new[] { TextWithButtons(info.buttonsYesNo.transform.Find("Yes"), "Text") };
-		info.noTextButtons = new[] { TextWithButtons(info.buttonsYesNo.transform.Find("No"), "Text") };
+		// the mouse's answers on their buttons, the pad's as texts with the pad's glyphs
+		info.yesTextButtons = new[] { TextWithButtons(info.buttonsYesNo.transform.Find("Yes"), "Text"), TextWithButtons(info.buttonsYesNoGamepad.transform, "Yes") };
+		info.noTextButtons = new[] { TextWithButtons(info.buttonsYesNo.transform.Find("No"), "Text"), TextWithButtons(info.buttonsYesNoGamepad.transform, "No") };
 		info.buttonsYesNo.SetActive(false);
 		info.buttonsYesNoGamepad.SetActive(false);
 		return info;
