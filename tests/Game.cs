@@ -39,6 +39,13 @@ static class Game
 	// A close-up is open: the user drags in it (which hides its tip) until its sub-hotspot shows on screen.
 	public static void ExploreCloseUp(string subHotspotPath)
 	{
+		DragInCloseUp();
+		Assert.True(Host.RunUntil(() => Commands.Screen().Contains("hotspot " + subHotspotPath), 60), "no sub-hotspot can be clicked");
+	}
+
+	// Once the close-up is open, a drag from the middle of the screen.
+	public static void DragInCloseUp()
+	{
 		Assert.True(Host.RunUntil(() => MAUViewportManager.Instance.CurrentViewport != null && MAUViewportManager.Instance.CurrentViewport.State == UIElementState.Visible
 			&& !MAUDialogManager.Instance.IsWorking, 900), "the close-up did not open");
 		Host.MoveMouse(new UnityEngine.Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0f));
@@ -47,7 +54,6 @@ static class Game
 		UnityEngine.PlayerHost.MousePosition += new UnityEngine.Vector3(30f, 10f, 0f);
 		Host.Frames(2);
 		UnityEngine.PlayerHost.MouseUp(0);
-		Assert.True(Host.RunUntil(() => Commands.Screen().Contains("hotspot " + subHotspotPath), 60), "no sub-hotspot can be clicked");
 	}
 
 	// A new game in slot 1, until the cell's opening has given control back.

@@ -52,6 +52,26 @@ public class InventoryTests
 		Assert.DoesNotContain("InventoryItem - IronBar", Commands.Screen());
 	}
 
+	// The close-up opened again after the boot is taken: a click where its sub-hotspot was takes nothing and control stays.
+	[Fact]
+	public void ATakenItemCannotBeTakenAgain()
+	{
+		Game.BootToSlots();
+		Game.PlayToControl();
+		Take("Boot");
+		Vector3 was = PlayerHost.MousePosition;
+		Assert.True(Host.Click("Hotspots/Boot"));
+		Game.DragInCloseUp();
+		Host.MoveMouse(was);
+		PlayerHost.PressMouse(0);
+		Host.Frames(30);
+		Assert.True(Host.RunUntil(() => !MAUWorld.Instance.LockInput && Idle(), 300), "control did not come back");
+		Assert.DoesNotContain("Boot_Boot", Commands.Screen());
+		Commands.Run("mouse 100 1000");
+		PlayerHost.PressMouse(0);
+		Assert.True(Host.RunUntil(() => !MAUViewportManager.Instance.HasViewportsOpened, 120), "the close-up was not closed");
+	}
+
 	[Fact]
 	public void TheBootOnThePigsBodyPlaysItsRowsAndTheIronBarIsForbidden()
 	{

@@ -190,6 +190,7 @@ public static partial class MAUSL
         if (item != null)
         {
             SetIncident(item.IncidentKey, "Taken");
+            RemoveHotspot(_strHotspot);
         }
         else
         {
