@@ -65,11 +65,11 @@ public class ConversationTests
 		Assert.True(Host.Click("ViewportButtonsController/Mouse/Talk"));
 	}
 
-	// The option shown under that name, or null.
+	// The option shown under that name, come onto the screen (options slide in from its side), or null.
 	static MAUConversationOptionController Option(string name)
 	{
 		GameObject go = Host.Find("ConversationController/" + name);
-		return go != null && go.activeInHierarchy ? go.GetComponent<MAUConversationOptionController>() : null;
+		return go != null && go.activeInHierarchy && Host.UIScreenPoint((RectTransform)go.transform).x < Screen.width ? go.GetComponent<MAUConversationOptionController>() : null;
 	}
 
 	static bool Ticked(string name)

@@ -154,6 +154,24 @@ public class MenuTests
 		Assert.Equal(MAUInputMode.Mouse, MAUWorld.Instance.InputMode);
 	}
 
+	// Controls shows what the mouse's buttons do; opened again with a pad plugged in, what the pad's do: a text per child of the window's lists, from GeneralStrings.
+	[Fact]
+	public void ControlsListsWhatTheMouseAndThePadDo()
+	{
+		OpenMenu();
+		Open(Window("Main/SettingsButton"), "Settings");
+		Open(Window("Settings/ControlsButton"), "ControlsPC");
+		Assert.True(Host.RunUntil(() => Commands.Screen().Contains("FloatingText: \"RIGHT CLICK\""), 60), Commands.Screen());
+		Assert.Contains("FloatingText: \"SHOW OR HIDE A CLOSE-UP'S HOTSPOTS\"", Commands.Screen());
+
+		Open("MenuWindowManager/buttonBack", "Settings");
+		PlayerHost.PlugJoysticks("Xbox Wireless Controller");
+		Host.Frames(2);
+		Open(Window("Settings/ControlsButton"), "ControlsPC");
+		Assert.True(Host.RunUntil(() => Commands.Screen().Contains("FloatingText: \"LOOK, TAKE, USE AND TALK\""), 60), Commands.Screen());
+		Assert.DoesNotContain("RIGHT CLICK", Commands.Screen());
+	}
+
 	[Fact]
 	public void FrenchSubtitlesChosenInLanguageAreKeptInTheSlot()
 	{

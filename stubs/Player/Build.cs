@@ -126,7 +126,7 @@ public static class Build
 		PersistentCall call = go.AddComponent<PersistentCall>();
 		call.target = target;
 		call.method = method;
-		call.intArgument = argument is int ? (int)argument : 0;
+		call.intArgument = argument is int ? (int)argument : argument is bool && (bool)argument ? 1 : 0;
 		call.stringArgument = argument as string;
 		call.objectArgument = argument as UnityEngine.Object;
 		call.hasArgument = argument != null;
@@ -134,7 +134,7 @@ public static class Build
 	}
 }
 
-// Stand-in for a serialized UnityEvent call (target, method, an int, string or object argument), as a component so that Instantiate remaps it.
+// Stand-in for a serialized UnityEvent call (target, method, an int (a bool as 1 or 0), string or object argument), as a component so that Instantiate remaps it.
 public class PersistentCall : MonoBehaviour
 {
 	public MonoBehaviour target;
@@ -150,6 +150,7 @@ public class PersistentCall : MonoBehaviour
 	{
 		MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		object argument = objectArgument != null ? objectArgument : stringArgument != null ? stringArgument : (object)intArgument;
+		if (hasArgument && m.GetParameters()[0].ParameterType == typeof(bool)) argument = intArgument != 0;
 		try
 		{
 			m.Invoke(target, hasArgument ? new object[] { argument } : null);

@@ -86,7 +86,7 @@ public static class Host
 		return condition();
 	}
 
-	// A mouse click on the object: the mouse moved onto a hotspot of the scene, or pointer events to a UI object;
+	// A mouse click on the object: the mouse moved onto a hotspot of the scene, or onto a UI object with pointer events to it;
 	// the left button down for the next frame.
 	public static bool Click(string path)
 	{
@@ -94,7 +94,11 @@ public static class Host
 		if (go == null) return false;
 		PlayerHost.PressMouse(0);
 		if (go.GetComponent<MAUHotspot>() != null && !(go.transform is RectTransform)) MoveMouse(ScreenPoint(go));
-		else PlayerClick.Click(go);
+		else
+		{
+			if (go.transform is RectTransform && go.transform.root is RectTransform) PlayerHost.MousePosition = UIScreenPoint((RectTransform)go.transform);
+			PlayerClick.Click(go);
+		}
 		return true;
 	}
 
@@ -111,6 +115,15 @@ public static class Host
 		Vector3 onScreen = MAUResolutionManager.GetCalcFinalScreenPosition(go.transform.position);
 		return new Vector3(onScreen.x * Screen.width / MAUConstants.REFERENCE_RESOLUTION_WIDTH,
 			(onScreen.y + MAUResolutionManager.BottomSpace) * Screen.height / MAUResolutionManager.WholeScreenReferenceResolution.y, 0f);
+	}
+
+	// Where the middle of a UI object stands on the screen, in pixels (its canvas covers the screen).
+	public static Vector3 UIScreenPoint(RectTransform rect)
+	{
+		Vector2 p = rect.rect.position + rect.rect.size * 0.5f;
+		for (Transform t = rect; t.parent != null; t = t.parent) p = Vector2.Scale(p, t.localScale) + (Vector2)t.localPosition;
+		Rect canvas = ((RectTransform)rect.root).rect;
+		return new Vector3((p.x - canvas.xMin) * Screen.width / canvas.width, (p.y - canvas.yMin) * Screen.height / canvas.height, 0f);
 	}
 
 	// The active object whose hierarchy path ends with path ("A/B"); "(Clone)" in names is ignored.

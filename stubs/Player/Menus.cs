@@ -172,14 +172,34 @@ public static partial class Prefabs
 		Columns(graphics, qualities, new MAUMenuButton[] { graphics.resolutionLeftArrow, graphics.resolutionRightArrow });
 	}
 
-	// Controls: the input-mode group, a column per mode as MAUMenuWindowControls.InputModeToColumn counts them.
+	// Controls: the input-mode group, a column per mode as MAUMenuWindowControls.InputModeToColumn counts them, a focused mode's button
+	// showing its controls; the lists of texts shown with the controller's picture, each child a GeneralStrings key.
 	static void ControlsWindow(Transform windows, string name)
 	{
 		MAUMenuWindowControls controls = MenuWindow<MAUMenuWindowControls>(windows, name, Window.Settings, "buttonGroup");
 		controls.buttonGroup = Build.Child<MAUMenuButtonGroup>(controls.transform, "InputGroup");
 		Transform t = controls.buttonGroup.transform;
-		Columns(controls, new[] { MenuButton(t, "GamePadButton", controls, "OnGamePadClicked") }, new[] { MenuButton(t, "MouseButton", controls, "OnMouseClicked") },
-			new[] { MenuButton(t, "TouchButton", controls, "OnTouchClicked") });
+		Columns(controls, new[] { ControlsButton(t, controls, "GamePad") }, new[] { ControlsButton(t, controls, "Mouse") }, new[] { ControlsButton(t, controls, "Touch") });
+		ControlTexts(controls.headersMOUSE, "Controls_LeftClick", "Controls_DoubleClick", "Controls_RightClick", "Controls_ScreenBottom");
+		ControlTexts(controls.textsMOUSE, "Controls_LeftClickText", "Controls_DoubleClickText", "Controls_RightClickText", "Controls_ScreenBottomText");
+		foreach (Transform pad in new[] { controls.textsXBO, controls.textsPS4 })
+			ControlTexts(pad, "Controls_LT", "Controls_LeftJoystick", "Controls_RightJoystick", "Controls_Start", "Controls_RT", "Controls_ViewCharacter", "Controls_Cancel", "Controls_Accept");
+	}
+
+	static MAUMenuButton ControlsButton(Transform parent, MAUMenuWindowControls controls, string mode)
+	{
+		MAUMenuButton button = MenuButton(parent, mode + "Button", controls, "On" + mode + "Clicked");
+		Build.OnEvent(button.onFocus, button.gameObject, controls, "RefreshInfo", mode);
+		Build.OnEvent(button.onUnfocus, button.gameObject, controls, "OnButtonUnfocused", null);
+		return button;
+	}
+
+	// The children of a list, the first half left of the picture, the rest right of it.
+	static void ControlTexts(Transform list, params string[] keys)
+	{
+		int half = (keys.Length + 1) / 2;
+		for (int i = 0; i < keys.Length; i++)
+			((RectTransform)Build.Object(keys[i], list, true).transform).anchoredPosition = new Vector2(i < half ? 200f : 1400f, -300f - 120f * (i % half));
 	}
 
 	// Language: subtitles and voices groups, a button per language the game's data holds, named after MAULanguage.

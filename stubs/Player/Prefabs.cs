@@ -99,12 +99,18 @@ public static partial class Prefabs
 		return go;
 	}
 
-	// A player's inventory strip: the players' buttons and the scrolls of items and info items.
+	// A player's inventory strip along the bottom of the screen, as high as the players' buttons (a click above it closes it):
+	// the players' buttons and the scrolls of items and info items.
 	static GameObject Inventory<T>(string name) where T : MAUInventory
 	{
 		GameObject go = Build.Asset(name, true);
 		MAUInventory inventory = Build.Add<T>(go);
 		inventory.Players = Build.Child<MAUInventoryPlayers>(go.transform, "Players");
+		RectTransform strip = (RectTransform)go.transform;
+		strip.anchorMin = Vector2.zero;
+		strip.anchorMax = new Vector2(1f, 0f);
+		strip.pivot = new Vector2(0.5f, 0f);
+		strip.sizeDelta = new Vector2(0f, inventory.PlayersRect.sizeDelta.y);
 		inventory.Players.Inventory = inventory;
 		Build.Add<CanvasGroup>(inventory.Players.gameObject);
 		for (int i = 0; i < 2; i++)
@@ -183,6 +189,7 @@ public static partial class Prefabs
 		MAUFloatingTextManager texts = Build.Add<MAUFloatingTextManager>(go);
 		texts.floatingTextPrefab = FloatingText("FloatingText").transform;
 		MAUInventoryManager inventory = Build.Child<MAUInventoryManager>(t, "Inventory");
+		Stretch(inventory.transform);
 		inventory.UseWindowController = Build.Child<MAUUseWindowController>(inventory.transform, "UseWindowController");
 		inventory.UseWindowController.itemToUseWithTemplate = ItemToUseWith(inventory.UseWindowController.transform);
 		return go;

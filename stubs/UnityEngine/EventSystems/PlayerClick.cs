@@ -10,7 +10,8 @@ namespace UnityEngine.EventSystems
 		static PointerEventData s_PressData;
 
 		// Pointer exit/enter along the hierarchy, then down, up and click each to the nearest object (or parent) handling it.
-		// A raycast target over the whole screen drawn above the object (later in its hierarchy) takes the click instead.
+		// A raycast target over the whole screen drawn above the object (later in its hierarchy) takes the click instead;
+		// a graphic that is not a raycast target is passed over, to its parent under it.
 		public static bool Click(GameObject go)
 		{
 			if (go == null || !go.activeInHierarchy)
@@ -18,6 +19,9 @@ namespace UnityEngine.EventSystems
 			GameObject blocker = null;
 			bool passed = false;
 			FindBlocker(go.transform.root, go.transform, ref passed, ref blocker);
+			UI.Graphic graphic = go.GetComponent<UI.Graphic>();
+			if (blocker == null && graphic != null && !graphic.raycastTarget)
+				return go.transform.parent != null && Click(go.transform.parent.gameObject);
 			go = blocker ?? go;
 			PointerEventData data = new PointerEventData(EventSystem.current);
 			data.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
