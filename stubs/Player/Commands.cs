@@ -82,7 +82,7 @@ public static class Commands
 				Vector3 at = Host.ScreenPoint(go);
 				sb.AppendFormat(CultureInfo.InvariantCulture, "hotspot {0} at ({1:0}, {2:0})\n", path, at.x, at.y);
 			}
-			if (MAUWorld.Instance != null && MAUWorld.Instance.CurrentPlayer != null && go == MAUWorld.Instance.CurrentPlayer.gameObject)
+			if (MAUWorld.Instance != null && MAUWorld.Instance.CurrentPlayer != null && go == MAUWorld.Instance.CurrentPlayer.gameObject && !MAUViewportManager.Instance.HasViewportsOpened)
 			{
 				Vector3 at = Host.ScreenPoint(go);
 				sb.AppendFormat(CultureInfo.InvariantCulture, "player {0} at ({1:0}, {2:0}) {3}\n", path, at.x, at.y, MAUWorld.Instance.CurrentPlayer.playerState);
