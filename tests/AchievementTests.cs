@@ -65,4 +65,18 @@ public class AchievementTests
 		Assert.True(MAUAchievementsManager.ActivatedHotspots["A"]["A02_GuardNormal"]);
 		Assert.False(MAUAchievementsManager.ActivatedHotspots["A"]["A02_GuardNormal_Scar"]);
 	}
+
+	[Fact]
+	public void AnAchievementWaitsForAllItsTargetsAfterAMetIncidentState()
+	{
+		Game.BootToSlots();
+		Game.PlayToControl();
+		MAUAchievement both = new MAUAchievement { m_id = "T_BOTH", m_targets = new[] {
+			new MAUAchievement.Target { m_incidentType = true, m_incident = ETypeIncident.UNDEFINED, m_name = "A01_IntroVideoFinished", m_string = "True" },
+			new MAUAchievement.Target { m_name = "ALL_HOTSPOTS_BLOCK_A", m_value = 1, m_type = MAUAchievement.Target.TargetType.EqualOrMore } } };
+		Assert.False(both.isReadyToUnlock);
+
+		MAUAchievementsManager.GetVariable("ALL_HOTSPOTS_BLOCK_A").Value += 1;
+		Assert.True(both.isReadyToUnlock);
+	}
 }

@@ -79,7 +79,9 @@ public class MAUAchievement
                     switch(t.m_incident)
                     {
                         case ETypeIncident.UNDEFINED:
-                            return MAUSL.GetCurrentIncidentState(t.m_name)==t.m_string;
+                            if(MAUSL.GetCurrentIncidentState(t.m_name)!=t.m_string)
+                                return false;
+                            continue;
                         case ETypeIncident.CONVERSATION:
                             string[] values= t.m_name.Split('_');
                             string fileName = values[0] + "_" + values[1] + "_" + values[2];                            
