@@ -101,7 +101,7 @@ public class MAUVoice : MonoBehaviour
 	{
 	    phonemes = null;
   	    expressions = null;
-		return Resources.Load<AudioClip>(MAUConstants.voiceFolder + "/" + MAUWorld.Instance.LanguageManager.currentAudioLanguage + System.IO.Path.DirectorySeparatorChar + characterName + System.IO.Path.DirectorySeparatorChar + dialogRow.AudioKey);
+		return Resources.Load<AudioClip>(MAUConstants.voiceFolder + "/" + MAUWorld.Instance.LanguageManager.currentAudioLanguage + "/" + characterName + "/" + dialogRow.AudioKey);
 	}
 
 	/// <summary>
