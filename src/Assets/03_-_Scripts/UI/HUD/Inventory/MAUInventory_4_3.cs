@@ -17,7 +17,7 @@ public class MAUInventory_4_3 : MAUInventory
             {
                 if (m_ForceShow)
                 {
-                    if (state43 == UIElementState.Hidding || state43 == UIElementState.Hidden)
+                    if (state43 != UIElementState.Showing)
                     {
                         SetState43(UIElementState.Showing);
                     }
