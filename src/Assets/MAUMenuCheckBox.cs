@@ -160,6 +160,11 @@ public class MAUMenuCheckBox : MAUMenuElement
 
     public void Click()
     {
+        if (!enabledCheckbox)
+        {
+            return;
+        }
+
         selected = !selected;
 
         // Los estados pressed y focused deberian ser el mismo.
