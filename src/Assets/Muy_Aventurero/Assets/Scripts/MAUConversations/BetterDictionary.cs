@@ -206,7 +206,7 @@ public class BetterDictionary<TKey,TValue> :
 	public Dictionary<TKey, TValue>.Enumerator GetEnumerator ()
 	{
 		if (_dict == null) {
-			return default(Dictionary<TKey, TValue>.Enumerator);
+			_dict = new Dictionary<TKey, TValue> ();
 		}
 		return _dict.GetEnumerator ();
 	}
