@@ -80,6 +80,7 @@ public class MAUControlBGCurve : MonoBehaviour
     /// </summary>
     public void Reset()
     {        
+        if (!Application.isPlaying) return;
         curveBaseMath = new BGCurveBaseMath(bgCurve, false, 30, false);
         playing = false;
         ratio = 0;
