@@ -98,6 +98,7 @@ public class MAUExecutePath : MonoBehaviour
             nonPlayer.enabled = true;
 
             ExecuteCurrentPointOnArrive();
+            currentPath.NextPoint();
         }         
 
         currentCoroutine = StartCoroutine(PathCoroutine());
