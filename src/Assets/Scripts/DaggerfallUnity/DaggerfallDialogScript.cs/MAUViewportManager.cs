@@ -308,6 +308,9 @@ public class MAUViewportManager : MonoBehaviour
 			}
 			
 			viewport.OnClose(animate);
+			if (viewport.CloseTime > 0) {
+				CancelInvoke("CloseCurrentViewport");
+			}
 
             if ( !viewport.IsClosingViewport ) {
                 MAUMessaging.Send( GameEvent.ViewportCloseAnimationBegin, viewport );
