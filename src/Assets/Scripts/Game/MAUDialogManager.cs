@@ -300,7 +300,7 @@ public class MAUDialogManager : MonoBehaviour
     {
         if(!m_bShowConversation)
         {
-            for (int i = 0; i < m_vDialogsQueue.Count; i++)
+            for (int i = 0, n = m_vDialogsQueue.Count; i < n; i++)
             {
                 MAUScriptEngine.Instance.ForceExecuteDelayedCode();
                 MAUScriptRow row = m_vDialogsQueue.Dequeue();
