@@ -107,7 +107,9 @@ public class MAUCameraRender : MonoBehaviour
         m_Height = Screen.width * 9f / 16f;
 
         // Only update the RenderTexture if the resolution has changed
-        if(m_iLastWidth != Screen.width || m_iLastHeight != (int)m_Height)
+        if(m_iLastWidth != Screen.width || m_iLastHeight != Screen.height
+           || (Camera.main != null && Camera.main.targetTexture != m_Rendered)
+           || (m_UICamera != null && m_UICamera.targetTexture != m_UIRendered))
         {
             Debug.Log("MAUCameraRenderer - Resolution changed! New resolution: " + Screen.width + "x" + Screen.height);
 
@@ -131,6 +133,7 @@ public class MAUCameraRender : MonoBehaviour
 
             if (Camera.main != null)
             {
+                if (m_Rendered != null) { m_Rendered.Release(); Destroy(m_Rendered); }
                 m_Rendered = new RenderTexture(Screen.width, (int)m_Height, 32);
                 m_Rendered.antiAliasing = QualitySettings.antiAliasing;
                 m_Rendered.filterMode = FilterMode.Point;
@@ -146,6 +149,7 @@ public class MAUCameraRender : MonoBehaviour
 
             if(m_UICamera != null)
             {
+                if (m_UIRendered != null) { m_UIRendered.Release(); Destroy(m_UIRendered); }
                 m_UIRendered = new RenderTexture(Screen.width, Screen.height, 32, RenderTextureFormat.ARGB32);
                 
                 if(!m_UIRendered.Create())
@@ -158,7 +162,7 @@ public class MAUCameraRender : MonoBehaviour
             }
 
             m_iLastWidth = Screen.width;
-            m_iLastHeight = (int)m_Height;
+            m_iLastHeight = Screen.height;
         }
     }
 
