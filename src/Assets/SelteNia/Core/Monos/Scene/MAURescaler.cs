@@ -22,7 +22,8 @@ public class MAURescaler : MonoBehaviour
     public void Start()
     {
         player = GetComponent<MAUPlayer>();
-        UpdateScale(1);
+        if (m_scalePoints.Count > 1)
+            UpdateScale(1);
     }
 
     public void Update()
