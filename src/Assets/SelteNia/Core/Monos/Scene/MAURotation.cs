@@ -16,7 +16,8 @@ public class MAURotation : MonoBehaviour
     public void Start()
     {
         player = GetComponent<MAUPlayer>();
-        UpdateNormal(1);
+        if (m_rotationPoints.Count > 2)
+            UpdateNormal(1);
     }
 
     public void OnDisable()
