@@ -124,7 +124,7 @@ public class MAUSceneEntryPoint : MonoBehaviour
 
         if (m_walkToPointAfterAnim != null)
         {
-            yield return StartCoroutine(MAUSL.Character_Goto_Coroutine(MAUWorld.Instance.CurrentPlayer, m_walkToPointAfterAnim));
+            yield return StartCoroutine(MAUSL.Character_Goto_Coroutine(player, m_walkToPointAfterAnim));
         }
 
         if (playerID == 1)
@@ -132,8 +132,8 @@ public class MAUSceneEntryPoint : MonoBehaviour
         else
             isExecutingAnimP2 = false;
 
-        if ((m_onEndGiveControlP1 && playerID == MAUWorld.Instance.CurrentPlayerControl) ||
-            (m_onEndGiveControlP2 && playerID == MAUWorld.Instance.CurrentPlayerControl))
+        if ((m_onEndGiveControlP1 && playerID == 1 && playerID == MAUWorld.Instance.CurrentPlayerControl) ||
+            (m_onEndGiveControlP2 && playerID != 1 && playerID == MAUWorld.Instance.CurrentPlayerControl))
         {
             MAUSL.UnlockInputAndShowCursor();
         }
