@@ -115,6 +115,11 @@ public class MAUFXInventoryItemTweenLinked : MonoBehaviour
 		{
 			yield return null;
 		}
+		TweenAlpha alphaTween = tween as TweenAlpha;
+		if (alphaTween != null && alphaTween.to > 0)
+		{
+			yield break;
+		}
 		go.SetActive(false);
 		RefindHotspots();
 	}
