@@ -43,7 +43,7 @@ public class MAUChannelAmbience : MAUChannel {
 	{
 		base.DoAfterLoad();
 
-		Stop(); // Paramos el sonido
+		base.Stop(); // Paramos el sonido
 		state = MAUChannelState.Idle;
 
 		MAUIncidentSound incidentSound = null;
