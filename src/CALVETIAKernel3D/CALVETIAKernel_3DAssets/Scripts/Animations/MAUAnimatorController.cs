@@ -64,6 +64,7 @@ public class MAUAnimatorController : MonoBehaviour {
 					{
 						//lo tenemos que calcular
 						pLoop.CalcTimeToPlay();
+						m_fCurrentStateTime = 0f;
 					}
 					
 					if(m_fCurrentStateTime >= pLoop.TimeToPlay)
