@@ -74,7 +74,7 @@ public class MAUUpdateAnimParameter : MonoBehaviour
 		}
 		else if(m_ParameterIsFloat)
 		{
-			m_Animator.SetFloat(m_ParameterName, float.Parse(m_ParameterValue));
+			m_Animator.SetFloat(m_ParameterName, float.Parse(m_ParameterValue, System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 }
