@@ -147,7 +147,7 @@ public class MAUKeyFrame : IComparable {
         var clone = new SerializableAnimationCurve(this.curve);
         clon.curve = clone.GetAnimationCurve();
 
-        for (int i = 0; i < this.expressionList.Length; i++) {
+        for (int i = 0; this.expressionList != null && i < this.expressionList.Length; i++) {
             clon.SetWeight(this.expressionList[i].layerName, this.expressionList[i].weight);
         }
         return clon;
