@@ -449,7 +449,10 @@ public class MAUMenuWindowManager : MonoBehaviour
 		if(Input.GetKeyDown(KeyCode.Escape) && !transitionInProgress && !MAUWorld.Instance.LockInput 
            && currentWindow != Window.Web)
 		{
-			Hide();
+			if (currentWindow == Window.Credits && IsShowingEndCredits)
+				OnButtonClosePressed();
+			else
+				Hide();
 		}
 	}
 
