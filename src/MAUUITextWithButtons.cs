@@ -129,7 +129,10 @@ public class MAUUITextWithButtons : MonoBehaviour {
         foreach (IconInfo iconInfo in iconsToDraw) {
             //finds the position of the icon in absolute terms
             float width = MAUGUIUtils.GetTextWidth(refText, m_currentAlignment, iconInfo.charPosition);
-            Image icon = GetIcon(GetButtonTexture(iconInfo.tag));
+            Texture2D texture = GetButtonTexture(iconInfo.tag);
+            if (texture == null)
+                continue;
+            Image icon = GetIcon(texture);
             icon.GetComponent<RectTransform>().anchoredPosition = new Vector2(width, -(fontSize * iconsYPos));
             if (this.animationTime == 0)
                 icon.color = new Color(icon.color.r, icon.color.g, icon.color.b, showColor.a);
@@ -423,7 +426,7 @@ public class MAUUITextWithButtons : MonoBehaviour {
             case ButtonTags.ButtonDPad:
                 return 'a';
             case ButtonTags.LeftClick:
-                return 'b';
+                return 'f';
             case ButtonTags.IconSearch:
                 return 'c';
             case ButtonTags.IconTalk:
