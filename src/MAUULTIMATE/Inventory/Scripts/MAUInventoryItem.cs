@@ -574,7 +574,7 @@ public class MAUInventoryItem : MonoBehaviour, IPointerEnterHandler, IPointerExi
 	
 	public void DoClick(PointerEventData eventData)
 	{
-		if (this.GetCurrentStatus().HideInInventory == true)
+		if (this.GetCurrentStatus() == null || this.GetCurrentStatus().HideInInventory == true)
 			return;
 		
 		if(MAUDialogManager.Instance.IsWorking)
