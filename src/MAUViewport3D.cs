@@ -376,7 +376,16 @@ public class MAUViewport3D : MonoBehaviour, MAUIViewport
 			m_Camera.pixelRect = new Rect(aniCenter.Value.x - Width * 0.5f * Scale, aniCenter.Value.y - Height * 0.5f * Scale, 
 			                                   Mathf.Clamp(Width * Scale, 2, float.MaxValue), Mathf.Clamp(Height * Scale, 2, float.MaxValue));
 
+            if(IsViewportVideo == false && m_Camera != null)
+                m_Camera.gameObject.SetActive(false);
             gameObject.SetActive(false);
+
+            if(overlapedVideo != null)
+            {
+                Debug.Log("[MAUVideoViewport3D] Release overlap: " + overlapedVideo.m_movieName);
+                MAUSL.ReleaseVideo(overlapedVideo);
+            }
+            overlapedVideo = null;
 
             MAUWorld.Instance.UIController.ViewportUI.DeleteFrame(viewportUI);
             viewportUI = null;
