@@ -15,7 +15,7 @@ public class MAUMenuUtils
                 parent = parent.parent;
             }
 
-            if (parent != null && parent.parent == childObject.transform.root)
+            if (parent != null && parent == childObject.transform.root)
             {
                 break;
             }
