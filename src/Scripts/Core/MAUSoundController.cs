@@ -61,6 +61,7 @@ public class MAUSoundController : MonoBehaviour {
 		DontDestroyOnLoad(this);
 		if (FindObjectsOfType(GetType()).Length > 1) {
 			Destroy(gameObject);
+			return;
 		}
 
 		AudioMixer.GetFloat ("FXVolume", out FXDefaultVolume);
