@@ -127,6 +127,10 @@ public static class MAUUtils
 		{
 			return new Vector2(16f,9f);
 		}
+		else if( ar >= 1.6f )
+		{
+			return new Vector2(16f,10f);
+		}
 		else if( ar >= 1.5f )
 		{
 			return new Vector2(3f,2f);
