@@ -85,6 +85,8 @@ public class MAUDialogCanvas : MonoBehaviour {
 	/// </summary>
 	private bool buildingBalloon;
 
+	private Coroutine showBalloonCoroutine;
+
 	private Vector2 mouseIconOffset = new Vector2(-11.0f, -8.0f);
 
 	/// <summary>
@@ -163,11 +165,16 @@ public class MAUDialogCanvas : MonoBehaviour {
 		Hide ();
 
 		buildingBalloon = true;
-		StartCoroutine(ShowBalloon(dialog, fixedPosition, fixedWidth, peak, offsetPercent));
+		showBalloonCoroutine = StartCoroutine(ShowBalloon(dialog, fixedPosition, fixedWidth, peak, offsetPercent));
 	}
 
 	public virtual void Hide()
 	{
+		if (showBalloonCoroutine != null) {
+			StopCoroutine (showBalloonCoroutine);
+			showBalloonCoroutine = null;
+		}
+
 		buildingBalloon = false;
 
 		if (peaks != null) {
