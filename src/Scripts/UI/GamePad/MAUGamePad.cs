@@ -606,7 +606,7 @@ public class MAUGamePad : MonoBehaviour
                         && MAUButtonsMapping.triggerButtonPressed == MAUGamePadButton.None)
                     {
                         MAUViewport3D vp3d = MAUViewportManager.Instance.CurrentViewport as MAUViewport3D;
-                        if (vp3d.Subhotspots != null)
+                        if (vp3d != null && vp3d.Subhotspots != null)
                         {
                             foreach (MAUHotspot overlayHotspot in vp3d.Subhotspots)
                             {
