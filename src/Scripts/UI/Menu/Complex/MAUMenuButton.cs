@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -31,6 +32,7 @@ public class MAUMenuButton : MAUMenuElement
 
     private bool interactable = true;
     private MAUUIFocusable focusable;
+    private Dictionary<UnityAction, UnityAction<BaseEventData>> clickListeners = new Dictionary<UnityAction, UnityAction<BaseEventData>>();
     
     
     public State CurrentState
@@ -247,18 +249,26 @@ public class MAUMenuButton : MAUMenuElement
 
     public void AddOnClickListener(UnityAction callback)
     {
-        this.onClick.AddListener((eventData) =>
+        UnityAction<BaseEventData> wrapper;
+        if (!this.clickListeners.TryGetValue(callback, out wrapper))
         {
-            callback();
-        });
+            wrapper = (eventData) =>
+            {
+                callback();
+            };
+            this.clickListeners[callback] = wrapper;
+        }
+        this.onClick.AddListener(wrapper);
     }
 
     public void RemoveOnClickListener(UnityAction callback)
     {
-        this.onClick.RemoveListener((eventData) =>
+        UnityAction<BaseEventData> wrapper;
+        if (this.clickListeners.TryGetValue(callback, out wrapper))
         {
-            callback();
-        });
+            this.onClick.RemoveListener(wrapper);
+            this.clickListeners.Remove(callback);
+        }
     }
 
     public void SetButtonGroup(MAUMenuButtonGroup group)

@@ -12,7 +12,7 @@ public class MAUMenuButtonActionOpenMenu : MonoBehaviour
         this.button = this.GetComponent<MAUMenuButton>();
         if(this.button != null)
         {
-            this.button.AddOnClickListener(() => { this.OnClick(); });
+            this.button.AddOnClickListener(this.OnClick);
         }
         else
         {
@@ -24,7 +24,7 @@ public class MAUMenuButtonActionOpenMenu : MonoBehaviour
     {
         if (this.button != null)
         {
-            this.button.RemoveOnClickListener(() => { this.OnClick(); });
+            this.button.RemoveOnClickListener(this.OnClick);
         }
     }
 
