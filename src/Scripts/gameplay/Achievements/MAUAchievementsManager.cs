@@ -416,7 +416,7 @@ public class MAUAchievementsManager : MonoBehaviour
 			}
 			for (int i = 0; i < toRemoveID.Count; i++)
 			{
-				MAUAchievementVariable rVar = MAUAchievementsManager.database.m_variablesList.Find(x => x.m_id == toRemoveID[i]);
+				MAUAchievementVariable rVar = variablesList.Find(x => x.m_id == toRemoveID[i]);
 				if (rVar != null)
 					variablesList.Remove(rVar);
 			}
