@@ -767,7 +767,7 @@ public class C02 : MonoBehaviour {
         MAUMessaging.AddListener(GameEvent.InventoryClosed, new MAUMessaging.Callback(OnCertificatePaulineAnimationEnds));
 
         MAUSL.SetIncident("C00_CertificatePauline", "Taken");
-        MAUSL.SetIncident("C00_InfoYears", "NotAvailable");
+        MAUSL.SetIncident("C00_InfoYears", "Used");
         MAUSL.SetIncident("C00_InfoCrossPauline", "NotAvailable");
     }
     public void C02_Niou_Base_InfoCrossPauline_6()
