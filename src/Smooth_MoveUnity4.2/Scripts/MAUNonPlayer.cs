@@ -54,7 +54,7 @@ public class MAUNonPlayer : MonoBehaviour
             if (m_NavMeshAgent.SetDestination(currentTargetPosition))
             {
                 Animator.SetBool("isWalking", true);
-                while (m_NavMeshAgent.pathStatus != NavMeshPathStatus.PathComplete || DistanceToWithoutHeight(_vPos) > stopDistance) yield return null;
+                while (m_NavMeshAgent.pathPending || DistanceToWithoutHeight(m_NavMeshAgent.pathStatus == NavMeshPathStatus.PathComplete ? _vPos : m_NavMeshAgent.pathEndPosition) > stopDistance) yield return null;
             }
             OnArrive();
         }
@@ -94,7 +94,10 @@ public class MAUNonPlayer : MonoBehaviour
             m_statesQueue.Add(states[i]);
         }
 
-        OnEndState();
+        if (m_Animator == null || !isWalking)
+        {
+            OnEndState();
+        }
     }
 
     internal void OnEndState()
@@ -129,12 +132,13 @@ public class MAUNonPlayer : MonoBehaviour
     public void Stop()
     {
         Animator.SetBool("isWalking", false);
-        OnEndState();
 
         if (m_NavMeshAgent != null && m_NavMeshAgent.enabled && m_NavMeshAgent.isOnNavMesh)
         {
             m_NavMeshAgent.ResetPath();
         }
+
+        OnEndState();
     }
     #endregion
 
