@@ -244,6 +244,7 @@ public class MAUChannelMusic : MAUChannel
 				switch(incident.channelState)
 				{
 				case MAUChannel.MAUChannelState.Playing:
+					currentFragmentIndex = incident.fragmentIndex;
 					this.Play(incident.time);
 					FadeIn();
 					break;
