@@ -513,6 +513,7 @@ public class MAUPlayer : MonoBehaviour
 
     private void OnArrive(float delayLaunchHotspot = 0)
     {
+        forceTeleport = false;
         if(this.gameObject.activeSelf)
         {
 		    StartCoroutine(OnArriveCorroutine(delayLaunchHotspot));            
@@ -817,7 +818,7 @@ public class MAUPlayer : MonoBehaviour
 	public void TeleportTo(Vector3 _vPos, bool _bForce = false, bool _bForceHeight = false, OnPlayerArrive _onPlayerArrive = null)
 	{
 		MoveTo(_vPos, false, _bForce, _bForceHeight, _onPlayerArrive);
-		forceTeleport = true;
+		forceTeleport = playerState == PlayerState.WaitingForPath1;
 	}
 
     public void TeleportTo(GameObject _goTarget, bool _bForce = false, bool _bForceHeight = false, OnPlayerArrive _onPlayerArrive = null)
