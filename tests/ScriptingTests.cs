@@ -51,4 +51,21 @@ public class ScriptingTests
 		Assert.Equal("USE THE LEFT STICK TO WALK.", dialog.CurrentDialogRow.GetTranslatedText());
 		Assert.Equal(0, dialog.DialogRowsCount);
 	}
+
+	[Fact]
+	public void AOneLineIfEvaluatesItsConditionsAndAFailedIfNotLetsTheScriptGoOn()
+	{
+		Game.BootToSlots();
+		MAUSL.RegisterIncident("T00_Door", "Closed", "Open", "Ajar");
+
+		MAUScriptEngine.Instance.ExecuteScript("SETINCIDENT(T00_Door,IF(HASINCIDENT(T00_Door),Open,Closed))");
+		Assert.Equal("Open", MAUSL.GetCurrentIncidentState("T00_Door"));
+
+		MAUScriptEngine.Instance.ExecuteScript("SETINCIDENT(T00_Door,IFOR(HASINCIDENT(T00_Window),HASINCIDENT(T00_Door),Ajar,Open))");
+		Assert.Equal("Ajar", MAUSL.GetCurrentIncidentState("T00_Door"));
+
+		// GETVAR of an unknown variable answers NULL, which is no condition
+		MAUScriptEngine.Instance.ExecuteScript("IF NOT GETVAR(T00_Unknown)\nENDIF\nSETINCIDENT(T00_Door,Closed)");
+		Assert.Equal("Closed", MAUSL.GetCurrentIncidentState("T00_Door"));
+	}
 }

@@ -189,7 +189,14 @@ public class MAUScriptEngine : MonoBehaviour
             newIFLevel.bInsideELSE = false;
             if (!hasIfs || (hasIfs && !currentIFLevel.bSkip && ((currentIFLevel.bInsideIF && currentIFLevel.bIFResult) || (currentIFLevel.bInsideELSE && !currentIFLevel.bIFResult))))
             {
-                newIFLevel.bIFResult = !bool.Parse(DoFunc(leftCode));
+                try
+                {
+                    newIFLevel.bIFResult = !bool.Parse(DoFunc(leftCode));
+                }
+                catch (Exception ex)
+                {
+                    Debug.LogError("[MAUScriptEngine] CRITICAL ERROR! - Check the following IF: " + leftCode + " -> Error given is: " + ex.Message);
+                }
             }
             else
             {
@@ -393,7 +400,7 @@ public class MAUScriptEngine : MonoBehaviour
                     case "IF":
                         if (vParams.Count > 1)
                         {
-                            if (vParams[0].ToUpper().CompareTo("TRUE") == 0)
+                            if (DoFunc(vParams[0]).ToUpper().CompareTo("TRUE") == 0)
                             {
                                 return vParams[1];
                             }
@@ -408,7 +415,7 @@ public class MAUScriptEngine : MonoBehaviour
                             return string.Empty;
                         }
                     case "IFOR":
-                        if (vParams[0].ToUpper().Equals("TRUE") || vParams[1].ToUpper().Equals("TRUE"))
+                        if (DoFunc(vParams[0]).ToUpper().Equals("TRUE") || DoFunc(vParams[1]).ToUpper().Equals("TRUE"))
                         {
                             return vParams[2];
                         }
@@ -417,7 +424,7 @@ public class MAUScriptEngine : MonoBehaviour
                             return vParams[3];
                         }
                     case "IFAND":
-                        if (vParams[0].ToUpper().Equals("TRUE") && vParams[1].ToUpper().Equals("TRUE"))
+                        if (DoFunc(vParams[0]).ToUpper().Equals("TRUE") && DoFunc(vParams[1]).ToUpper().Equals("TRUE"))
                         {
                             return vParams[2];
                         }
@@ -687,7 +694,7 @@ public class MAUScriptEngine : MonoBehaviour
                     case "RANDOMFLOAT":
                         return Random.Range(float.Parse(vParams[0], CultureInfo.InvariantCulture), Single.Parse(vParams[1], CultureInfo.InvariantCulture)).ToString();
                     case "SETANIMSTATE":
-                        MAUSL.SetAnimState(vParams[0], vParams[1], Int32.Parse(vParams[2]), Single.Parse(vParams[3]));
+                        MAUSL.SetAnimState(vParams[0], vParams[1], Int32.Parse(vParams[2]), Single.Parse(vParams[3], CultureInfo.InvariantCulture));
                         return string.Empty;
                     case "SETANIMPARAMETER_BOOL":
                     case "SETANIMPARAMETER_INT":
@@ -728,7 +735,7 @@ public class MAUScriptEngine : MonoBehaviour
                         return string.Empty;
                     case "DELAY_CODE":
                         DelayedCode delayed = new DelayedCode();
-                        if (!float.TryParse(vParams[0], out delayed.fTime))
+                        if (!float.TryParse(vParams[0], NumberStyles.Float, CultureInfo.InvariantCulture, out delayed.fTime))
                         {
                             delayed.fTime = float.MaxValue;
                             string result = DoFunc(vParams[0]);
