@@ -34,6 +34,8 @@ public class MAUSavedGamesManager : MonoBehaviour
 	protected byte[] m_currentScreenshot = null;
 	protected byte[] m_autoSaveScreenshot = null;
 	protected MAUSaveGameSlot m_memorySlot = null;
+	protected int m_memorySlotIndex = 1;
+	protected int m_writingSlotIndex = 1;
 
 	protected readonly string m_strSaveVersion = "1.0";
 
@@ -287,9 +289,11 @@ public class MAUSavedGamesManager : MonoBehaviour
 
 		savedSlots [s_iLoadSlot] = this.GenerateCurrentStateSlot ();
 
+		int slotIndex = s_iLoadSlot;
 		MAUSaveGameSlot slot = this.GenerateCurrentStateSlot ();
 		m_mutex.WaitOne ();
 		m_memorySlot = slot;
+		m_memorySlotIndex = slotIndex;
 		m_mutex.ReleaseMutex ();
 
 		m_busy = false;
@@ -305,12 +309,12 @@ public class MAUSavedGamesManager : MonoBehaviour
 
 		if (!binaryMode) {
 			XmlSerializer serializer = new XmlSerializer (typeof(MAUSaveGameSlot));
-			using (TextWriter writer = new StreamWriter(GetSaveFilePath (SelectedSlot))) {
+			using (TextWriter writer = new StreamWriter(GetSaveFilePath (m_writingSlotIndex))) {
 				serializer.Serialize (writer, memorySlot);
 			}
 		} else {
 
-			using (FileStream fs = File.Create (GetSaveFilePath (SelectedSlot)))
+			using (FileStream fs = File.Create (GetSaveFilePath (m_writingSlotIndex)))
 			{
 				BinaryFormatter formatter = new BinaryFormatter ();
 				formatter.Serialize (fs, memorySlot);
@@ -526,6 +530,7 @@ public class MAUSavedGamesManager : MonoBehaviour
 			m_mutex.WaitOne ();
 			if (m_memorySlot != null) {
 				tempMemorySlot = m_memorySlot;
+				m_writingSlotIndex = m_memorySlotIndex;
 				m_memorySlot = null;
 			}
 			m_mutex.ReleaseMutex ();
@@ -539,7 +544,13 @@ public class MAUSavedGamesManager : MonoBehaviour
 				bool connectionFailed = false;
 				if (!connectionFailed) {
 					m_threadWriting = new Thread (() => {
-						SaveToDisk (tempMemorySlot);
+						try {
+							SaveToDisk (tempMemorySlot);
+						} catch (Exception e) {
+							UnityEngine.Debug.LogError ("[MAUSavedGamesManager][SaveToDisk] Write Error: " + e);
+						} finally {
+							m_writingToDisk = false;
+						}
 					});
 					m_threadWriting.Start ();
 
