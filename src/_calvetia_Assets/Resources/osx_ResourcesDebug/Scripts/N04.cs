@@ -170,13 +170,13 @@ public class N04 : MonoBehaviour
 
         if (npcsCoroutine != null)
         {
-            StopCoroutine("NPCsCoroutine");
+            StopCoroutine(npcsCoroutine);
             npcsCoroutine = null;
         }
 
         if (npcsMoveCoroutine != null)
         {
-            StopCoroutine("MoveNPCs");
+            StopCoroutine(npcsMoveCoroutine);
             npcsMoveCoroutine = null;
         }
 
