@@ -157,6 +157,11 @@ public class E07 : MonoBehaviour {
 				bool OnViewportClosed(GameEvent gameEvent, object[] param) {
 					MAUMessaging.RemoveListener(GameEvent.ViewportCloseAnimationEnds,OnViewportClosed);
 					MAUMessaging.RemoveListener(GameEvent.GamepadButtonPressed, OnGamepadButtonPressed);
+					paintingContent.transform.position = backupTransform.position;
+					paintingContent.transform.rotation = backupTransform.rotation;
+					paintingContent.transform.localScale = backupTransform.localScale;
+					painting2DController.MovementLocked = false;
+					zoomIn = false;
 					return false;
 				}
 
