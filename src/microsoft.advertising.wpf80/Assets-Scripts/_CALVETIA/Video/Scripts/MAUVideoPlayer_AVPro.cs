@@ -10,8 +10,6 @@ public class MAUVideoPlayer_AVPro : MAUVideoPlayer
 {
 	public MediaPlayer mediaplayer;
 
-	private bool loop = false;
-
 	public override IEnumerator LoadFromStreamingAssets(string movieName, int width, int height, OnVideoLoaded onVideoLoaded = null, string hotspotName = "")
 	{
 		m_videoState = VideoState.Loading;
@@ -29,7 +27,7 @@ public class MAUVideoPlayer_AVPro : MAUVideoPlayer
 		{
 			success = true;
 
-			mediaplayer.Control.SetLooping(loop);
+			mediaplayer.Control.SetLooping(Loop);
 
 			mediaplayer.Events.RemoveAllListeners();
 			mediaplayer.Events.AddListener(OnVideoEvent);
