@@ -7,7 +7,6 @@ using UnityEngine;
 public class MAUVideoPlayer_Standalone : MAUVideoPlayer
 {
 	public MovieTexture movieTexture;
-	private bool loop = false;
 
 	public override IEnumerator LoadFromStreamingAssets(string movieName, int width, int height, OnVideoLoaded onVideoLoaded = null, string hotspotName = "")
 	{
@@ -29,7 +28,7 @@ public class MAUVideoPlayer_Standalone : MAUVideoPlayer
 		if (newMovie != null && newMovie.isReadyToPlay)
 		{
 			movieTexture = newMovie;
-			movieTexture.loop = loop;
+			movieTexture.loop = Loop;
 
 			movieTexture.Play();
 			movieTexture.Stop();
