@@ -12,6 +12,8 @@ public class MAUVertexHandler : MonoBehaviour {
     {
         mesh = GetComponent<MeshFilter>().sharedMesh;
         verts = mesh.vertices;
+        handles = new GameObject[verts.Length];
+        int n = 0;
         foreach (Vector3 v in verts)
         {
             vertPos = transform.TransformPoint(v);
@@ -19,13 +21,13 @@ public class MAUVertexHandler : MonoBehaviour {
             aux.transform.position = vertPos;
             aux.transform.parent = transform;
             aux.tag = "vertexHandle";
+            handles[n++] = aux;
         }
     }
     void OnDisable()
     {
         GetComponent<MeshCollider>().sharedMesh = mesh;
-        //Destroy All Handle Vertices
-        handles = GameObject.FindGameObjectsWithTag("vertexHandle");
+        //Destroy This Object's Handle Vertices
         foreach (GameObject h in handles)
         {
             DestroyImmediate(h);
@@ -35,7 +37,6 @@ public class MAUVertexHandler : MonoBehaviour {
 
     void Update()
     {
-        handles = GameObject.FindGameObjectsWithTag("vertexHandle");
         for (int i = 0; i < verts.Length; i++)
         {
             verts[i] = handles[i].transform.localPosition;
