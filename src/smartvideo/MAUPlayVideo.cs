@@ -24,6 +24,7 @@ public class MAUPlayVideo : MonoBehaviour
 
     public void Reset()
     {
+        loading = false;
         if (videoPlayer != null)
         {
             videoPlayer.MeshRenderer = backupMesh;
@@ -37,6 +38,7 @@ public class MAUPlayVideo : MonoBehaviour
     {
         if (loading == false)
         {
+            Reset();
             videoPlayer = MAUWorld.Instance.VideoManager.Get( false );
             
             backupMesh = videoPlayer.MeshRenderer;
@@ -47,9 +49,9 @@ public class MAUPlayVideo : MonoBehaviour
             m_videoName = videoName;
             m_loop = loop;
 
-            videoPlayer.LoadFromStreamingAssetsSync(m_videoName, m_width, m_height, Play, string.Empty);
-
             loading = true;
+
+            videoPlayer.LoadFromStreamingAssetsSync(m_videoName, m_width, m_height, Play, string.Empty);
         }
     }
 
