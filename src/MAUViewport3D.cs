@@ -533,23 +533,23 @@ public class MAUViewport3D : MonoBehaviour, MAUIViewport
             }
         }
 
-        MAUHotspot maxAngleHotspot = null;
+        MAUHotspot minAngleHotspot = null;
 
         if (hotspotsToBeFocused.Count > 0)
         {
             float maxAngle = float.MaxValue;
 			foreach(KeyValuePair<MAUHotspot, float> hotspot in hotspotsToBeFocused)
             {
-                if (hotspot.Value < maxAngle)
+                if (hotspot.Value < minAngle)
                 {
-                    maxAngle = hotspot.Value;
-                    maxAngleHotspot = hotspot.Key;
+                    minAngle = hotspot.Value;
+                    minAngleHotspot = hotspot.Key;
                 }
             }
 
 			foreach(KeyValuePair<MAUHotspot, float> hotspot in hotspotsToBeFocused)
             {
-                if (hotspot.Key != maxAngleHotspot)
+                if (hotspot.Key != minAngleHotspot)
                 {
                     hotspotsToBeUnfocused.Add(hotspot.Key);
                 }
@@ -561,9 +561,9 @@ public class MAUViewport3D : MonoBehaviour, MAUIViewport
 			hotspot.OnUnfocus();
         }
 
-        if (maxAngleHotspot != null)
+        if (minAngleHotspot != null)
         {
-			maxAngleHotspot.OnFocus();
+			minAngleHotspot.OnFocus();
         }
     }
 

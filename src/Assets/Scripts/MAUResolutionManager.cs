@@ -76,9 +76,9 @@ public class MAUResolutionManager : MonoBehaviour
         get 
         {
             float marginPercent = WholeScreenReferenceResolution.x * 0.05f;
-            float widthPercent = WholeScreenReferenceResolution.y * 0.05f;
+            float heightPercent = WholeScreenReferenceResolution.y * 0.05f;
 
-            return new Rect(marginPercent, widthPercent, WholeScreenReferenceResolution.x - marginPercent * 2.0f, WholeScreenReferenceResolution.y - widthPercent * 2.0f);
+            return new Rect(marginPercent, heightPercent, WholeScreenReferenceResolution.x - marginPercent * 2.0f, WholeScreenReferenceResolution.y - heightPercent * 2.0f);
         }
     }
 

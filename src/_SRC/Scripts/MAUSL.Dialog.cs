@@ -174,10 +174,10 @@ public static partial class MAUSL
     // El personaje recibe (o da) un objeto: vídeo en el viewport izquierdo y en el derecho de la conversación.
     // _fItemTime: segundos hasta el cambio del incidente del objeto
     public static IEnumerator Conv_GiveItemToCharacter(string _strItemIncident = null, string _strItemStatus = null,
-        string delReassignInventory = null, string insInventory = null,
+        string _strVideoLeft = null, string _strVideoRight = null,
         bool _bWaitTakingObject = false, bool _bCloseConversation = false, float _fItemTime = 0f)
     {
-        return ConvItemVideos(delReassignInventory, insInventory, _fItemTime, _bWaitTakingObject, _bCloseConversation,
+        return ConvItemVideos(_strVideoLeft, _strVideoRight, _fItemTime, _bWaitTakingObject, _bCloseConversation,
             _strItemIncident, _strItemStatus, null, null);
     }
 

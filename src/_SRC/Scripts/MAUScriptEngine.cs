@@ -556,13 +556,13 @@ public class MAUScriptEngine : MonoBehaviour
                         int number;
                         return Int32.TryParse(vParams[0], out number).ToString();
                     case "OPENVIEWPORT":
-                        bool goHotspot = false;
+                        bool overlap = false;
                         if (vParams.Count > 1)
                         {
-                            Boolean.TryParse(vParams[1], out goHotspot);
+                            Boolean.TryParse(vParams[1], out overlap);
                         }
 
-                        MAUSL.OpenViewport(vParams[0], goHotspot, false, true);
+                        MAUSL.OpenViewport(vParams[0], overlap, false, true);
                         return string.Empty;
                     case "CLOSEVIEWPORT":
                         MAUSL.CloseViewport(vParams[0], true);

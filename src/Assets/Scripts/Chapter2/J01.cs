@@ -341,12 +341,12 @@ public class J01 : MonoBehaviour
 	public void J01_Well_OnOpen_Enable_2()
 	{
 		int activatedTimes = MAUSL.GetActivatedTimes("Well");
-		string viewport = "VJ_Well1";
+		string video = "VJ_Well1";
 		if (activatedTimes < 4)
 		{
 			if (activatedTimes == 1)
 			{
-				viewport = "VJ_Well1";
+				video = "VJ_Well1";
 				MAUSL.KeepPhrase(new int[]
 				{
 					2,
@@ -356,7 +356,7 @@ public class J01 : MonoBehaviour
 			}
 			else if (activatedTimes == 2)
 			{
-				viewport = "VJ_Well4";
+				video = "VJ_Well4";
 				MAUSL.KeepPhrase(new int[]
 				{
 					8
@@ -364,7 +364,7 @@ public class J01 : MonoBehaviour
 			}
 			else
 			{
-				viewport = "VJ_Well4";
+				video = "VJ_Well4";
 				MAUSL.KeepPhrase(new int[]
 				{
 					8
@@ -373,7 +373,7 @@ public class J01 : MonoBehaviour
 		}
 		else if (activatedTimes % 4 == 0)
 		{
-			viewport = "VJ_Well2";
+			video = "VJ_Well2";
 			MAUSL.KeepPhrase(new int[]
 			{
 				12
@@ -381,7 +381,7 @@ public class J01 : MonoBehaviour
 		}
 		else if (activatedTimes % 4 == 1)
 		{
-			viewport = "VJ_Well3";
+			video = "VJ_Well3";
 			MAUSL.KeepPhrase(new int[]
 			{
 				2
@@ -389,7 +389,7 @@ public class J01 : MonoBehaviour
 		}
 		else if (activatedTimes % 4 == 2)
 		{
-			viewport = "VJ_Well4";
+			video = "VJ_Well4";
 			MAUSL.KeepPhrase(new int[]
 			{
 				8
@@ -397,13 +397,13 @@ public class J01 : MonoBehaviour
 		}
 		else if (activatedTimes % 4 == 3)
 		{
-			viewport = "VJ_Well4";
+			video = "VJ_Well4";
 			MAUSL.KeepPhrase(new int[]
 			{
 				8
 			});
 		}
-		MAUSL.OverlapVideoInViewport(viewport, MAUViewportManager.Instance.CurrentViewport, false, new MAUVideoPlayer.OnVideoFinished(this.OnVideoWellFinished));
+		MAUSL.OverlapVideoInViewport(video, MAUViewportManager.Instance.CurrentViewport, false, new MAUVideoPlayer.OnVideoFinished(this.OnVideoWellFinished));
 		MAUViewportManager.Instance.AvoidCloseViewportWithClick = false;
 	}
 

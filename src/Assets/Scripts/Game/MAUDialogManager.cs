@@ -879,8 +879,8 @@ public class MAUDialogManager : MonoBehaviour
                 }
                 else
                 {
-                    int iConversationIncidentID = m_CurrentConversationIncident.GetConversationOptionChosenTimes(level, op);    
-                    resTickConditions = (iConversationIncidentID > 0 || m_vSkipConvOptions.Contains(op));
+                    int iChosenTimes = m_CurrentConversationIncident.GetConversationOptionChosenTimes(level, op);    
+                    resTickConditions = (iChosenTimes > 0 || m_vSkipConvOptions.Contains(op));
                 }
 
                 if(resTickConditions)

@@ -359,11 +359,11 @@ public class MAUUIController : MonoBehaviour
     {
         Transform skipVideoButton = m_skipVideoRoot.transform.FindChild("SkipVideoButton");
         Transform pauseButton = m_skipVideoRoot.transform.FindChild("PauseVideoButton");
-        Transform skipButton = m_skipVideoRoot.transform.FindChild("ResumeVideoButton");
+        Transform resumeButton = m_skipVideoRoot.transform.FindChild("ResumeVideoButton");
         pauseButton.localPosition = (m_pausedVideo == false) ?
             new Vector3(pauseButton.localPosition.x, skipVideoButton.localPosition.y) : new Vector3(pauseButton.localPosition.x, skipVideoButton.localPosition.y - 200);
-        skipButton.localPosition = (m_pausedVideo == true) ?
-            new Vector3(skipButton.localPosition.x, skipVideoButton.localPosition.y) : new Vector3(skipButton.localPosition.x, skipVideoButton.localPosition.y - 200);
+        resumeButton.localPosition = (m_pausedVideo == true) ?
+            new Vector3(resumeButton.localPosition.x, skipVideoButton.localPosition.y) : new Vector3(resumeButton.localPosition.x, skipVideoButton.localPosition.y - 200);
     }
     public void OnSkipVideoButton()
     {

@@ -7,8 +7,8 @@ public class MAURadialVeil : MonoBehaviour {
 	private int diameterId = 0;
 	private int coordXId = 0;
 	private int coordYId = 0;
-	private int limitX = 0;
-	private int limitY = 0;
+	private int limitXId = 0;
+	private int limitYId = 0;
 	private MAUAnimatedFloat aniAlpha = null;
 	private MAUAnimatedFloat aniDiameter = null;
 	private MAUAnimatedVector2 aniPosition = null;
@@ -30,8 +30,8 @@ public class MAURadialVeil : MonoBehaviour {
 		diameterId = Shader.PropertyToID("_Diameter");
 		coordXId = Shader.PropertyToID("_CoordX");
 		coordYId = Shader.PropertyToID("_CoordY");
-		limitX = Shader.PropertyToID("_LimitX");
-		limitY = Shader.PropertyToID("_LimitY");
+		limitXId = Shader.PropertyToID("_LimitX");
+		limitYId = Shader.PropertyToID("_LimitY");
 		rect = GetComponent<RectTransform>();
 		imagePanel = GetComponent<Image>();
 		radialVeil = imagePanel.material;
@@ -40,8 +40,8 @@ public class MAURadialVeil : MonoBehaviour {
 		radialVeil.SetFloat(diameterId, 2.0f);  // Initial value is the equivalent of none.
 		radialVeil.SetFloat(coordXId, .5f);
 		radialVeil.SetFloat(coordYId, .5f);
-		radialVeil.SetFloat(limitX, 0f);
-		radialVeil.SetFloat(limitY, 0f);
+		radialVeil.SetFloat(limitXId, 0f);
+		radialVeil.SetFloat(limitYId, 0f);
 
 		// Don't forget to reg
 		MAUMessaging.AddListener(GameEvent.HotspotUIStateChange, OnHotspotUIStateChange);
@@ -171,8 +171,8 @@ public class MAURadialVeil : MonoBehaviour {
 	}
 
 	public void SetLimits(float x, float y) {
-		radialVeil.SetFloat(limitX, x);
-		radialVeil.SetFloat(limitY, y);
+		radialVeil.SetFloat(limitXId, x);
+		radialVeil.SetFloat(limitYId, y);
 	}
 
 	public void Hide() {

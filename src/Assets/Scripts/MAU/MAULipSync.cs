@@ -40,10 +40,10 @@ public static class MAULipSync
     }
 
     public static void PrepareLipSyncDataResources() {
-        TextAsset dialogsDataXml = Resources.Load("Voice/LipSyncData") as TextAsset;
-        if (dialogsDataXml != null) {
-            rawData = dialogsDataXml.bytes;
-            Resources.UnloadAsset(dialogsDataXml);
+        TextAsset lipSyncDataAsset = Resources.Load("Voice/LipSyncData") as TextAsset;
+        if (lipSyncDataAsset != null) {
+            rawData = lipSyncDataAsset.bytes;
+            Resources.UnloadAsset(lipSyncDataAsset);
         }
     }
 

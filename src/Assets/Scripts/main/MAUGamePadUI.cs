@@ -189,11 +189,11 @@ public class MAUGamePadUI : MonoBehaviour
                 {
                     Vector3 t = kvp2.Key.PlayerPosition;
                     float d = Vector3.Distance(heroPosition, new Vector3(t.x, t.y, t.z));
-                    if (d < mayor && kvp2.Value.Visible)
+                    if (d < menor && kvp2.Value.Visible)
                     {
                         a = kvp2.Value;
                         aa = kvp2.Key;
-                        mayor = d;
+                        menor = d;
                     }
                 }
             }
@@ -335,9 +335,9 @@ public class MAUGamePadUI : MonoBehaviour
             foreach (var tex in tt)
             {
                 var r1 = MAUUtils.SqrDistanceToDiscrete2DLine(p1, p2, tex.Value.rect.anchoredPosition);
-                if (r1 < mayor)
+                if (r1 < menor)
                 {
-                    mayor = r1;
+                    menor = r1;
                     gg = tex.Key;
                     t = tex;
                 }

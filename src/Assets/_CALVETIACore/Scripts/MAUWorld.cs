@@ -257,7 +257,7 @@ public class MAUWorld: MonoBehaviour
     private Dictionary<Animator, List<MAUViewport3D> > pausableAnimations = new Dictionary<Animator, List<MAUViewport3D> >();
     private List<ParticleSystem> pausableParticleSystem = new List<ParticleSystem>();
 
-    static ThreadStart xq;
+    static ThreadStart loadModulesThreadStart;
 
     private void _ResetInputSemaphore()
     {
@@ -434,17 +434,17 @@ public class MAUWorld: MonoBehaviour
 
         if (asyncLoad)
         {
-            if (xq == null) {
-                xq = () =>
+            if (loadModulesThreadStart == null) {
+                loadModulesThreadStart = () =>
                         {
                             MAULipSync.LoadLipSyncData();
 
                             MAUExpressionsData.Load();
                         };
             }
-            Thread x = new Thread(xq);
+            Thread loadModulesThread = new Thread(loadModulesThreadStart);
             
-                x.Start();
+                loadModulesThread.Start();
         }
         else
         {

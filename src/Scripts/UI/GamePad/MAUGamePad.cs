@@ -403,11 +403,11 @@ public class MAUGamePad : MonoBehaviour
         rot.z = rot.x = 0;
         rotation = Quaternion.Euler(rot);
         Vector2 moveAxes = new Vector3(Input.GetAxis(MAUButtonsMapping.Mapping.AxisLeftHorizontal), Input.GetAxis(MAUButtonsMapping.Mapping.AxisLeftVertical), 0.0f);
-        Camera cameraForward = MAUWorld.Instance.GetLogicCamera();
+        Camera logicCamera = MAUWorld.Instance.GetLogicCamera();
 
         moveThrottle = Vector3.zero;
-        moveThrottle += rotation * cameraForward.transform.forward * moveAxes.y;
-        moveThrottle += rotation * cameraForward.transform.right * moveAxes.x;
+        moveThrottle += rotation * logicCamera.transform.forward * moveAxes.y;
+        moveThrottle += rotation * logicCamera.transform.right * moveAxes.x;
         // if axes are outside deadzone, move character
         if (moveThrottle.magnitude > 0.1f && !JoystickIsBouncing(moveThrottle))
         {

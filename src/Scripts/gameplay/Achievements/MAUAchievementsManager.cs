@@ -214,8 +214,8 @@ public class MAUAchievementsManager : MonoBehaviour
 	{
 		foreach (KeyValuePair<string, MAUScriptHotspot> pair in MAUWorld.Instance.Script.ItemsScript.HotspotsDictionary)
 		{
-			string screenName = pair.Value.Name;
-			string blockScreenName = pair.Value.Screen.ScreenName;
+			string hotspotName = pair.Value.Name;
+			string screenName = pair.Value.Screen.ScreenName;
 			string blockLetter = pair.Value.ScriptScreenName[0].ToString();
 			bool allUsedCount = pair.Value.AllUsedCount;
 
@@ -227,13 +227,13 @@ public class MAUAchievementsManager : MonoBehaviour
 
 			if (allUsedCount)
             {
-				if (!usedHotspotsDictionary[blockLetter].ContainsKey(blockScreenName + "_" + screenName))
+				if (!usedHotspotsDictionary[blockLetter].ContainsKey(screenName + "_" + hotspotName))
 				{
-					usedHotspotsDictionary[blockLetter].Add(blockScreenName + "_" + screenName, false);
+					usedHotspotsDictionary[blockLetter].Add(screenName + "_" + hotspotName, false);
 					count++;
 				}
 				else
-					Debug.LogError("[MAUAchievementsManager][LoadAllUsedCount] Item Hotspot '" + blockLetter + "_" + blockScreenName + "_" + screenName + "' ya existe en el diccionario");
+					Debug.LogError("[MAUAchievementsManager][LoadAllUsedCount] Item Hotspot '" + blockLetter + "_" + screenName + "_" + hotspotName + "' ya existe en el diccionario");
 			}
 
 			using (Dictionary<string, MAUScriptSubHotspot>.Enumerator enumerator = pair.Value.SubHotspots.GetEnumerator())
@@ -244,18 +244,18 @@ public class MAUAchievementsManager : MonoBehaviour
 					bool subHsAllUsedCount = subHotspotPair.Value.AllUsedCount;
 					string subHSName = subHotspotPair.Value.Name;
 
-					if (subHSName == screenName)
+					if (subHSName == hotspotName)
 						continue;
 					
 					if (subHsAllUsedCount)
                     {
-						if (!usedHotspotsDictionary[blockLetter].ContainsKey(blockScreenName + "_" + screenName + "_" + subHSName))
+						if (!usedHotspotsDictionary[blockLetter].ContainsKey(screenName + "_" + hotspotName + "_" + subHSName))
 						{
-							usedHotspotsDictionary[blockLetter].Add(blockScreenName + "_" + screenName + "_" + subHSName, false);
+							usedHotspotsDictionary[blockLetter].Add(screenName + "_" + hotspotName + "_" + subHSName, false);
 							count++;
 						}
 						else
-							Debug.LogError("[MAUAchievementsManager][LoadAllUsedCount] Item SubHotspot '" + blockLetter + "_" + blockScreenName + "_" + screenName + "_" + subHSName + "' ya existe en el diccionario");
+							Debug.LogError("[MAUAchievementsManager][LoadAllUsedCount] Item SubHotspot '" + blockLetter + "_" + screenName + "_" + hotspotName + "_" + subHSName + "' ya existe en el diccionario");
 					}
 				}
 			}

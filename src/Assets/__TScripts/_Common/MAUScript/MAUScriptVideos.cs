@@ -41,22 +41,22 @@ public class MAUScriptVideos {
 		}
 	}
 
-	internal void Create (XmlNodeList convHotspotsList)
+	internal void Create (XmlNodeList videoHotspotsList)
 	{
-		foreach (XmlElement convHotspot in convHotspotsList) 
+		foreach (XmlElement videoHotspotElement in videoHotspotsList) 
 		{
-			MAUScriptHotspot newHotspot = new MAUScriptHotspot (convHotspot.GetAttribute ("name"));
-			newHotspot.IsVideo = bool.Parse (convHotspot.GetAttribute ("isvideo"));
-			newHotspot.IsConversation = bool.Parse (convHotspot.GetAttribute ("isconversation"));
-			newHotspot.ScriptScreenName = convHotspot.GetAttribute ("screen");
+			MAUScriptHotspot newHotspot = new MAUScriptHotspot (videoHotspotElement.GetAttribute ("name"));
+			newHotspot.IsVideo = bool.Parse (videoHotspotElement.GetAttribute ("isvideo"));
+			newHotspot.IsConversation = bool.Parse (videoHotspotElement.GetAttribute ("isconversation"));
+			newHotspot.ScriptScreenName = videoHotspotElement.GetAttribute ("screen");
 
-			XmlNode scriptCode = convHotspot.SelectSingleNode ("scriptcode");
+			XmlNode scriptCode = videoHotspotElement.SelectSingleNode ("scriptcode");
 			if (scriptCode != null) {
 				newHotspot.ScriptCode = scriptCode.InnerText;
 			}
 
 			// Find SubHotspots
-			XmlNodeList subHotspotList = convHotspot.GetElementsByTagName ("subhotspot");
+			XmlNodeList subHotspotList = videoHotspotElement.GetElementsByTagName ("subhotspot");
 			foreach (XmlElement subHotspot in subHotspotList) {
 				MAUScriptSubHotspot newSubHotspot = new MAUScriptSubHotspot (subHotspot.GetAttribute ("name"));
 				newSubHotspot.ShowInventory = bool.Parse (subHotspot.GetAttribute ("showinventory"));
@@ -71,7 +71,7 @@ public class MAUScriptVideos {
 			}
 
 			List<MAUScriptRow> rows = new List<MAUScriptRow> ();
-			XmlNodeList phraseList = convHotspot.GetElementsByTagName ("phrase");
+			XmlNodeList phraseList = videoHotspotElement.GetElementsByTagName ("phrase");
 			foreach (XmlElement phrase in phraseList) {
 				MAUScriptRow row = new MAUScriptRow ();
 				row.Screen = "Video";

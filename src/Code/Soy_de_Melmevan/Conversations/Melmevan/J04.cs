@@ -100,19 +100,19 @@ public class J04 : MonoBehaviour
 		
         // KEG UPDATE
                 
-        int nextintro = int.Parse(MAUSL.GetCurrentIncidentState("J05_KegsLeft")) - 1;
+        int kegsLeft = int.Parse(MAUSL.GetCurrentIncidentState("J05_KegsLeft")) - 1;
         if (MAUWorld.Instance.PreviousLoadedScene != null) {
 			if (MAUWorld.Instance.PreviousLoadedScene.Equals("J08_ChurchEntrance")) {
 	            if (!MAUSL.CheckIncidentState("J05_KegsLeft", "0")) {
 					if (MAUSL.GetActivatedTimes ("OnOpen") > 1) {
-	                	MAUSL.SetIncident("J05_KegsLeft", "" + nextintro, true);
-	                	nextintro = nextintro - 1;
+	                	MAUSL.SetIncident("J05_KegsLeft", "" + kegsLeft, true);
+	                	kegsLeft = kegsLeft - 1;
 					}
 	            }
 			}
         }
 
-        for (int i = 5; i > nextintro; i--) {
+        for (int i = 5; i > kegsLeft; i--) {
         	if (!KegsCart [i].activeSelf) {
             	KegsCart[i].SetActive(true);
 			}       

@@ -669,9 +669,9 @@ public class MAUPlayer : MonoBehaviour
 					m_HeadBone.localRotation = m_LastHeadRotation;
 					m_HeadBone.LookAt (m_LookAt.position, Vector3.right);
 
-					Transform opBt = m_HeadBone.transform;
-					opBt.Rotate (m_HeadBone.up, 90.0f);
-					Quaternion qLookatRot = Quaternion.Lerp(m_LastHeadRotation, opBt.localRotation, m_HeadRotationSpeed * Time.deltaTime);
+					Transform tHead = m_HeadBone.transform;
+					tHead.Rotate (m_HeadBone.up, 90.0f);
+					Quaternion qLookatRot = Quaternion.Lerp(m_LastHeadRotation, tHead.localRotation, m_HeadRotationSpeed * Time.deltaTime);
 
 					m_HeadBone.localRotation = Quaternion.Euler(qLookatRot.eulerAngles.x, originalHeadRotation.eulerAngles.y, originalHeadRotation.eulerAngles.z);
 					m_LastHeadRotation = m_HeadBone.localRotation;

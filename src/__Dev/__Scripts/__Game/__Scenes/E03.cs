@@ -139,15 +139,15 @@ public class E03 : MonoBehaviour {
     public void E03_Ursus_OnOpen () {
 
         // Enable item actions on Ursus except in the library
-        bool incident = MAUWorld.Instance.CurrentLoadedScene != "E01_Library";
-        MAUSL.HotspotActionEnabled("Compass", "Ursus_OnOpen", incident, false);
-        MAUSL.HotspotActionEnabled("Whip", "Ursus_OnOpen", incident, false);
-        MAUSL.HotspotActionEnabled("RopeWhip", "Ursus_OnOpen", incident, false);
-        MAUSL.HotspotActionEnabled("Rope", "Ursus_OnOpen", incident, false);
-        MAUSL.HotspotActionEnabled("KeyScriptorium", "Ursus_OnOpen", incident, false);
-        MAUSL.HotspotActionEnabled("Whip", "Ursus_Neck", incident, false);
-        MAUSL.HotspotActionEnabled("RopeWhip", "Ursus_Neck", incident, false);
-        MAUSL.HotspotActionEnabled("Rope", "Ursus_Neck", incident, false);
+        bool actionsEnabled = MAUWorld.Instance.CurrentLoadedScene != "E01_Library";
+        MAUSL.HotspotActionEnabled("Compass", "Ursus_OnOpen", actionsEnabled, false);
+        MAUSL.HotspotActionEnabled("Whip", "Ursus_OnOpen", actionsEnabled, false);
+        MAUSL.HotspotActionEnabled("RopeWhip", "Ursus_OnOpen", actionsEnabled, false);
+        MAUSL.HotspotActionEnabled("Rope", "Ursus_OnOpen", actionsEnabled, false);
+        MAUSL.HotspotActionEnabled("KeyScriptorium", "Ursus_OnOpen", actionsEnabled, false);
+        MAUSL.HotspotActionEnabled("Whip", "Ursus_Neck", actionsEnabled, false);
+        MAUSL.HotspotActionEnabled("RopeWhip", "Ursus_Neck", actionsEnabled, false);
+        MAUSL.HotspotActionEnabled("Rope", "Ursus_Neck", actionsEnabled, false);
     }
     public void E03_Ursus_OnOpen_Enable_2 () {
         

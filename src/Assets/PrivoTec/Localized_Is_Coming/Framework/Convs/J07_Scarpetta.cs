@@ -410,7 +410,7 @@ public class J07_Scarpetta : MonoBehaviour {
     }
 
     public void Conv_J07_Scarpetta_Lv5_Ch1_12() {
-        StartCoroutine(MAUSL.Conv_GiveItemToCharacter(delReassignInventory: "VJ_JohnTakesPhone", insInventory: "VJ_ScarpettaGivesPhone"));
+        StartCoroutine(MAUSL.Conv_GiveItemToCharacter(_strVideoLeft: "VJ_JohnTakesPhone", _strVideoRight: "VJ_ScarpettaGivesPhone"));
     }
 
     public void Conv_J07_Scarpetta_Lv5_Ch1_14() {

@@ -221,10 +221,10 @@ public class MAUVideoPlayer : MonoBehaviour
 
 			if (!viewportRect.HasValue)
 			{
-				float aspectRatio = Screen.height * refWidth / Screen.width;
+				float scaledScreenHeight = Screen.height * refWidth / Screen.width;
 
 				viewportRect = new Rect(refWidth * 0.5f - Width * 0.5f,
-										refHeight * 0.5f - Height * 0.5f - (aspectRatio - refHeight) * 0.5f,
+										refHeight * 0.5f - Height * 0.5f - (scaledScreenHeight - refHeight) * 0.5f,
 										Width, Height);
 			}
 

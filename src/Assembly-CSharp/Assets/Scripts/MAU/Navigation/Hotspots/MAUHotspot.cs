@@ -397,11 +397,11 @@ public class MAUHotspot : UnityEngine.MonoBehaviour
 				MAUScriptSubHotspot subHotspot = mAUScriptHotspot.GetSubHotspot(Name);
 				if (subHotspot != null)
 				{
-					string arg = (!(subHotspot.Hotspot.Screen.ScreenName == "Items")) ? subHotspot.Hotspot.Screen.ScreenName : (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name[0] + "00");
-					string arg2 = arg + "_" + subHotspot.Hotspot.Name + "_" + subHotspot.Name;
-					bool num = MAUScriptEngine.Instance.ExecuteScript(subHotspot.ScriptCode, this);
-					bool flag = MAUScriptEngine.Instance.ExecuteInternalScript(arg, arg2);
-					if (num && flag)
+					string screen = (!(subHotspot.Hotspot.Screen.ScreenName == "Items")) ? subHotspot.Hotspot.Screen.ScreenName : (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name[0] + "00");
+					string methodName = screen + "_" + subHotspot.Hotspot.Name + "_" + subHotspot.Name;
+					bool scriptExecuted = MAUScriptEngine.Instance.ExecuteScript(subHotspot.ScriptCode, this);
+					bool internalScriptExecuted = MAUScriptEngine.Instance.ExecuteInternalScript(screen, methodName);
+					if (scriptExecuted && internalScriptExecuted)
 					{
 						UnityEngine.Debug.Log("[MAUDialogManager] Se ha ejecutado código del guión y código interno para una misma acción");
 					}
@@ -443,11 +443,11 @@ public class MAUHotspot : UnityEngine.MonoBehaviour
 			}
 			if (mAUScriptHotspot2 != null)
 			{
-				string arg3 = (!(mAUScriptHotspot2.Screen.ScreenName == "Items")) ? mAUScriptHotspot2.Screen.ScreenName : (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name[0] + "00");
-				string arg4 = mAUScriptHotspot2.Screen.ScreenName + "_" + mAUScriptHotspot2.Name;
-				bool num2 = MAUScriptEngine.Instance.ExecuteScript(mAUScriptHotspot2.ScriptCode, this);
-				bool flag2 = MAUScriptEngine.Instance.ExecuteInternalScript(arg3, arg4);
-				if (num2 && flag2)
+				string screen = (!(mAUScriptHotspot2.Screen.ScreenName == "Items")) ? mAUScriptHotspot2.Screen.ScreenName : (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name[0] + "00");
+				string methodName = mAUScriptHotspot2.Screen.ScreenName + "_" + mAUScriptHotspot2.Name;
+				bool scriptExecuted = MAUScriptEngine.Instance.ExecuteScript(mAUScriptHotspot2.ScriptCode, this);
+				bool internalScriptExecuted = MAUScriptEngine.Instance.ExecuteInternalScript(screen, methodName);
+				if (scriptExecuted && internalScriptExecuted)
 				{
 					UnityEngine.Debug.Log("[MAUDialogManager] Se ha ejecutado código del guión y código interno para una misma acción");
 				}
@@ -530,18 +530,18 @@ public class MAUHotspot : UnityEngine.MonoBehaviour
 
 	private bool ContainsAction(string actions, string action)
 	{
-		bool flag = actions.Contains("&");
-		bool flag2 = actions.Contains("|");
-		if (flag && flag2)
+		bool hasAnd = actions.Contains("&");
+		bool hasOr = actions.Contains("|");
+		if (hasAnd && hasOr)
 		{
 			UnityEngine.Debug.LogError("[MAUHotspot] La fila de la accion contiene ANDs y ORs y no se puede procesar: " + actions);
 			return false;
 		}
-		if (flag)
+		if (hasAnd)
 		{
 			return actions.Equals(action);
 		}
-		string[] array = (!flag2) ? new string[1]
+		string[] array = (!hasOr) ? new string[1]
 		{
 			actions
 		} : actions.Split('|');
@@ -717,9 +717,9 @@ public class MAUHotspot : UnityEngine.MonoBehaviour
 			from.y = 0f;
 			UnityEngine.Vector3 forward = MAUWorld.Instance.CurrentPlayerGameObject.transform.forward;
 			CurrentAngle = UnityEngine.Vector3.Angle(from, forward);
-			float num = gamePadActivateMaxAngle - gamePadActivateMinAngle;
-			float num2 = gamePadActivateMaxDistance - gamePadActivateMinDistance;
-			CurrentActivateAngle = UnityEngine.Mathf.Clamp(gamePadActivateMaxAngle - num * (CurrentDistance - gamePadActivateMinDistance) / num2, gamePadActivateMinAngle, gamePadActivateMaxAngle);
+			float angleRange = gamePadActivateMaxAngle - gamePadActivateMinAngle;
+			float distanceRange = gamePadActivateMaxDistance - gamePadActivateMinDistance;
+			CurrentActivateAngle = UnityEngine.Mathf.Clamp(gamePadActivateMaxAngle - angleRange * (CurrentDistance - gamePadActivateMinDistance) / distanceRange, gamePadActivateMinAngle, gamePadActivateMaxAngle);
 		}
 	}
 
