@@ -210,7 +210,7 @@ public class A01 : MonoBehaviour
 
         if (!GameObject.Find("IronbarStatus"))
         {
-            GameObject go = (Instantiate(ironBarStatusPrefab) as Transform).gameObject;
+            GameObject go = Instantiate(ironBarStatusPrefab).gameObject;
             go.name = "IronbarStatus";
                 
         }

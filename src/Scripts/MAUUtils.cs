@@ -168,7 +168,7 @@ public static class MAUUtils
 	/// </summary>
 	public static float ConvertRGBToFloat(int _iColorValue)
 	{
-		return (float)(_iColorValue/255f);
+		return _iColorValue/255f;
 	}
 	
 	//--------------------------------------------------------------------------------

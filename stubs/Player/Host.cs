@@ -65,8 +65,7 @@ public static class Host
 	// Collections are copied, so that what the game adds to them is not kept in the snapshot.
 	static object Copy(object value)
 	{
-		System.Collections.ICollection collection = value as System.Collections.ICollection;
-		if (collection == null || value is Array) return value is Array ? ((Array)value).Clone() : value;
+		if (!(value is System.Collections.ICollection) || value is Array) return value is Array ? ((Array)value).Clone() : value;
 		return Activator.CreateInstance(value.GetType(), value);
 	}
 

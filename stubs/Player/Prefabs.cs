@@ -257,8 +257,7 @@ public static partial class Prefabs
 			profile.m_slotIndex = slot;
 			profile.m_particles.gameObject.AddComponent<Animator>();
 			Build.Add<TweenPosition>(profile.m_deleteIcon);
-			Button button = Build.Add<Button>(profile.gameObject);
-			Build.OnClick(button, main, "SelectSlot", slot);
+			Build.OnClick(Build.Add<Button>(profile.gameObject), main, "SelectSlot", slot);
 			Build.OnClick(Build.Add<Button>(profile.m_deleteIcon), main, "DeleteSlot", slot);
 			profile.m_deleteIcon.SetActive(false);
 			main.m_buttonSlots.Add(profile);

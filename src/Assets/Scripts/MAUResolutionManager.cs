@@ -62,8 +62,7 @@ public class MAUResolutionManager : MonoBehaviour
     {
         get 
         {
-            Rect rect = safeAreaRect;
-            return new Vector2(rect.width, safeAreaRect.height);
+            return new Vector2(safeAreaRect.width, safeAreaRect.height);
         }
     }
 

@@ -144,8 +144,7 @@ public class MAUKeyFrame : IComparable {
         clon.transitionTime = this.transitionTime;
         clon.character = this.character;
 
-        var clone = new SerializableAnimationCurve(this.curve);
-        clon.curve = clone.GetAnimationCurve();
+        clon.curve = new SerializableAnimationCurve(this.curve).GetAnimationCurve();
 
         for (int i = 0; this.expressionList != null && i < this.expressionList.Length; i++) {
             clon.SetWeight(this.expressionList[i].layerName, this.expressionList[i].weight);

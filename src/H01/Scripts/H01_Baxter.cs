@@ -423,7 +423,7 @@ public class H01_Baxter : MonoBehaviour {
 	}
 
 	void onVH_MidtroH01 (){
-		Texture lastFrame = (Texture)Resources.Load<Texture>("Movies/VH_MidtroH01EndFrame");
+		Texture lastFrame = Resources.Load<Texture>("Movies/VH_MidtroH01EndFrame");
 		MAUWorld.Instance.Veil.SetLastFrameOfVideo(lastFrame);
 		MAUSL.UnlockInputAndShowCursor ();
 		MAUSL.Conv_Load ("Conv_H01_Baxter");

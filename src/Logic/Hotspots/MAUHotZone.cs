@@ -536,7 +536,7 @@ public class MAUHotZone : MonoBehaviour
     {
         if (selectedZone == 0)
             return name;
-        return name + "_" + (int)selectedZone;
+        return name + "_" + selectedZone;
     }
 
     private void DrawLine(Texture2D tex, int x0, int y0, int x1, int y1, Color col)

@@ -34,8 +34,7 @@ public class MAUFollowerNonPlayer : MonoBehaviour
     {
         if (this.nonPlayer != null)
         {
-            Vector3 LookAtPos = followingPoint.position;
-            this.nonPlayer.UpdateTarget(LookAtPos);
+            this.nonPlayer.UpdateTarget(followingPoint.position);
 
 
             Debug.DrawLine(nonPlayer.transform.position, followingPoint.position, Color.magenta);

@@ -822,8 +822,7 @@ public class MAUScriptEngine : MonoBehaviour
                         MAUSL.HideUI();
                         return string.Empty;
                     case "GETVIDEOLENGTH":
-                        string result2 = vParams[0];
-                        return result2;
+                        return vParams[0];
                     case "CHARACTER_GOTO":
                         if (vParams.Count < 2)
                         {

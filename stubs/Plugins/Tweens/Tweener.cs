@@ -57,8 +57,7 @@ public abstract class Tweener : MonoBehaviour
 			return;
 		m_Started = false;
 		enabled = false;
-		EventDelegate[] calls = onFinished.ToArray();
-		foreach (EventDelegate call in calls)
+		foreach (EventDelegate call in onFinished.ToArray())
 		{
 			call.Execute();
 			if (call.oneShot)

@@ -50,8 +50,7 @@ namespace UnityEngine.UI
 		{
 			get
 			{
-				TextGenerator generator = cachedTextGenerator;
-				return generator.lineCount * fontSize * lineSpacing;
+				return cachedTextGenerator.lineCount * fontSize * lineSpacing;
 			}
 		}
 	}

@@ -72,8 +72,7 @@ public class D03 : MonoBehaviour
 	{
 
 		D03_CheckIfEnvelopeHasNeedItemsScript ();
-		Scene scene = SceneManager.GetActiveScene ();
-		if (scene.name == "D03_Inside") {
+		if (SceneManager.GetActiveScene ().name == "D03_Inside") {
 
 			if (SKIP_INTRO) {
 				MAUWorld.Instance.Veil.FadeIn (0.3f);
@@ -89,7 +88,7 @@ public class D03 : MonoBehaviour
 					MAUSL.SetProgressIncident ("DP_EntersInD03");
 					MAUSL.LockInputAndHideCursor ();
 					MAUSL.PlaySound (MAUSoundType.Music, "D03_GinesBaxter", true, 4);
-					VD_D02Intro = (MAUViewportVideo)MAUSL.ShowVideoFullScreen ("VD_D02Intro", onVD_D02Intro, "", "", "");
+					VD_D02Intro = MAUSL.ShowVideoFullScreen ("VD_D02Intro", onVD_D02Intro, "", "", "");
 					MAUSL.SetIncident ("D03_Screen", "Entered1st");
 				} else {
 					MAUWorld.Instance.Veil.FadeIn (0.3f);
@@ -675,7 +674,7 @@ public class D03 : MonoBehaviour
 		MAUSL.LockInputAndHideCursor ();
 		MAUSL.SuspendAmbienceMusicDuring (30.0f);
 		vd_johnPiano_music = MAUSL.PlaySoundOnce (MAUSoundType.Music, "VD_JohnPiano");
-		videoJohnPiano = (MAUViewportVideo)MAUSL.ShowVideoFullScreen ("VD_JohnPiano", OnVD_JohnPianoEnds);
+		videoJohnPiano = MAUSL.ShowVideoFullScreen ("VD_JohnPiano", OnVD_JohnPianoEnds);
 	}
 
 	public void D03_Piano_Keyboard_Enable_2 ()

@@ -564,7 +564,7 @@ public class M02 : MonoBehaviour
 
 	public void M02_Boris_Flashlight_Enable_4()
 	{
-        y1Texture = (MAUViewportManager.Instance.CurrentViewport.UnityGameObject.transform.FindChild("Y1Texture") as Transform).gameObject;
+        y1Texture = MAUViewportManager.Instance.CurrentViewport.UnityGameObject.transform.FindChild("Y1Texture").gameObject;
         if (y1Texture != null)
         {
             y1Texture.SetActive(true);
@@ -809,7 +809,7 @@ public class M02 : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        TweenAlpha.Begin((axeRight.transform.FindChild("IceAxe") as Transform).gameObject, 0.5f, 0);
+        TweenAlpha.Begin(axeRight.transform.FindChild("IceAxe").gameObject, 0.5f, 0);
         yield return new WaitForSeconds(0.5f);
 
         axeRight.SetActive(false);
@@ -908,7 +908,7 @@ public class M02 : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        TweenAlpha.Begin((axeLeft.transform.FindChild("IceAxe") as Transform).gameObject, 0.5f, 0);
+        TweenAlpha.Begin(axeLeft.transform.FindChild("IceAxe").gameObject, 0.5f, 0);
         yield return new WaitForSeconds(0.5f);
 
         axeLeft.SetActive(false);

@@ -39,9 +39,7 @@ public class I00 : MonoBehaviour
 
     public void I00_TokenI_NYC_Enable_2()
     {
-        Scene scene = SceneManager.GetActiveScene();
-
-        if (scene.name.Equals("I05_NYhotel"))
+        if (SceneManager.GetActiveScene().name.Equals("I05_NYhotel"))
         {
             MAUSL.KeepPhrase(2);
         }

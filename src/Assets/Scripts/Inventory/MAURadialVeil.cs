@@ -56,8 +56,7 @@ public class MAURadialVeil : MonoBehaviour {
 	}
 
 	private Vector2 GetHotspotCoord(MAUHotspotUI hsUI) {
-		var anchoredPosition = hsUI.rect.anchoredPosition;
-		return new Vector2((anchoredPosition.x + offset.x) / rect.GetWidth(),
+		return new Vector2((hsUI.rect.anchoredPosition.x + offset.x) / rect.GetWidth(),
 		                   (hsUI.rect.anchoredPosition.y + offset.y) / rect.GetHeight());
 	}
 

@@ -177,9 +177,8 @@ public class MAUGamePadUI : MonoBehaviour
             return defaultHotspot;
         }
 
-        Vector3 playerPosition = MAUWorld.Instance.CurrentPlayerGameObject.transform.position;
-        Vector3 heroPosition = new Vector3(playerPosition.x, 0f, MAUWorld.Instance.CurrentPlayerGameObject.transform.position.z);
-        float mayor = float.PositiveInfinity;
+        Vector3 heroPosition = new Vector3(MAUWorld.Instance.CurrentPlayerGameObject.transform.position.x, 0f, MAUWorld.Instance.CurrentPlayerGameObject.transform.position.z);
+        float menor = float.PositiveInfinity;
 
         foreach (var kvp in uiHotspots)
         {

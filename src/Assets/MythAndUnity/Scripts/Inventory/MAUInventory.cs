@@ -337,9 +337,7 @@ public class MAUInventory : MonoBehaviour
         }
         else
         {
-            float width = MAUConstants.REFERENCE_RESOLUTION_WIDTH * 0.5f;
-
-            playersPosition.x = width - PlayersRect.sizeDelta.x * 0.5f;
+            playersPosition.x = MAUConstants.REFERENCE_RESOLUTION_WIDTH * 0.5f - PlayersRect.sizeDelta.x * 0.5f;
         }
 
         InventorySizeAnis.Add(m_ItemsScroll, new MAUAnimatedFloat(m_ItemsScroll.GetWidth(), playersPosition.x, 0.3f, MAUEasingType.Linear) { EasingType = MAUInventoryManager.Instance.inventoryAnisEase });

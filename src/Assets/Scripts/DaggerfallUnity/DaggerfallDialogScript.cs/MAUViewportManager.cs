@@ -539,7 +539,7 @@ public class MAUViewportManager : MonoBehaviour
                 left = viewport;
                 minX = viewport.X;
             } else if (viewport.X > minX) {
-                right = viewport as MAUViewport3D;
+                right = viewport;
             }
         }
         return left != null && right != null;
@@ -556,7 +556,7 @@ public class MAUViewportManager : MonoBehaviour
 				leftViewport = viewport;
 				minX = viewport.X;
 			} else if (viewport.X > minX) {
-				rightViewport = viewport as MAUViewport3D;
+				rightViewport = viewport;
 			}
 		}
 		mainCharacterViewport = (pos == HeroPosition.Left ? rightViewport : leftViewport);

@@ -193,12 +193,12 @@ public class K03_Thugs : MonoBehaviour
 		{
 			foreach (var vp in MAUDialogManager.Instance.ConversationSettings.m_Viewports)
 			{
-				if ((vp as MAUViewport3D).Name == "PaulineVP")
-					PaulineVP = (vp as MAUViewport3D);
-				if ((vp as MAUViewport3D).Name == "JuliusVP")
-					JuliusVP = (vp as MAUViewport3D);
-				if ((vp as MAUViewport3D).Name == "MarkusVP")
-					MarkusVP = (vp as MAUViewport3D);
+				if (vp.Name == "PaulineVP")
+					PaulineVP = vp;
+				if (vp.Name == "JuliusVP")
+					JuliusVP = vp;
+				if (vp.Name == "MarkusVP")
+					MarkusVP = vp;
 			}
 		}
 		// Get Julius variables

@@ -821,9 +821,9 @@ public class J03 : MonoBehaviour
 		yield return StartCoroutine(caytirController.MoveTo_Coroutine(dummyCaytirDownstairs.position));
 
 		// He is facing the wrong side, rotate
-		MAURotateGO mrgo = ((Component)caytirController).gameObject.AddComponent<MAURotateGO>();
-		mrgo.m_sourceGO = ((Component)caytirController).gameObject;
-		mrgo.m_targetGO = ((Component)dummyCaytirDownstairs).gameObject;
+		MAURotateGO mrgo = caytirController.gameObject.AddComponent<MAURotateGO>();
+		mrgo.m_sourceGO = caytirController.gameObject;
+		mrgo.m_targetGO = dummyCaytirDownstairs.gameObject;
 		
 		while (mrgo.enabled)
 		{
@@ -831,18 +831,18 @@ public class J03 : MonoBehaviour
 		}
 
 		caytirController.enabled = false;
-		((Component)caytirController).GetComponent<NavMeshAgent>().enabled = false;
+		caytirController.GetComponent<NavMeshAgent>().enabled = false;
 
 		// Walk until downstairs2
 		MAUSL.SetAnimParameter("Caitir", "isWalking", "B", "True");
 		float startTime = Time.time;
-		float totalDistance = Vector3.Distance(((Component)caytirController).transform.position, 
+		float totalDistance = Vector3.Distance(caytirController.transform.position, 
 		                                       dummyCaytirDownstairs2.position);
 		float speed = 0.02f;
 		while (caytirController.DistanceToWithoutHeight(dummyCaytirDownstairs2.position) > 0.1f)
 		{
 			float distCovered = (Time.time - startTime) * speed;
-			((Component)caytirController).transform.position = Vector3.Lerp(((Component)caytirController).transform.position,
+			caytirController.transform.position = Vector3.Lerp(caytirController.transform.position,
 			                                                           dummyCaytirDownstairs2.position,
 			                                                           distCovered);
 			yield return null;
@@ -853,9 +853,9 @@ public class J03 : MonoBehaviour
 		yield return new WaitForSeconds(1.3f); // Synchronize animation
 
 		float downSpeed = 7;
-		while (((Component)caytirController).transform.position.y >= dummyCaytirDownstairsEnd.position.y)
+		while (caytirController.transform.position.y >= dummyCaytirDownstairsEnd.position.y)
 		{
-			((Component)caytirController).transform.position -= new Vector3(0, downSpeed * Time.deltaTime, downSpeed * Time.deltaTime);
+			caytirController.transform.position -= new Vector3(0, downSpeed * Time.deltaTime, downSpeed * Time.deltaTime);
 			yield return null;
 		}
 

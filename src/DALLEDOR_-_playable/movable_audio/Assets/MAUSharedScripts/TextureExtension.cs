@@ -181,9 +181,9 @@ public static class TextureExtension
 		float ig = Mathf.Abs(c1.g - c2.g);
 		float ib = Mathf.Abs(c1.b - c2.b);
 		
-		float rF = (float)ir/255;
-		float gF = (float)ig/255;
-		float bF = (float)ib/255;
+		float rF = ir/255;
+		float gF = ig/255;
+		float bF = ib/255;
 		
 		//Average.
 		float avF = (rF + gF + bF)/3*100;

@@ -508,7 +508,7 @@ public class MAUDialogCanvas : MonoBehaviour {
 	public virtual void CalculatePosition(Vector2? fixedPosition) {
 		// If fixed position, select one
 		if (fixedPosition != null) {
-			balloonRectTransform.anchoredPosition = new Vector2(fixedPosition.Value.x, (float)-fixedPosition.Value.y);
+			balloonRectTransform.anchoredPosition = new Vector2(fixedPosition.Value.x, -fixedPosition.Value.y);
 
 			// Since we can't know, assume DOWN_RIGHT.
 			currentBalloonPosition = BalloonPosition.DOWN_RIGHT;
