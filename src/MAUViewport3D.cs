@@ -537,7 +537,7 @@ public class MAUViewport3D : MonoBehaviour, MAUIViewport
 
         if (hotspotsToBeFocused.Count > 0)
         {
-            float maxAngle = float.MaxValue;
+            float minAngle = float.MaxValue;
 			foreach(KeyValuePair<MAUHotspot, float> hotspot in hotspotsToBeFocused)
             {
                 if (hotspot.Value < minAngle)

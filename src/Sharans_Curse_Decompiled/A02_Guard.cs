@@ -22,21 +22,21 @@ public class A02_Guard : MonoBehaviour
 		if (A01StocksOnOpenActivated)
 		{
 			MAUMessaging.AddListener(GameEvent.DialogEnds, new MAUMessaging.Callback(OnDialogEndsCloseConv), true);
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRowsBut("Conv", "A02_Guard", "Lv5", "Ch4", new int[] { 1, 2, 5 });
 			A01StocksOnOpenActivated = false;
 		}
 		else if (A01KitchenIntCauldromOnOpenActivated)
 		{
 			MAUMessaging.AddListener(GameEvent.DialogEnds, new MAUMessaging.Callback(OnDialogEndsCloseConv), true);
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRowsBut("Conv", "A02_Guard", "Lv5", "Ch3", new int[] { 1, 2, 3 });
 			A01KitchenIntCauldromOnOpenActivated = false;
 		}
 		else if (A01CorkscrewOpenActivated)
 		{
 			MAUMessaging.AddListener(GameEvent.DialogEnds, new MAUMessaging.Callback(OnDialogEndsCloseConv), true);
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRows("Conv", "A02_Guard", "Lv5", "Ch7", new int[] { 5 });
 			A01CorkscrewOpenActivated = false;
 		}

@@ -128,7 +128,7 @@ public class H02_Laptop : MonoBehaviour
 		if(MAUSL.Conv_GetActivatedTimes("H02_Laptop") == 1)
 		{
 			MAUSL.ExecuteOnCurrentRowEnds(EndH02FirstPart);
-			MAUSL.Conv_SetNextLevel(-2);
+			MAUSL.Conv_SetNextLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 		}
 		else
 		{
@@ -1397,7 +1397,7 @@ public class H02_Laptop : MonoBehaviour
 		MAUAchievementsManager.IncrementIncident("BLOCK_H_FINISHED", 1);
 		MAUSL.LockInputAndHideCursor();
 		MAUViewportManager.Instance.CurrentViewport = vpPauline;
-		MAUSL.Conv_SetNextLevel(-2);
+		MAUSL.Conv_SetNextLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 		
 		yield return new WaitForSeconds(1.0f);
 		

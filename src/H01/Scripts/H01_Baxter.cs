@@ -313,7 +313,7 @@ public class H01_Baxter : MonoBehaviour {
 	
 	public void Conv_H01_Baxter_Lv3_Ch1_30()
 	{
-		MAUSL.Conv_SetNextLevel(-2);
+		MAUSL.Conv_SetNextLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 		MAUSL.ExecuteOnCurrentRowEnds(LaunchFinalScene);
 
 	}

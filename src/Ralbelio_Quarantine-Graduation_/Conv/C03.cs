@@ -29,23 +29,23 @@ public class C03_JohnPauline : MonoBehaviour {
 		MAUSL.UnlockInputAndShowCursor();
 		if(enterToGiveInfoSD){
 			MAUDialogManager.Instance.FlushQueue();
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRowsBut("Conv", "C03_JohnPauline", "Lv1", "Ch2", new int[]{1,2});
 		}else if(enterToGivePipePauline){
 			MAUDialogManager.Instance.FlushQueue();
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRowsBut("Conv", "C03_JohnPauline", "Lv1", "Ch6", new int[]{1,2});
 		}else if(enterToGiveSDCard){
 			MAUDialogManager.Instance.FlushQueue();
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRowsBut("Conv", "C03_JohnPauline", "Lv1", "Ch3", new int[]{1,2});
 		}else if(enterToGiveCertificate){
 			MAUDialogManager.Instance.FlushQueue();
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRowsBut("Conv", "C03_JohnPauline", "Lv1", "Ch8", new int[]{1,2});
 		}else if(enterToGiveInfoHammer){
 			MAUDialogManager.Instance.FlushQueue();
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRowsBut("Conv", "C03_JohnPauline", "Lv1", "Ch7", new int[]{1,2});
 		}
 	}

@@ -193,7 +193,7 @@ public class K02_Mayhem: MonoBehaviour
 	{
 		if(enterToGivePainting == true)
 		{
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 		}
 		else
 		{
@@ -478,7 +478,7 @@ public class K02_Mayhem: MonoBehaviour
 	{
 		if(enterToGiveInfoTeeth3Teeth == true)
 		{
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 		}
 		else
 		{
@@ -608,7 +608,7 @@ public class K02_Mayhem: MonoBehaviour
 		//	SET NEXT LEVEL -2 IF enterGiveTablet == TRUE ELSE SET NEXT LEVEL 1
 		if(enterToGiveTablet == true)
 		{
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 		}
 		else
 		{

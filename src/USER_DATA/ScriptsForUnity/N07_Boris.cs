@@ -23,7 +23,7 @@ public class N07_Boris : MonoBehaviour
         if(enterToGiveInfoTaupe)
         {
             MAUDialogManager.Instance.FlushQueue();
-            MAUDialogManager.Instance.SetNextConversationLevel(-2);
+            MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
             MAUSL.PlayRowsBut("Conv", "N07_Boris", "Lv1", "Ch2", new int[] { 1, 2 });
         }
     }

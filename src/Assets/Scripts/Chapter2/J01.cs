@@ -659,7 +659,7 @@ public class J01 : MonoBehaviour
 	private IEnumerator ExitJ07()
 	{
 		Transform nearExit = null;
-		float minDistance = 3.40282347E+38f;
+		float minDistance = float.MaxValue;
 		for (int i = 0; i < this.Exit07Points.Length; i++)
 		{
 			if (!(this.Exit07Points[i] == null))

@@ -329,7 +329,7 @@ public class MAUGamePadUI : MonoBehaviour
             Vector2 v = new Vector2(-Input.GetAxisRaw(MAUButtonsMapping.Mapping.AxisRightHorizontal), -Input.GetAxisRaw(MAUButtonsMapping.Mapping.AxisRightVertical));
             Vector2 p1 = ActiveUIHotspot.rect.anchoredPosition;
             Vector2 p2 = ActiveUIHotspot.rect.anchoredPosition + v * 600f;
-            float mayor = float.MaxValue;
+            float menor = float.MaxValue;
             MAUHotspot gg = null;
             foreach (var tex in tt)
             {

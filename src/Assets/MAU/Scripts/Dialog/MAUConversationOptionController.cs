@@ -57,7 +57,7 @@ public class MAUConversationOptionController : MonoBehaviour, IPointerEnterHandl
 	{
 		button.OnSelect (null);
         MAUWorld.Instance.SoundController.PlayHighlightPhrase();
-        float size = 48;
+        float size = MAUGUIUtils.MINI_A_SIZE;
         HeroPosition position = MAUDialogManager.Instance.ConversationSettings.GetHeroPosition(MAUDialogManager.Instance.CurrentConversationLevel);
         MAUWorld.Instance.UIController.GamePadUI.MiniA.transform.SetParent(transform);
         if (position == HeroPosition.Right)

@@ -27,19 +27,19 @@ public class N05_John : MonoBehaviour
         else MAUWorld.Instance.UIController.ConversationController.ExitWithClickEnabled = true;
         if (enterToGiveCorkscrew)
         {
-            MAUDialogManager.Instance.SetNextConversationLevel(-2);
+            MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
             MAUSL.PlayRowsBut("Conv", "N05_John", "Lv1", "Ch3", new int[] { 1, 2 });
         }
         if (enterToShowCoin)
         {
             MAUSL.UnlockInputAndShowCursor();
-            MAUDialogManager.Instance.SetNextConversationLevel(-2);
+            MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
             MAUSL.PlayRowsBut("Conv", "N05_John", "Lv1", "Ch2", new int[] { 1, 2 });
         }
         if (enterToShowTablet)
         {
             MAUSL.UnlockInputAndShowCursor();
-            MAUDialogManager.Instance.SetNextConversationLevel(-2);
+            MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
             MAUSL.PlayRowsBut("Conv", "N05_John", "Lv1", "Ch1", new int[] { 1, 2 });
         }
         if (MAUSL.CheckIncidentState("N05_State", "AllDone"))

@@ -24,37 +24,37 @@ public class C02_PaulineJohn : MonoBehaviour
         if (enterToGiveSDCard)
         {
             MAUDialogManager.Instance.FlushQueue();
-            MAUDialogManager.Instance.SetNextConversationLevel(-2);
+            MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
             MAUSL.PlayRowsBut("Conv", "C02_PaulineJohn", "Lv1", "Ch2", 1, 2);
         }
         else if (enterToGivePipe)
         {
             MAUDialogManager.Instance.FlushQueue();
-            MAUDialogManager.Instance.SetNextConversationLevel(-2);
+            MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
             MAUSL.PlayRowsBut("Conv", "C02_PaulineJohn", "Lv1", "Ch3", 1, 2);
         }
         else if (enterToGivePipeAndB)
         {
             MAUDialogManager.Instance.FlushQueue();
-            MAUDialogManager.Instance.SetNextConversationLevel(-2);
+            MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
             MAUSL.PlayRowsBut("Conv", "C02_PaulineJohn", "Lv1", "Ch3", 1, 2);
         }
         else if (enterToGiveB)
         {
             MAUDialogManager.Instance.FlushQueue();
-            MAUDialogManager.Instance.SetNextConversationLevel(-2);
+            MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
             MAUSL.PlayRowsBut("Conv", "C02_PaulineJohn", "Lv1", "Ch4", 1, 2);
         }
         else if (enterToGiveInfoCrossJohn)
         {
             MAUDialogManager.Instance.FlushQueue();
-            MAUDialogManager.Instance.SetNextConversationLevel(-2);
+            MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
             MAUSL.PlayRowsBut("Conv", "C02_PaulineJohn", "Lv1", "Ch6", 1, 2);
         }
         else if (enterToGiveInfoWeb)
         {
             MAUDialogManager.Instance.FlushQueue();
-            MAUDialogManager.Instance.SetNextConversationLevel(-2);
+            MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
             MAUSL.PlayRowsBut("Conv", "C02_PaulineJohn", "Lv1", "Ch11", 1, 2);
         }
         else if (MAUSL.Conv_GetActivatedTimes("C02_PaulineJohn") > 1)

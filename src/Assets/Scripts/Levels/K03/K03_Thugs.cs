@@ -305,7 +305,7 @@ public class K03_Thugs : MonoBehaviour
 		if (enterToEndOutro2)
 		{
 			SetHeroLeft();
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRows("K03", "Outro2", "OnOpen", "Enable");
 		}
 	}
@@ -370,7 +370,7 @@ public class K03_Thugs : MonoBehaviour
 		if (enterToLevel != -1)
 		{
 			MAUDialogManager.Instance.FlushQueue();
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			switch (enterToLevel)
 			{
 			case 11:

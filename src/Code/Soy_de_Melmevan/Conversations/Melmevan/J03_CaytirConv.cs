@@ -25,7 +25,7 @@ public class J03_Caytir : MonoBehaviour
 		MAUSL.UnlockInputAndShowCursor();
 		if (enterToGiveRing) {
 			enterToGiveRing = false;
-			MAUDialogManager.Instance.SetNextConversationLevel(-2);
+			MAUDialogManager.Instance.SetNextConversationLevel(kDialogConversationLevel.kCLOSEDOWN_CONVERSATION);
 			MAUSL.PlayRowsBut("Conv", "J03_Caytir", "Lv3", "Ch4", new int[]{1, 2});
 		} else if(MAUSL.Conv_GetActivatedTimes("J03_Caytir")>1) {
 			MAUSL.Conv_SetNextLevel(3);

@@ -438,7 +438,7 @@ public class MAUInventoryPlayers : MonoBehaviour, IPointerEnterHandler, IPointer
     {
         int playerId = (int)param[0];
 
-        for (int i = 0; i < 2; ++i)
+        for (int i = 0; i < totalPlayerButtons; ++i)
         {
             playerButton[i].Selected = (playerButton[i].playerId == playerId);
             playerButton[i].Center = (playerButton[i].Selected) ? playerCenter[0] : playerCenter[1];

@@ -26,8 +26,8 @@ public class MAUVideoPlayer : MonoBehaviour
 
 	public float delayAudioPlayingSeconds;
 
-	protected float refWidth = 1920f;
-	protected float refHeight = 1080f;
+	protected float refWidth = MAUConstants.REFERENCE_RESOLUTION_WIDTH;
+	protected float refHeight = MAUConstants.REFERENCE_RESOLUTION_HEIGHT;
 
 	private MeshRenderer meshRenderer;
 	protected string m_currentMovieNameFullPath;
