@@ -74,7 +74,6 @@ public class N03_KidBaxter : MonoBehaviour
 		GinesVP.Hide();
 	}
 
-	// #35690
 	public void Conv_N03_KidBaxter ()
 	{
 		MAUViewportManager.Instance.HideConversationViewports();
@@ -95,7 +94,7 @@ public class N03_KidBaxter : MonoBehaviour
 		MAUSL.UnlockInputAndShowCursor();
 	}
 
-	// LEVEL 1  #35693
+	// LEVEL 1
 	public void Conv_N03_KidBaxter_Lv1()
 	{
 	}
@@ -136,7 +135,7 @@ public class N03_KidBaxter : MonoBehaviour
 	{
 	}
 
-	// LEVEL 2  #35706
+	// LEVEL 2
 	public void Conv_N03_KidBaxter_Lv2()
 	{
 	}
@@ -266,7 +265,7 @@ public class N03_KidBaxter : MonoBehaviour
 		}
 	}
 	
-	// LEVEL 3  #35720
+	// LEVEL 3
 	public void Conv_N03_KidBaxter_Lv3()
 	{
 	}
@@ -354,7 +353,7 @@ public class N03_KidBaxter : MonoBehaviour
 	}
 	
 
-	// LEVEL 4  #35724
+	// LEVEL 4
 	public void Conv_N03_KidBaxter_Lv4()
 	{
 		if (MAUSL.Conv_Level_GetChosenTimes("N03_KidBaxter", 5) == 0) 
@@ -472,7 +471,7 @@ public class N03_KidBaxter : MonoBehaviour
 	}
 	
 	
-	// LEVEL 5  #35731
+	// LEVEL 5
 	public void Conv_N03_KidBaxter_Lv5()
 	{
 	}
@@ -586,7 +585,7 @@ public class N03_KidBaxter : MonoBehaviour
 		}
 	}
 	
-	// LEVEL 6  #35734
+	// LEVEL 6
 	public void Conv_N03_KidBaxter_Lv6()
 	{
 	}

@@ -107,7 +107,6 @@ public class N03_Treason : MonoBehaviour
 		MAUDialogManager.Instance.ConversationSettings.m_CharactersSetup[0].balloonPeakPosition = BallonPeakPosition.TopLeft;
 	}
 
-	// #35690
 	public void Conv_N03_Treason ()
 	{
 		MAUViewportManager.Instance.HideConversationViewports();
@@ -156,7 +155,7 @@ public class N03_Treason : MonoBehaviour
 		MAUSL.CloseViewport("Conv_Fergus_VP", false);
 	}
 
-	// LEVEL 1  #36716  #36718
+	// LEVEL 1
 	public void Conv_N03_Treason_Lv1()
 	{
 	}
@@ -274,7 +273,7 @@ public class N03_Treason : MonoBehaviour
 	{
 	}
 	
-	// LEVEL 2  #36719
+	// LEVEL 2
 	public void Conv_N03_Treason_Lv2()
 	{
 	}

@@ -61,7 +61,7 @@ public class C04 : MonoBehaviour {
 		
 	}
 	
-	// Give item     -- mau134
+	// Give item
 	public void C04_Buffet_Pipe(){
 		
 	}
@@ -78,7 +78,7 @@ public class C04 : MonoBehaviour {
 	}
 	
 	
-	// Give item     -- mau135
+	// Give item
 	public void C04_Printer(){
 	}
 	
@@ -194,7 +194,6 @@ public class C04 : MonoBehaviour {
 	}
 	
 	
-	// --mau151
 	public void C04_Showcase(){
 	}
 	
@@ -241,7 +240,6 @@ public class C04 : MonoBehaviour {
 	
 	
 	
-	// -mau152
 	public void C04_Showcase_Cards(){
 	}
 	
@@ -273,7 +271,6 @@ public class C04 : MonoBehaviour {
 	
 
 	
-	// -- mau109
 	public void C04_Candelabrum(){
 		
 	}

@@ -6,7 +6,6 @@ public class D00 : MonoBehaviour {
 	
 	private bool openingBoxDVieportAfterVideo;
 		
-	// -mau38 
 	public void D00_CertificateJohnD(){
 		
 	}
@@ -18,9 +17,7 @@ public class D00 : MonoBehaviour {
 	public void D00_CertificateJohnD_OnOpen_Enable_2(){
 		
 	}
-	// end mau38
 
-	// -mau99
 	public void D00_BoxD(){
 		
 	}
@@ -49,7 +46,6 @@ public class D00 : MonoBehaviour {
 		MAUSL.UnlockInputAndShowCursor();
 		openingBoxDVieportAfterVideo = true;
 	}
-	//end mau99
 	
 	// -- SDCardJohnD
 	public void D00_SDCardJohnD(){

@@ -653,7 +653,7 @@ public class I03 : MonoBehaviour {
 			MAUMessaging.AddListener(GameEvent.ViewportCloseAnimationEnds, OnViewportCloseAnimationEnds, MAUMessaging.Priority.Lowest, false);
 		}
 		else
-			// Go to Norman (to fix bug I11.PATCH010)
+			// Go to Norman
 			MAUSL.Character_Goto("PLAYER", "PlayerPositionNorman", OnPlayerArriveToNorman);
 		
 		MAUMessaging.RemoveListener(GameEvent.DialogEnds, OnDialogEnds);
@@ -663,7 +663,7 @@ public class I03 : MonoBehaviour {
 	
 	bool OnViewportCloseAnimationEnds(GameEvent gameEvent, params object[] param)
 	{
-		// Go to Norman (to fix bug I11.PATCH010)
+		// Go to Norman
 		MAUSL.Character_Goto("PLAYER", "PlayerPositionNorman", OnPlayerArriveToNorman);
 		
 		MAUMessaging.RemoveListener(GameEvent.ViewportCloseAnimationEnds, OnViewportCloseAnimationEnds);

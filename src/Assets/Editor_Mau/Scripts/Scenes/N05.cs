@@ -44,14 +44,8 @@ public class N05 : MonoBehaviour
 	//#####################################################
 	public void N05_OnOpen()
 	{
-		/*
-		 * SL-96
-		 */
 		UnregisterGinesAndLennyVoice();
 		
-		/*
-		 * SL-46
-		 */
 		MAUSL.PlaySound(MAUSoundType.Ambience, "Sotano", false, 0f);
 		
 		
@@ -156,9 +150,6 @@ public class N05 : MonoBehaviour
 	
 	public void N05_OnOpen_OnOpen()
 	{
-		/*
-		 * SL-87
-		 */
 		if (MAUSL.GetActivatedTimes("OnOpen") > 1)
 		{	
 			MAUSavedGamesManager.Instance.AutoSaveSceneChanged();
@@ -481,7 +472,6 @@ public class N05 : MonoBehaviour
 	}
 	public void N05_Lock_OnOpen_1501First_4()
 	{
-		// SL-504
 		if (MAUSL.CheckIncidentState("N05_Switch", "On"))
 		{
 			MAUDialogManager.Instance.Paused = true;
@@ -557,7 +547,7 @@ public class N05 : MonoBehaviour
 
 		if(MAUSL.Conv_Option_GetChosenTimes("N07_Boris", 1, 2) > 0)
 		{
-			// SL-478 cambiar la posicion del dialogo
+			// cambiar la posicion del dialogo
 			MAUDialogManager.Instance.SetDialogFixedPositionAndWidth(new Vector2(960,100), 0f, BallonPeakPosition.BottomLeft);
 			MAUSL.SkipDialogPhrase(12,14);
 		}

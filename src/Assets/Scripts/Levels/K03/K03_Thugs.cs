@@ -35,7 +35,6 @@ public class K03_Thugs : MonoBehaviour
 	void Start ()
 	{
 		// If we move this to LateStart the open of the conversation will fail when entering this conversation
-		// See JIRA PWC-594
 		MAUViewportManager.Instance.AvoidOpenSecondaryCharacterViewportInConversation = true;
 		MAUMessaging.AddListener (GameEvent.PlayDialogRow, OnPlayDialogRow);
 		MAUMessaging.AddListener (GameEvent.DialogEnds, OnDialogEnds);
