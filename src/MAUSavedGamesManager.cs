@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
 using System.IO;
@@ -881,7 +882,7 @@ public class MAUSavedGamesManager : MonoBehaviour
 
 					using (var fs = new FileStream (tempPath, FileMode.Open)) {
 						try {
-							BinaryFormatter formatter = new BinaryFormatter ();
+							BinaryFormatter formatter = new BinaryFormatter { Binder = new SaveTypesBinder () };
 							MAUSaveGameSlot slot = (MAUSaveGameSlot)formatter.Deserialize (fs);
 
 							savedSlots.Add (i + 1, slot);
@@ -953,7 +954,7 @@ public class MAUSavedGamesManager : MonoBehaviour
 			if (binaryMode) {
 				using (var fs = new FileStream (configPath, FileMode.Open)) {
 					try {
-						BinaryFormatter formatter = new BinaryFormatter ();
+						BinaryFormatter formatter = new BinaryFormatter { Binder = new SaveTypesBinder () };
 						m_config = (MAUSaveConfig)formatter.Deserialize (fs);
 
 						m_config.CheckSanityAchievements();
@@ -1145,4 +1146,24 @@ public class MAUSavedGamesManager : MonoBehaviour
 		return m_StartBlockSave;
 	}
 
+	// The save files are the user's: only the types a save is made of are read from them (the game's own, and arrays and lists of them and of plain values).
+	private class SaveTypesBinder : SerializationBinder
+	{
+		public override Type BindToType (string assemblyName, string typeName)
+		{
+			Type type = Type.GetType (typeName + ", " + assemblyName, true);
+			if (!IsSaveType (type))
+				throw new SerializationException ("[MAUSavedGamesManager] A save holds no " + typeName);
+			return type;
+		}
+
+		private static bool IsSaveType (Type type)
+		{
+			if (type.IsArray)
+				return IsSaveType (type.GetElementType ());
+			if (type.IsGenericType && type.GetGenericTypeDefinition () == typeof(List<>))
+				return IsSaveType (type.GetGenericArguments () [0]);
+			return type.IsPrimitive || type == typeof(string) || type.Assembly == typeof(MAUSaveGameSlot).Assembly;
+		}
+	}
 }
