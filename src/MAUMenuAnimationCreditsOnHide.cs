@@ -19,9 +19,9 @@ public class MAUMenuAnimationCreditsOnHide : MAUMenuAnimation
 	{
 		menuElement.ParentWindow.WaitForMe(this);
 		MAUMenuWindowCredits creditsWindow = menuElement.ParentWindow as MAUMenuWindowCredits;
-		creditsWindow.FadeBorders(0f, 0.5f);
 		if(creditsWindow != null)
 		{
+			creditsWindow.FadeBorders(0f, 0.5f);
 			if(creditsWindow.IsShowingCredits)
 			{
 				yield return StartCoroutine(creditsWindow.VeilFadeAll(fadeOutTime));

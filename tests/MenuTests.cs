@@ -200,6 +200,22 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheCreditsHideAnimationOnAnotherWindowLetsThatWindowHide()
+	{
+		PlayerHost.Reset();
+		SceneManager.LoadScene("T00");
+		PlayerHost.Frame();
+		MAUMenuWindow window = new GameObject("T00_Window").AddComponent<MAUMenuWindow>();
+		GameObject element = new GameObject("T00_Element");
+		element.transform.SetParent(window.transform);
+		element.AddComponent<MAUMenuElement>();
+		MAUMenuAnimationCreditsOnHide animation = element.AddComponent<MAUMenuAnimationCreditsOnHide>();
+		window.Initialize();
+		animation.OnHide();
+		Assert.False(window.AnimationInProgress);
+	}
+
+	[Fact]
 	public void TheWebWindowOpensItsViewport()
 	{
 		OpenMenu();
