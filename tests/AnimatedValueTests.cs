@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class AnimatedValueTests
@@ -48,5 +49,22 @@ public class AnimatedValueTests
 		Assert.Equal(new Vector3(3, 0, 0), average.Average);
 		average.Clear();
 		Assert.Equal(Vector3.zero, average.Average);
+	}
+
+	[Fact]
+	public void AStateResetOnEnterPlaysOnFromItsResetTime()
+	{
+		PlayerHost.Reset();
+		SceneManager.LoadScene("T00");
+		PlayerHost.Frame();
+		MAUAnimatorResetStateTime reset = ScriptableObject.CreateInstance<MAUAnimatorResetStateTime>();
+		reset.m_DoOnStateEnter = true;
+		reset.m_ResetToTime = 0.5f;
+		RuntimeAnimatorController controller = new RuntimeAnimatorController { name = "T00" };
+		controller.AddState("Idle", 1f, true).behaviours.Add(reset);
+		Animator animator = new GameObject("T00").AddComponent<Animator>();
+		animator.runtimeAnimatorController = controller;
+		for (int i = 0; i < 5; i++) PlayerHost.Frame();
+		Assert.True(animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.5f, "the state keeps restarting");
 	}
 }

@@ -6,6 +6,7 @@ public class MAUAnimatorResetStateTime : StateMachineBehaviour {
 	public bool m_DoOnStateExit;
 	
 	public float m_ResetToTime				= 0f;
+	private bool m_IsTimeReset;
 	
 	private void Do(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 	{
@@ -15,7 +16,12 @@ public class MAUAnimatorResetStateTime : StateMachineBehaviour {
 	public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 	{
 		if(m_DoOnStateEnter)
-			Do (animator, stateInfo, layerIndex);			
+		{
+			// Play re-enters the state: that second enter is the reset itself
+			if(!m_IsTimeReset)
+				Do (animator, stateInfo, layerIndex);
+			m_IsTimeReset = !m_IsTimeReset;
+		}
 	
 		base.OnStateEnter (animator, stateInfo, layerIndex);
 	}
